@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ARTipOpenSettings : MonoBehaviour 
+{
+    public void OpenSettings()
+    {
+    }
+
+}

@@ -1,0 +1,7 @@
+public interface ICoffee
+{
+	/// <summary>
+	/// Read-only; has the same shape as IMoney.Worth.
+	/// </summary>
+	int Worth { get; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// FirstTime is 0 and therefore the default value.
+/// </summary>
+public enum PlayType
+{
+	FirstTime,
+	Subsequent
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public abstract class Powerup : Engageable
+{
+
+    /// <summary>
+    /// succeeded tells listeners whether the power actually applied to the target.
+    /// </summary>
+    public delegate void EngagedEventHandler(bool succeeded);
+
+    public event EngagedEventHandler engagedEvent;
+
+    protected GameObject target;
+
+    /// <summary>
+    /// Only stores the target; subclasses decide success.
+    /// </summary>
+    public override bool Engage(GameObject go, Vector3 goPos)
+    {
+        this.target = go;
+        return true;
+    }
+
+    public void RaiseEngagedEvent(bool succeeded)
+    {
+        if (engagedEvent != null)
+            engagedEvent(succeeded);
+    }
+
+}

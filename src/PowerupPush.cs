@@ -1,0 +1,41 @@
+using UnityEngine;
+using System.Linq;
+
+/// <summary>
+/// While active, pushes everything on layer 10 to the target's right toward the right edge of the
+/// tiles.
+/// </summary>
+public class PowerupPush : PowerupWithDuration {
+    private float rightLimit;
+    private int layerMask;
+    public float pushSpeed;
+
+    private void Start() {
+        rightLimit = Singleton<GameLogic>.Instance.tileManager.GetHorizontalLimits().y;
+        layerMask = 1 << 10;
+    }
+
+    protected override void Update() {
+        base.Update();
+
+        // Two rays, one a quarter unit lower, so objects slightly off the target's row are still
+        // found.
+        RaycastHit2D[] rch2d1 = Physics2D.RaycastAll(target.transform.position, Vector3.right, rightLimit - target.transform.position.x, layerMask);
+        RaycastHit2D[] rch2d2 = Physics2D.RaycastAll(target.transform.position + Vector3.down * 0.25f, Vector3.right, rightLimit - target.transform.position.x, layerMask);
+        // An object hit by both rays is moved twice in that frame.
+        rch2d1 = rch2d1.Concat(rch2d2).ToArray();
+
+        foreach (RaycastHit2D rch2d in rch2d1) {
+            if (rch2d.collider != null) {
+                rch2d.transform.Translate(pushSpeed * Time.deltaTime, 0, 0);
+            }
+        }
+    }
+
+    protected override void OnStart() {
+    }
+
+    protected override void OnStop() {
+        Singleton<GameLogic>.Instance.powerupManager.DestroyPowerup(this);
+    }
+}

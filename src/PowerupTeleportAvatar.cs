@@ -1,0 +1,62 @@
+using UnityEngine;
+using DG.Tweening;
+/// <summary>
+/// Loops forever: fades out, jumps distance to the right, fades in, waits, then does the same back
+/// to the left.
+/// </summary>
+public class PowerupTeleportAvatar : MonoBehaviour {
+
+    public GameObject teleportEffectPhase1Prefab;
+    public GameObject teleportEffectPhase2Prefab;
+
+    public float distance;
+    public float timeBetween;
+
+    // Use this for initialization
+    void Start() {
+        var seq = DOTween.Sequence();
+        seq.AppendInterval(1f);
+        seq.AppendCallback(() => {
+            var zegInstance = Instantiate(teleportEffectPhase1Prefab);
+            zegInstance.transform.SetParent(transform.parent, false);
+            zegInstance.transform.position = transform.position;
+        });
+        seq.Append(transform.DOScale(0f, 0.8f));
+        seq.AppendCallback(() => {
+            // The move happens while the scale is zero, so the jump is hidden.
+            transform.position += Vector3.right * distance;
+        });
+        seq.AppendCallback(() => {
+            var zegInstance = Instantiate(teleportEffectPhase2Prefab);
+            zegInstance.transform.SetParent(transform.parent, false);
+            // The effect is placed another distance further on; with distance 2 and a start x of
+            // 0, the avatar is at 2 and the effect at 4.
+            zegInstance.transform.position = transform.position + Vector3.right * distance;
+        });
+        seq.Append(transform.DOScale(1f, 0.8f));
+        seq.AppendInterval(timeBetween);
+
+        seq.AppendCallback(() => {
+            var zegInstance = Instantiate(teleportEffectPhase1Prefab);
+            zegInstance.transform.SetParent(transform.parent, false);
+            zegInstance.transform.position = transform.position;
+        });
+        seq.Append(transform.DOScale(0f, 0.8f));
+        seq.AppendCallback(() => {
+            transform.position -= Vector3.right * distance;
+        });
+        seq.AppendCallback(() => {
+            var zegInstance = Instantiate(teleportEffectPhase2Prefab);
+            zegInstance.transform.SetParent(transform.parent, false);
+            zegInstance.transform.position = transform.position - Vector3.right * distance;
+        });
+        seq.Append(transform.DOScale(1f, 0.8f));
+        seq.AppendInterval(timeBetween);
+        seq.SetLoops(-1);
+    }
+    
+    // Update is called once per frame
+    void Update() {
+        
+    }
+}

@@ -1,0 +1,7 @@
+public enum TargetDetectionMode
+{
+	ONE_ROW,
+	THREE_ROWS,
+	BOARD,
+	FIXED
+}
