@@ -56,7 +56,7 @@ public class BossJukeboxFall : BossJukeboxShoot
 			return;
 		}
 
-		if (shootMode == ShootMode.Simultaneous)
+		if (shootMode == ShootMode.All)
 		{
 			foreach (GameObject projectile in projectiles)
 			{

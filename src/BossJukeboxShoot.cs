@@ -73,9 +73,9 @@ public class BossJukeboxShoot : Pausable, IBossState
 			shootEvent();
 		}
 
-		// Simultaneous fires every projectile prefab on each call. Otherwise it fires one per call
+		// All fires every projectile prefab on each call. Otherwise it fires one per call
 		// in array order and wraps around.
-		if (shootMode == ShootMode.Simultaneous)
+		if (shootMode == ShootMode.All)
 		{
 			foreach (GameObject projectile in projectiles)
 			{

@@ -290,7 +290,7 @@ public class EnemyBossMove : Pausable, IBossState {
 		return horzVertTiles;
 	}
 	
-	public void SetDestination (Transform destTile, bool fall) {
+	public void SetDestination (Transform destTile = null, bool fall = false) {
 		accel = 0f;
 		int moveAnimFlag = moveLeftTrg;
 		
@@ -378,7 +378,7 @@ public class EnemyBossMove : Pausable, IBossState {
 		
 		// The state is reported as falling whenever fall was requested, even if the reroll dropped
 		// the fall.
-		_state = fall ? BossState.IsFallingToLeft : BossState.IsMoving;
+		_state = fall ? BossState.Fall : BossState.Move;
 		
 		sm.SetTrigger(moveAnimFlag);
 		

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum FallFlags {
-	None,
-	ForceFall,
-	ForceNoFall
-}
-
 public class EnemyDamage : Pausable {
 
 	public delegate void DamageHandler ();

@@ -44,5 +44,6 @@ public enum EnemyTypes
 	Sushi,
 	BossA,
 	Tanker,
-	BossB
+	BossB,
+	GrandPa
 }

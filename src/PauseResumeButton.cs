@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using DG.Tweening;
 
 public class PauseResumeButton : MonoBehaviour, IPointerDownHandler
 {

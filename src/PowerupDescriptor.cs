@@ -1,7 +1,5 @@
 using UnityEngine;
-using StageMap;
 using UnityEngine.UI;
-using Mohawk.SystemCore.Controllers;
 using System;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ixvaza;
 
 public class PowerupHeal : Powerup {
     public GameObject healPrefab;

@@ -2,13 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using StageMap;
-using Mohawk.SystemCore.Controllers;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Ixvaza;
 using UnityEngine.UI;
 
 /// <summary>
@@ -149,7 +145,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
         var powerTypes = Enum.GetValues(typeof(PowerupTypes));
         // NONE is skipped, so it never counts as an unlocked power.
         foreach(PowerupTypes pt in powerTypes) {
-            if(pt == PowerupTypes.NONE) {
+            if(pt == PowerupTypes.None) {
                 continue;
             }
             if(pm.GetBool(TokenHandler.GetToken(pt))) {

@@ -56,5 +56,12 @@ public enum Tags
 	UI_Tween_Cash_Special = 49,
 	UI_Tween_Button_Back = 50,
 	Waves = 60,
-	Z_Money = 70
+	Z_Money = 70,
+	UI_Tween_Money = 71,
+	UI_Tween_Money_Local = 72,
+	UI_Tween_Cash_Local = 73,
+	UI_Tween_Coins = 74,
+	UI_SE_Manager_Money = 75,
+	UI_EndLevel = 76,
+	UI_EndLevel_Center = 77
 }
