@@ -55,8 +55,8 @@ public class Money : MonoBehaviour, IGameManager, ILevelManager
 
     public void TakeMoney(ObscuredInt amount)
     {
-        // Adds the amount as given, so a caller must pass a negative value to take money away.
-        money += amount;
+        // Takes the amount away; callers pass the positive price.
+        money -= amount;
     }
 
     public void OnInitGame()

@@ -1,0 +1,17 @@
+// Stand-in for GooglePlayGames.BasicApi types that src/GooglePlayGames names (the plugin is not available here).
+namespace GooglePlayGames.BasicApi
+{
+    public enum CommonStatusCodes
+    {
+        Success = 0,
+        Error = 13
+    }
+
+    public class PlayerStats
+    {
+    }
+
+    public struct PlayGamesClientConfiguration
+    {
+    }
+}
