@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using DG.Tweening;
 using StandIn;
 using UnityEngine;
@@ -9,7 +10,7 @@ namespace Example
     /// <summary>
     /// The map scene: camera with "MinViewport" and "AvatarCamera", the canvas with "Map" (MapManager, AudioSource)
     /// holding a node per level (district, cup, three stars, link to the previous level), the back, stop-recording,
-    /// encyclopedia, cheat and level-skipper buttons, and the encyclopedia's place ("Canvas_Encyclopedia").
+    /// encyclopedia, cheat, level-skipper, platform-achievements and test-scene (hold) buttons, and the encyclopedia's place ("Canvas_Encyclopedia").
     /// </summary>
     public static class MapScene
     {
@@ -39,6 +40,7 @@ namespace Example
             LevelSkipper skipper = Scenes.Button("Button_LevelSkipper", canvas.transform, "Skip levels").gameObject.AddComponent<LevelSkipper>();
             skipper.GetComponent<Button>().onClick.AddListener(skipper.ToggleSkipper);
             Scenes.Button("Button_PlatformAchievements", canvas.transform, "Achievements", skipper.TurnOnAchievements);
+            Scenes.UI("Button_TestScene", canvas.transform, typeof(Image), typeof(ButtonTestScene));
 
             // The encyclopedia button slides between its two sibling markers; its children are the hint glow (0)
             // and the hint pointer holder (1).
@@ -130,7 +132,7 @@ namespace Example
             GameObject bar = Scenes.UI("Bar", root.transform);
             Tape("Workers", "Towers", bar, root, Entries(gl.towerDescriptorDatabase != null ? gl.towerDescriptorDatabase.database?.database : null,
                 go => go.GetComponent<TowerDescriptor>(), (b, d) => b.towerDescriptor = (TowerDescriptor)d, d => ((TowerDescriptor)d).towerType.ToString()));
-            Tape("Hipsters", "Hipsters", bar, root, Entries(gl.enemyDatabase != null ? gl.enemyDatabase.database?.database : null,
+            Tape("Hipsters", "Hipsters", bar, root, Entries(Enemies(gl),
                 go => go.GetComponentInChildren<EnemyEncyclopediaDescriptor>(true), (b, d) => b.enemyDescriptor = (EnemyEncyclopediaDescriptor)d,
                 d => ((EnemyEncyclopediaDescriptor)d).enemyType.ToString()));
             Tape("Powers", "Powers", bar, root, Entries(gl.powerupDescriptorDatabase != null ? gl.powerupDescriptorDatabase.database?.database : null,
@@ -143,6 +145,16 @@ namespace Example
             return root;
         }
 
+        /// <summary>Per enemy type the descriptor prefab (enemyDescriptorDatabase), else the enemy prefab.</summary>
+        static GameObject[] Enemies(GameLogic gl)
+        {
+            GameObject[] d = gl.enemyDescriptorDatabase?.database?.database ?? new GameObject[0], e = gl.enemyDatabase?.database?.database ?? new GameObject[0];
+            var list = new GameObject[Math.Max(d.Length, e.Length)];
+            for (int i = 0; i < list.Length; i++)
+                list[i] = i < d.Length && d[i] != null && d[i].GetComponentInChildren<EnemyEncyclopediaDescriptor>(true) != null ? d[i] : i < e.Length ? e[i] : null;
+            return list;
+        }
+
         static GameObject Marker(string name, GameObject root, float y)
         {
             GameObject go = Scenes.UI(name, root.transform);
@@ -151,10 +163,10 @@ namespace Example
         }
 
         /// <summary>The descriptors found on the database's prefabs, as (entry name "01_Type", fill the tape button).</summary>
-        static System.Collections.Generic.List<(string, Action<EncyclopediaTapeButton>)> Entries(GameObject[] database,
+        static List<(string, Action<EncyclopediaTapeButton>)> Entries(GameObject[] database,
             Func<GameObject, Component> find, Action<EncyclopediaTapeButton, Component> set, Func<Component, string> type)
         {
-            var list = new System.Collections.Generic.List<(string, Action<EncyclopediaTapeButton>)>();
+            var list = new List<(string, Action<EncyclopediaTapeButton>)>();
             foreach (GameObject go in database ?? new GameObject[0])
             {
                 Component d = go != null ? find(go) : null;
@@ -167,7 +179,7 @@ namespace Example
         /// <summary>Bar button "Button_Workers" (child "Button_Workers_Pressed") for tape "Tape_Towers", whose
         /// entries "01_Coffee_Express" (slides out when chosen) hold the pressable "Entry_Coffee_Express".</summary>
         static void Tape(string button, string name, GameObject bar, GameObject root,
-            System.Collections.Generic.List<(string, Action<EncyclopediaTapeButton>)> entries)
+            List<(string, Action<EncyclopediaTapeButton>)> entries)
         {
             GameObject tape = Scenes.UI("Tape_" + name, root.transform, typeof(ScrollRect));
             tape.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -500f);

@@ -68,7 +68,7 @@ namespace Example
             c.State("Arrived", 0.2f).Behaviour(new DialogueStates { functionType = FunctionType.SetNextDialogueStage });
             c.AnyState("Talk").Trigger("Talk");
             c.AnyState("Idle").Trigger("Idle");
-            c.Transition("Idle", "Walk").Trigger("Walk");
+            c.AnyState("Walk").Trigger("Walk");
             c.Transition("Walk", "Moving").ExitTime();
             c.Transition("Moving", "Arrived").Bool("ReachedDestination");
             c.Transition("Arrived", "Idle").ExitTime();

@@ -173,7 +173,7 @@ namespace Example
             aw.entryNameCompleted = aw.entryDescCompleted = Color.white;
             aw.entryNameEmpty = aw.entryDescEmpty = Color.gray;
             aw.cellParent = Scenes.UI("Cells", window.transform).transform;
-            int n = Singleton<GameLogic>.Instance.CurrentAchievementDatabase.achievements.Length;
+            int n = Object.FindObjectOfType<GameLogic>().achievementDatabase.achievements.Length;
             for (int i = 0; i < n; i++)
             {
                 AchievementEntry e = Scenes.UI("Cell_" + i, aw.cellParent, typeof(Image), typeof(AchievementEntry)).GetComponent<AchievementEntry>();

@@ -57,11 +57,10 @@ public class Wave : Pausable
         get { return _currentDemage; }
         set
         {
-            // The value is stored before the comparison, so the comparison sees two equal values.
-            _currentDemage = value;
-
+            // The progress display is refreshed only when the value changes.
             if (!Mathf.Approximately(_currentDemage, value))
             {
+                _currentDemage = value;
                 Singleton<GameLogic>.Instance.progressTool.UpdateWaveProgress(this);
             }
         }

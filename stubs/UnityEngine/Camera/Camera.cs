@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float depth;
         public TransparencySortMode transparencySortMode;
         Matrix4x4? customCulling;
 

@@ -13,10 +13,10 @@ namespace StandIn
 
         /// <summary>Presses the pointer at the object (a UI object at its rect, a world object at its collider's centre
         /// through Camera.main); true when a handler took the press.</summary>
-        public static bool Press(GameObject go) => PressAt(PointOf(go), UiTarget(go));
+        public static bool Press(GameObject go) => go != null && PressAt(PointOf(go), UiTarget(go));
 
         /// <summary>Releases the pointer at the object: pointer up, then a click if it is released where it was pressed.</summary>
-        public static bool Release(GameObject go) => ReleaseAt(PointOf(go), UiTarget(go));
+        public static bool Release(GameObject go) => go != null && ReleaseAt(PointOf(go), UiTarget(go));
 
         public static bool Tap(GameObject go) => Press(go) | Release(go);
 
@@ -27,7 +27,7 @@ namespace StandIn
         {
             bool got = Press(from);
             PointerEventData ev = pointer;
-            if (ev == null) return got;
+            if (ev == null || onto == null) return got | Release(from);
             Input.pointerDown = false;
             MoveTo(ev, PointOf(onto), UiTarget(onto));
             if (ev.pointerDrag != null)
@@ -165,6 +165,13 @@ namespace StandIn
             var p = new List<int>();
             for (; t != null; t = t.parent) p.Insert(0, t.GetSiblingIndex());
             return p;
+        }
+
+        /// <summary>While the pointer is held (after its press frame) the raycasters look under it every frame, as the
+        /// engine's event system does (Custom2DRaycaster collects what a held pointer is over).</summary>
+        static partial void BeginFrameInput()
+        {
+            if (pointer != null && Input.pointerHeld && !Input.pointerDown) MoveTo(pointer, pointer.position, pointer.standInTarget);
         }
 
         static partial void EndFrameInput()
