@@ -31,6 +31,9 @@ namespace Example
         static GameObject Make()
         {
             GameObject go = new GameObject("GameLogic");
+            // The project's layer collision matrix: dropped coffee and cash meet no other layer; they are collected by taps.
+            for (int layer = 0; layer < 32; layer++)
+                Physics2D.IgnoreLayerCollision(Prefabs.CoffeeLayer, layer, layer != Prefabs.CoffeeLayer);
             GameLogic gl = go.AddComponent<GameLogic>();
             gl.achievementManager = Manager<AchievementManager>(go);
             gl.moneyManager = Manager<Money>(go);

@@ -155,8 +155,9 @@ namespace DG.Tweening
         internal bool TargetGone()
         {
             UnityEngine.Object o = target as UnityEngine.Object;
-            if (!(target is UnityEngine.Object) || o != null) return false;
-            // Stops quietly; a nested tween stops alone and its sequence goes on.
+            if ((target != null && !(target is UnityEngine.Object)) || o != null) return false;
+            // A missing or destroyed target stops it quietly (the library's safe mode); a nested tween
+            // stops alone and its sequence goes on.
             if (parent == null) KillNow(); else killed = true;
             return true;
         }

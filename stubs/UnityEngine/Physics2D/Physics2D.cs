@@ -17,6 +17,20 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
 
+        // The project's layer collision matrix: pairs of layers whose colliders never meet.
+        internal static readonly HashSet<int> ignoredPairs = new HashSet<int>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            int key = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
+            if (ignore) ignoredPairs.Add(key); else ignoredPairs.Remove(key);
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+        {
+            return ignoredPairs.Contains(System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2));
+        }
+
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             RaycastHit2D[] hits = RaycastAll(origin, direction, distance, layerMask);

@@ -40,7 +40,7 @@ namespace StandIn
                     Collider2D a = cs[i], b = cs[j];
                     Rigidbody2D ra = bodies[a], rb = bodies[b];
                     if (!(a.isTrigger || b.isTrigger) || (ra == null && rb == null) || (ra != null && ReferenceEquals(ra, rb))) continue;
-                    if (!a.Overlaps(b)) continue;
+                    if (Physics2D.GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                     if (!overlapping.Contains((a, b)) && !overlapping.Contains((b, a))) entered.Add((a, b));
                 }
@@ -61,6 +61,6 @@ namespace StandIn
                 body.gameObject.SendMessage("OnTriggerEnter2D", other, SendMessageOptions.DontRequireReceiver);
         }
 
-        static partial void ResetPhysics() => overlapping.Clear();
+        static partial void ResetPhysics() { overlapping.Clear(); Physics2D.ignoredPairs.Clear(); }
     }
 }
