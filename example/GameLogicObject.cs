@@ -7,7 +7,7 @@ namespace Example
 {
     /// <summary>
     /// The persistent GameLogic object as the first scene would hold it: its managers on children, the global
-    /// settings, the achievement database and the z-order descriptor; the level entries, the tower, power and enemy
+    /// settings, the achievement database and toast (CanvasAchievement) and the z-order descriptor; the level entries, the tower, power and enemy
     /// databases, the common waves and the coffee and cash prefabs come from Prefabs.FillGameLogic.
     /// </summary>
     public static class GameLogicObject
@@ -91,6 +91,15 @@ namespace Example
                 Achievement("achiv_11_id_boss_a15", TokenTypes.BossA15, 0),
                 Achievement("achiv_12_id_boss_b15", TokenTypes.BossB15, 0)
             };
+
+            // The achievement toast stays with GameLogic, so an unlock (end of a level, a prize) shows in any scene.
+            CanvasAchievement toast = Scenes.UI("Canvas_Achievement", go.transform, typeof(Canvas), typeof(CanvasAchievement)).GetComponent<CanvasAchievement>();
+            toast.window = Scenes.UI("Window_Achievement", toast.transform, typeof(Image)).GetComponent<RectTransform>();
+            toast.aImage = Scenes.UI("Image", toast.window, typeof(Image)).GetComponent<Image>();
+            toast.aText = Scenes.Label(toast.window, "");
+            toast.moveTime = 0.35f;
+            toast.duration = 2f;
+            toast.window.anchoredPosition = toast.sourcePos = new Vector2(0f, 300f);
 
             Prefabs.FillGameLogic(gl);
             return go;

@@ -126,14 +126,14 @@ namespace Example
                     enemies.Add(Spawn(type, 1f + i * 3f, i));
                 }
                 bool last = w == count - 1;
-                if (last && (sceneName == "A15" || sceneName == "B15"))
-                    enemies.Add(Spawn(sceneName == "A15" ? EnemyTypes.BossA : EnemyTypes.BossB, 2f, 1));
                 Wave wave = Prefabs.WaveParts(Scenes.Obj("Wave_" + (w + 1), waves.transform, typeof(Wave)).GetComponent<Wave>());
                 wave.enemyTypes = enemies.ToArray();
                 wave.demageCondition = last ? 1f : 0.6f;
                 wave.killAll = last;
                 wave.delayIn = w == 0 ? 1f : 2f;
             }
+            if (sceneName == "A15" || sceneName == "B15")
+                Prefabs.BossWaves(waves.transform, sceneName == "B15");
         }
 
         /// <summary>An enemy of the type after the delay, at one of the middle rows' spawners (1 to 3).</summary>
@@ -201,6 +201,7 @@ namespace Example
         {
             GameObject panel = Panel(canvas, panelName, tag, on, typeof(AudioSource));
             PowerSlot slot = PowerButton(buttonName, panel.transform, index);
+            slot.tag = Tags.Untagged.ToString(); // not one of the power slots the selection screen fills
             PowerupDescriptor source = Prefabs.PowerDescriptors[(int)type].GetComponent<PowerupDescriptor>();
             PowerupDescriptor pd = Scenes.Obj(descriptorName, slot.transform, typeof(PowerupDescriptor)).GetComponent<PowerupDescriptor>();
             pd.powerupType = type;
@@ -262,6 +263,8 @@ namespace Example
             Panel(canvas, "UI_Tween_EndTap", Tags.UI_Tween_EndTap, new Vector2(960f, 300f), typeof(Text));
 
             SelectionScreen(canvas);
+            LevelEncyclopedia.Build(canvas);
+            LevelBinoculars.Build(canvas, Camera.main);
             Scenes.UI("Counter_Cash_End_Prize", canvas);
             Scenes.UI("Counter_Cash_Dest_Prize", canvas);
 
@@ -299,6 +302,7 @@ namespace Example
             b.gameObject.AddComponent<Animator>();
             b.onClick.AddListener(sc.OnPointerDown);
             sc.lockButton = Scenes.UI("Lock", cont.transform, typeof(Image));
+            LevelSelection.Build(ss, sc);
         }
 
         /// <summary>The pause menu: black screen, then the small window (child 1) with its on-screen (2) and off-screen (3)

@@ -43,6 +43,7 @@ namespace Example
                 BuildPowers(pdb[0], pdb[1]);
                 BuildPickups(gl.globalDescriptor);
                 BuildCommonWaves(gl.globalDescriptor.commonWaves);
+                BuildExtras(tdb[0], tdb[1], edb[0], edb[1]);
             }
             else
             {

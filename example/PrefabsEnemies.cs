@@ -20,9 +20,8 @@ namespace Example
             Enemy(enemies, EnemyTypes.Runner, 20, 1f, 10);
             Enemy(enemies, EnemyTypes.Tough, 80, 0.35f, 20);
             Enemy(enemies, EnemyTypes.Toughest, 150, 0.3f, 30);
-            // The bosses of A15 and B15 stand in as big, slow walkers (no boss brain yet).
-            Enemy(enemies, EnemyTypes.BossA, 600, 0.15f, 50);
-            Enemy(enemies, EnemyTypes.BossB, 900, 0.15f, 60);
+            // The bosses of A15 and B15 (PrefabsBoss.cs).
+            BuildBosses(enemies);
         }
 
         static AnimController EnemyController(string name)

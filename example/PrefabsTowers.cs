@@ -142,7 +142,7 @@ namespace Example
             sd.specialPrefab = Model(name + "_Special", null, SpecialController(name + "_Special"));
             towers.database.database[(int)type] = t;
 
-            GameObject d = Part("Descriptor_" + type, null, typeof(TowerDescriptor));
+            GameObject d = Part("Descriptor_" + type, null, cleaning ? typeof(CleaningLadyDescriptor) : typeof(TowerDescriptor));
             TowerDescriptor td = d.GetComponent<TowerDescriptor>();
             td.towerPrefab = t;
             td.towerType = type;

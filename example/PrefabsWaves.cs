@@ -170,6 +170,7 @@ namespace Example
                     levelMusicClipStart = Blank.Clip(name + "_music", 60f),
                     levelAmbientClipStart = Blank.Clip(name + "_ambient", 30f)
                 };
+                Binoculars(e);
                 if (id == LevelIDs.A01)
                 {
                     e.overrideTowers = e.overrideMaxTowerSlots = true;

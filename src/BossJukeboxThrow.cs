@@ -47,9 +47,10 @@ public class BossJukeboxThrow : MonoBehaviour, IBossState
 		_target = DetectTarget();
 
 		// With no target, control goes back to BossLogic to pick another state, with no start
-		// trigger or stateStartEvent.
+		// trigger or stateStartEvent (the start trigger BossLogic already set is cleared).
 		if (_target == null)
 		{
+			GetComponentInParent<StateMachine>().ResetTrigger(start_throw_trg);
 			GetComponentInParent<BossLogic>().SetNextState();
 			return;
 		}

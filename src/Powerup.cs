@@ -21,10 +21,16 @@ public abstract class Powerup : Engageable
         return true;
     }
 
+    /// <summary>
+    /// Reports once: PowerupWithDuration reports success and the subclasses that override Engage
+    /// (Statue, Anvil, Cloth, ...) report again after calling it, which charged the price twice.
+    /// </summary>
     public void RaiseEngagedEvent(bool succeeded)
     {
-        if (engagedEvent != null)
-            engagedEvent(succeeded);
+        EngagedEventHandler handler = engagedEvent;
+        engagedEvent = null;
+        if (handler != null)
+            handler(succeeded);
     }
 
 }

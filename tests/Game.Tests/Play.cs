@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Example;
 using StandIn;
 using UnityEngine;
@@ -22,8 +23,19 @@ namespace Game.Tests
             Directory.CreateDirectory(prefs);
             Environment.SetEnvironmentVariable("STANDIN_PREFS_DIR", prefs);
             Engine.Reset();
+            ForgetSingletons();
             UnityEngine.Random.InitState(1);
             Scenes.Register();
+        }
+
+        /// <summary>The game's singletons keep their instance in statics; a clean engine forgets them too (one
+        /// destroyed by the last reset would otherwise stay null, as after shutdown).</summary>
+        static void ForgetSingletons()
+        {
+            foreach (Type t in typeof(GameLogic).Assembly.GetTypes())
+                if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
+                    foreach (var f in t.BaseType.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         }
 
         public void Dispose()

@@ -1,0 +1,55 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EndTests : LevelPlay
+    {
+        [Fact]
+        public void J18_AnEnemyAtTheHouseLosesAndATapRetries()
+        {
+            Enter();
+            Assert.True(RunUntil(() => Find("Canvas_Loose(Clone)") != null, 40f));
+            Engine.Run(3f);
+            Do("tap Tile_2_2");
+            Engine.Run(0.5f);
+            Assert.Equal("A02", Application.loadedLevelName);
+            Assert.Null(Find("Canvas_Loose(Clone)"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void J24_WinALevelSavesStarsPrizeAndGoesToTheMap()
+        {
+            Enter(tokens: new[] { "Tower_HR_Junior", "Tower_Coffee_Express", "Tower_Cleaning_Lady", "Tower_Guard", "Upgrade_Coffee_100" });
+            Defend();
+            Assert.True(RunUntil(() => Logic.waveManager.ActiveWave.name == "Wave_TapToContinue(Clone)", 40f));
+            Do("tap Tile_2_4");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "_MAP", 20f));
+            ProfileManager pm = Logic.profileManager;
+            Assert.True(pm.GetLevelBool(LevelIDs.A03, LevelInfoTokens.Available));
+            Assert.True(pm.GetLevelBool(LevelIDs.A02, LevelInfoTokens.Completed));
+            Assert.Equal(3, (int)pm.GetLevelInteger(LevelIDs.A02, LevelInfoTokens.Stars));
+            Assert.True(pm.GetBool("Powerup_Statue"));
+            Assert.Equal(150, pm.GetInteger(TokenTypes.Money));
+            Assert.Empty(Engine.Errors);
+        }
+
+        // A star for the tables, the balloon and the workers: an enemy at a table and a lost worker leave one.
+        [Fact]
+        public void TakenTableAndDestroyedTowerCostAStarEach()
+        {
+            Enter();
+            Assert.Equal(3, Logic.starManager.GetNumStars());
+            Assert.True(RunUntil(() => Enemies.Length > 0, 5f));
+            Enemies[0].transform.position = new Vector3(-4f, -3f, 0f);
+            Assert.True(RunUntil(() => Find("Table_0").GetComponent<TableTaken>().isTaken, 10f));
+            Assert.Equal(2, Logic.starManager.GetNumStars());
+            Place(0, 2, 8);
+            Assert.True(RunUntil(() => !Tile(2, 8).isTaken, 20f));
+            Assert.Equal(1, Logic.starManager.GetNumStars());
+        }
+    }
+}

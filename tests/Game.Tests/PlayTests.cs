@@ -1,0 +1,105 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PlayTests : LevelPlay
+    {
+        // A02's slots: 0 Coffee Express (20), 1 HR Junior (30), 2 Guard (70), 3 Cleaning Lady (50).
+        [Fact]
+        public void J14_PlaceATowerByTapAndByDragForCoffee()
+        {
+            Enter();
+            GameObject tower = Place(1, 2, 1);
+            Assert.Equal("Tower_HR_Junior(Clone)", tower.name);
+            Assert.Equal(20, Coffee);
+            Do("drag TowerSlot0 Tile_3_1");
+            Assert.Equal("Tower_Coffee_Express(Clone)", Tile(3, 1).tower.name);
+            Assert.Equal(0, Coffee);
+            Assert.Null(Place(3, 1, 1));
+            Assert.Equal(0, Coffee);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void J15_TowersShootEnemiesInTheirRow()
+        {
+            Enter();
+            Place(1, 1, 1);
+            Assert.True(RunUntil(() => Enemies.Length > 0, 5f));
+            EnemyHealth enemy = Enemies[0].GetComponent<EnemyHealth>();
+            Assert.True(RunUntil(() => enemy.health < enemy.initialHealth, 10f));
+            Assert.True(RunUntil(() => enemy.health <= 0, 10f));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void J17_EnemiesWalkAndDestroyATowerWhichCostsAStar()
+        {
+            Enter();
+            GameObject tower = Place(0, 1, 8);
+            TowerHealth health = tower.GetComponent<TowerHealth>();
+            Assert.True(RunUntil(() => Enemies.Length > 0, 5f));
+            Assert.True(RunUntil(() => health.health < health.initialHealth, 15f));
+            Assert.Equal(3, Logic.starManager.GetNumStars());
+            Assert.True(RunUntil(() => !Tile(1, 8).isTaken, 15f));
+            Assert.Equal(2, Logic.starManager.GetNumStars());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void J19_CollectCoffeeAndCash()
+        {
+            Enter(tokens: Unlocked.Append("Upgrade_Coffee_100").ToArray());
+            Assert.True(RunUntil(() => Find("Coffee(Clone)") != null, 8f));
+            Do("tap Coffee(Clone)");
+            Assert.True(RunUntil(() => Coffee == 175, 3f));
+            Defend();
+            Assert.True(RunUntil(() => GameObject.FindObjectsOfType<Bill>().Any(), 30f));
+            Bill bill = GameObject.FindObjectsOfType<Bill>().First();
+            Do("tap " + bill.name);
+            Assert.True(RunUntil(() => Money == bill.worth, 3f));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void J22_DeleteATowerFreesItsTile()
+        {
+            Enter();
+            GameObject tower = Place(1, 2, 1);
+            Do("tap Button_Delete");
+            Engine.Tap(Child(tower, "TowerClick"));
+            Engine.Run(0.2f);
+            Assert.True(tower == null);
+            Assert.False(Tile(2, 1).isTaken);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ATapOnATakenTilePlacesNothingAndDropsTheSelection()
+        {
+            Enter();
+            Place(1, 2, 1);
+            Do("tap TowerSlot0");
+            Do("tap Tile_2_1");
+            Assert.Equal("Tower_HR_Junior(Clone)", Tile(2, 1).tower.name);
+            Assert.Equal(20, Coffee);
+            Assert.Null(Logic.towerManager.SelectedDescriptor);
+            Assert.Single(GameObject.FindGameObjectsWithTag("Tower"));
+        }
+
+        [Fact]
+        public void ASlotCoolingDownPlacesNothingUntilItIsReady()
+        {
+            Enter(tokens: Unlocked.Append("Upgrade_Coffee_100").ToArray());
+            Place(1, 1, 1);
+            Assert.Null(Place(1, 2, 1));
+            Assert.Equal("This worker is not ready yet.", Help);
+            Assert.Equal(120, Coffee);
+            Engine.Run(3f);
+            Assert.NotNull(Place(1, 2, 1));
+        }
+    }
+}
