@@ -22,8 +22,8 @@ public abstract class Powerup : Engageable
     }
 
     /// <summary>
-    /// Reports once: PowerupWithDuration reports success and the subclasses that override Engage
-    /// (Statue, Anvil, Cloth, ...) report again after calling it, which charged the price twice.
+    /// Reports the first result only: a timed power reports from PowerupWithDuration.Engage and
+    /// again from its own Engage.
     /// </summary>
     public void RaiseEngagedEvent(bool succeeded)
     {
