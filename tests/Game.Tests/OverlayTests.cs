@@ -1,0 +1,130 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>What opens over the level: the Cleaning Lady's sponge prompt, the encyclopedia, the binoculars.</summary>
+    public class OverlayTests : LevelPlay
+    {
+        // A02's slot 3 is the Cleaning Lady (50 coffee, all there is at the start).
+        static GameObject Lady()
+        {
+            Enter();
+            GameObject lady = Place(3, 2, 3);
+            Assert.True(RunUntil(() => Enemies.Length > 0, 8f));
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Assert.NotNull(Find("SelectEnemy(Clone)"));
+            return lady;
+        }
+
+        [Fact]
+        public void J16_TheSpongeFliesAtTheTappedEnemyThenCoolsDown()
+        {
+            Lady();
+            Do("tap Enemy_Basic(Clone)");
+            Assert.Null(Find("SelectEnemy(Clone)"));
+            Assert.True(RunUntil(() => Find("Projectile_Sponge_Aimed(Clone)") != null, 1f));
+            Transform sponge = Find("Projectile_Sponge_Aimed(Clone)").transform, enemy = Find("Enemy_Basic(Clone)").transform;
+            float gap = Mathf.Abs(sponge.position.y - enemy.position.y);
+            Engine.Run(0.3f);
+            Assert.True(Mathf.Abs(sponge.position.y - enemy.position.y) < gap - 0.2f);
+            Engine.Run(1.5f); // past the sponge gun's own 1 s; the shared 5 s still runs
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Assert.Null(Find("SelectEnemy(Clone)"));
+            Engine.Run(3.5f);
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Assert.NotNull(Find("SelectEnemy(Clone)"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        // A tap on something not an enemy ends the prompt without a shot: the regular gun is back, the sponge still ready.
+        [Fact]
+        public void ASpongePromptTappedBesideAnEnemyFiresNothing()
+        {
+            GameObject lady = Lady();
+            Do("tap Tile_4_6");
+            Assert.Null(Find("SelectEnemy(Clone)"));
+            Engine.Run(1f);
+            Assert.Null(Find("Projectile_Sponge_Aimed(Clone)"));
+            Assert.True(lady.GetComponentInChildren<TowerShootSelectableCleaningLady>(true).regularGun.enabled);
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Assert.NotNull(Find("SelectEnemy(Clone)"));
+        }
+
+        static void OpenEncyclopedia()
+        {
+            Enter(tokens: Unlocked.Append("Upgrade_Encyclopedia").Append("Enemy_Basic").ToArray());
+            Do("tap Canvas_Button_Enc");
+            Engine.Run(3f);
+        }
+
+        [Fact]
+        public void J26_TheEncyclopediaPausesOpensATapeAndResumes()
+        {
+            OpenEncyclopedia();
+            Assert.True(Logic.pauseManager.IsPaused);
+            Assert.False(EncyclopediaResumeButton.encyclopediaClosed);
+            Do("tap Button_Hipsters");
+            Engine.Run(2f);
+            Assert.NotNull(Find("Paper_Basic(Clone)"));
+            Do("tap Button_Resume");
+            Engine.Run(2f);
+            Assert.Null(Find("Encyclopedia(Clone)"));
+            Assert.False(Logic.pauseManager.IsPaused);
+            Assert.True(EncyclopediaResumeButton.encyclopediaClosed);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // An entry opens its paper only when the profile holds its token; a locked one leaves the first (Coffee Express).
+        [Theory]
+        [InlineData("Entry_Guard", "Paper_Guard(Clone)")]
+        [InlineData("Entry_HR_Manager", "Paper_Coffee_Express(Clone)")]
+        public void OnlyUnlockedEntriesOpen(string entry, string paper)
+        {
+            OpenEncyclopedia();
+            Do("tap " + entry);
+            Engine.Run(2f);
+            Assert.NotNull(Find(paper));
+        }
+
+        bool started;
+
+        void WithBinoculars()
+        {
+            NewProfile(0, Unlocked.Append("Upgrade_Binoculars").ToArray());
+            Logic.onLevelStartedEvent += () => started = true;
+            Logic.LoadLevel(LevelIDs.A02);
+            Engine.Run(4f);
+        }
+
+        [Fact]
+        public void J27_BinocularsSwitchTheCameraAndBack()
+        {
+            WithBinoculars();
+            Assert.Equal("Main Camera", Camera.main.name);
+            Do("tap Button_Binoculars");
+            Assert.Equal("BinoCamera", Camera.main.name);
+            Assert.True(Logic.profileManager.GetBool("Upgrade_Binoculars_shown"));
+            Vector3 at = Camera.main.transform.position;
+            Do("drag BinocularsDragArea Look_Right");
+            Engine.Run(1f);
+            Assert.True((Camera.main.transform.position - at).magnitude > 0.1f, at + " " + Camera.main.transform.position);
+            Do("tap Button_Back_Main");
+            Assert.Equal("Main Camera", Camera.main.name);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // With the binoculars the level waits at the selection screen even when all towers and powers fit; Continue is open.
+        [Fact]
+        public void BinocularsHoldTheLevelAtTheSelectionScreen()
+        {
+            WithBinoculars();
+            Engine.Run(3f);
+            Assert.False(started);
+            Assert.Empty(Enemies);
+            Assert.True(Find("Button_Continue").GetComponent<UnityEngine.UI.Button>().interactable);
+        }
+    }
+}
