@@ -121,6 +121,15 @@ public class GameLogic : Singleton<GameLogic>
             if (manager != null)
                 ((IGameManager)manager).OnInitGame();
         }
+        // The volumes and cursor that the options saved are put back at start.
+        foreach (string volume in new string[] { "MusicVolume", "SFXVolume" })
+        {
+            if (PlayerPrefs.HasKey(volume))
+                globalDescriptor.masterMixer.SetFloat(volume, PlayerPrefs.GetFloat(volume));
+        }
+        SetCursor cursor = FindObjectOfType<SetCursor>();
+        if (cursor != null)
+            cursor.UpdateCursor();
         started = true;
         InitLevel();
     }

@@ -153,6 +153,8 @@ namespace Game.Tests
             Do("tap Button_Save");
             Do("tap Button_Options");
             Do("tap Button_Cursor2");
+            Do("slide Slider_Music -10");
+            Do("tap Button_CloseOptions");
             Engine.Reset();
             Example.Scenes.Register();
             Load("_TITLE");
@@ -160,6 +162,9 @@ namespace Game.Tests
             Assert.Equal("Ann", Label("Button_Profile"));
             Assert.True(Pm.GetLevelBool(LevelIDs.A01, LevelInfoTokens.Available));
             Assert.Equal(2, PlayerPrefs.GetInt("CursorShape"));
+            Assert.True(Logic.GlobalDescriptor.masterMixer.GetFloat("MusicVolume", out float music));
+            Assert.Equal(-10f, music);
+            Assert.NotNull(Cursor.StandInTexture);
             Assert.Empty(Engine.Errors);
         }
 
