@@ -67,7 +67,8 @@ namespace Example
                     tile.tag = Tags.Tile.ToString();
                     tile.layer = Prefabs.TileLayer;
                     Prefabs.Box<BoxCollider2D>(tile, 1f, 1f);
-                    tile.GetComponent<TileTaken>().columnIndex = col;
+                    // Counted from the right: the bosses keep to the columns up to their maxColumnIndex.
+                    tile.GetComponent<TileTaken>().columnIndex = Columns - 1 - col;
                 }
             // Tables stand in the outer rows, in front of the house; the waves walk the middle rows.
             foreach (int row in new[] { 0, Rows - 1 })
@@ -85,6 +86,10 @@ namespace Example
             GameObject limits = World("ObjectLimits", null, new Vector3(FieldOrigin.x + Columns + 4f, 0f, 0f), typeof(ObjectLimits));
             limits.layer = Prefabs.NoRaycastLayer;
             Prefabs.Box<BoxCollider2D>(limits, 1f, 20f);
+            // Left of the house: takes what flies or walks out that way (the bosses' records, a hipster past the house).
+            GameObject left = World("ObjectLimitsLeft", null, new Vector3(FieldOrigin.x - 6f, 0f, 0f), typeof(ObjectLimits));
+            left.layer = Prefabs.NoRaycastLayer;
+            Prefabs.Box<BoxCollider2D>(left, 1f, 20f);
 
             GameObject area = World("CoffeeSpawnArea", null, new Vector3(FieldOrigin.x + (Columns - 1) / 2f, FieldOrigin.y + (Rows - 1) / 2f, 1f),
                 typeof(SpriteRenderer));
@@ -112,6 +117,8 @@ namespace Example
         {
             GameObject waves = Scenes.Obj("Waves", null);
             waves.tag = Tags.Waves.ToString();
+            if (sceneName == "A01")
+                Prefabs.TutorialA01(waves.transform);
             int count = 2 + (number >= 6 ? 1 : 0) + (number >= 16 ? 1 : 0);
             for (int w = 0; w < count; w++)
             {

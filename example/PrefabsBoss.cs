@@ -49,7 +49,8 @@ namespace Example
             h.health = h.initialHealth = health;
             EnemyBossMove move = b.GetComponent<EnemyBossMove>();
             move.moveSpeed = 1.5f;
-            move.maxColumnIndex = LevelScene.Columns - 1;
+            // The right five columns (TileTaken.columnIndex counts from the right).
+            move.maxColumnIndex = 4;
 
             BossLogic bl = b.GetComponent<BossLogic>();
             // Walk onto the field (row 2, last column), then a first idle; then the weighted picks per phase.
@@ -126,8 +127,8 @@ namespace Example
         /// The phase model's controller. Appear, then Main (BossMainState; re-entered each second so a pick that
         /// started nothing is asked again). Moves: Move*, Move*Loop (BossMoveLoopState), Move*Stop (Slide*) back
         /// to Main on EndMove; StartFalling leaves the left loop into Fall (kill collider, GroundHit). Idle.Idle1/2
-        /// by IdleIndex (BossIdleState on the machine; Idle2 calls a tanker to its right), Throw (ThrowApple), Shoot (ShootVinyl
-        /// until StopShooting), ChangeToB/C/D (StageReplaceinstance swaps the phase child, a tanker and a roar),
+        /// by IdleIndex (BossIdleState on the machine; Idle2 calls a tanker), Throw (ThrowApple), Shoot (ShootVinyl
+        /// until StopShooting), ChangeToB/C/D (StageReplaceinstance swaps the phase child; tankers and a roar),
         /// Death (material, flashing, then RunRight: the boss leaves the field to the right).
         /// </summary>
         static AnimController BossController(string name, GameObject roar)
@@ -152,7 +153,7 @@ namespace Example
             c.Transition("Fall", "Main").Trigger("EndMove").ExitTime();
 
             c.State("Idle.Idle1", 1.5f);
-            c.State("Idle.Idle2", 2f).Event(1f, "Tanker3");
+            c.State("Idle.Idle2", 2f).Event(1f, "Tanker2");
             c.Machine("Idle").Behaviour<BossIdleState>();
             for (int i = 1; i <= 2; i++)
             {
@@ -170,7 +171,7 @@ namespace Example
             {
                 string s = "ChangeTo" + p.ToString().Substring(2);
                 c.State(s, 1.5f).Behaviour(new StageReplaceinstance { phaseChange = p })
-                    .Event(0.2f, "ShakeCamera").Event(0.3f, "PlaySound", roar).Event(0.8f, "Tanker3");
+                    .Event(0.2f, "ShakeCamera").Event(0.3f, "PlaySound", roar).Event(0.8f, "Tanker1").Event(1f, "Tanker3");
                 c.Transition("Main", s).Trigger(s);
                 c.Transition(s, "Out").ExitTime();
             }
@@ -185,7 +186,8 @@ namespace Example
         /// <summary>
         /// A15/B15: after the level's own waves, "Wave_BossAppears" (spawns the boss, shows UI_Tween_Boss, ends a few
         /// seconds later), then one BossWave per phase A-D ("Wave_Boss_A".."D"), each rolling sets of hipsters while
-        /// the boss is in its phase.
+        /// the boss is in its phase; "Wave_BossEnd" then hides the boss panel and waits while the sets of phases the
+        /// boss skipped or outlived still come (an activated wave spawns its set even after it is done).
         /// </summary>
         public static void BossWaves(Transform waves, bool b)
         {
@@ -212,6 +214,10 @@ namespace Example
                     new BossWaveEntry { enemyTypes = new[] { e(b ? EnemyTypes.Tough : EnemyTypes.Runner, 2f, 2) } }
                 };
             }
+            TutorialWave end = WaveParts(Scenes.Obj("Wave_BossEnd", waves, typeof(TutorialWave)).GetComponent<TutorialWave>());
+            end.deactivateGUIPart = GUIPartsActivation.BossProgress;
+            end.demageCondition = 1f;
+            end.waveDuration = 6f;
         }
     }
 }

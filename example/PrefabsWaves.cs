@@ -179,6 +179,7 @@ namespace Example
                     e.overridePowerups = e.overrideMaxPowerSlots = true;
                     e.maxPowerupSlots = 0;
                     e.GUIExceptions.noPowerSlots = e.GUIExceptions.noDeleteButton = e.GUIExceptions.noSpecialAbilityButton = true;
+                    e.GUIExceptions.noCoffeeCounter = true;  // the tutorial's coffee step slides it in
                     e.initialCoffeAmount = 70;
                     e.rewardTokens = new[] { TokenTypes.Tower_HR_Junior };
                 }

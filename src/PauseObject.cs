@@ -104,6 +104,8 @@ public class PauseObject : Pausable, IPointerDownHandler
 
         // Must be re-enabled before Destroy, or the UI stays unresponsive.
         GameObject.Find("Canvas").GetComponent<GraphicRaycaster>().enabled = true;
+        // Off at once: Destroy waits for the frame's end, and an Update before it would pause again.
+        enabled = false;
         Destroy(this.gameObject);
     }
 }
