@@ -22,8 +22,9 @@ namespace Example
             string line;
             while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             {
-                line = line.Trim();
-                if (line.Length == 0 || line.StartsWith("#"))
+                int comment = line.IndexOf('#');
+                line = (comment >= 0 ? line.Substring(0, comment) : line).Trim();
+                if (line.Length == 0)
                     continue;
                 if (line == "quit")
                     break;
