@@ -1,41 +1,120 @@
-using System;
 using System.Linq;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
+    /// <summary>The waves of a level and the boss fights of A15 and B15 (J23, J30).</summary>
     public class BossTests : LevelPlay
     {
-        readonly ITestOutputHelper o;
-        public BossTests(ITestOutputHelper o) { this.o = o; }
+        static string ActiveWave => Logic.waveManager == null || Logic.waveManager.ActiveWave == null ? null : Logic.waveManager.ActiveWave.name;
 
+        // A15: the towers hit the boss; brought near its first threshold (300 of 400), their fire takes it to phase B.
         [Fact]
-        public void Explore()
+        public void J23_TheBossComesWithItsWaveAndChangesPhaseUnderFire()
         {
-            var sw = System.Diagnostics.Stopwatch.StartNew();
             Enter(LevelIDs.A15);
-            o.WriteLine("entered " + Time.time + " wall " + sw.ElapsedMilliseconds);
-            Logic.coffeManager.IncreaseCoffee(2000);
-            for (int col = 1; col <= 4; col++)
+            Logic.coffeManager.IncreaseCoffee(1000);
+            Place(1, 2, 2);
+            Place(2, 2, 1);
+            while (ActiveWave != "Wave_BossAppears")
             {
-                for (int row = 1; row <= 3; row++)
-                    o.WriteLine(row + "," + col + " " + (Place(row % 4, row, col)?.name ?? "null"));
-                Engine.Run(3f);
+                Logic.waveManager.forceActivate = true;
+                Engine.Run(0.1f);
             }
-            string last = "";
-            for (int i = 0; i < 1500; i++)
-            {
-                Engine.Run(0.2f);
-                string w = Logic.waveManager.ActiveWave?.name;
-                var boss = GameObject.FindObjectsOfType<BossLogic>().FirstOrDefault();
-                string s = w + " boss=" + (boss == null ? "-" : boss.GetComponent<EnemyHealth>().health + " " + boss.CurrentStageLogic?.stageName);
-                if (s != last) { o.WriteLine(Time.time + " " + s + " wall " + sw.ElapsedMilliseconds); last = s; }
-                if (w == "Wave_TapToContinue(Clone)") break;
-            }
-            o.WriteLine("errors: " + string.Join("\n", Engine.Errors));
+            Assert.True(RunUntil(() => Find("Enemy_BossA(Clone)") != null, 3f));
+            Assert.Equal("Wave_BossAppears", ActiveWave);
+            GameObject boss = Find("Enemy_BossA(Clone)");
+            EnemyHealth health = boss.GetComponent<EnemyHealth>();
+            Assert.True(RunUntil(() => health.health < 400, 10f));
+            health.ConsumeHealth((int)health.health - 301);
+            Assert.True(RunUntil(() => ActiveWave == "Wave_Boss_B", 20f));
+            Assert.True(health.health < 300);
+            Assert.True(Child(boss, "PhaseB").activeSelf);
+            Assert.False(Child(boss, "PhaseA").activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // The level skipper leaves only the common waves: B15 is won at once and its last wave loads the outro.
+        [Fact]
+        public void J30_WinningB15LoadsTheOutro()
+        {
+            NewProfile(0, Unlocked);
+            Logic.skippingLevelsEnabled = true;
+            Logic.LoadLevel(LevelIDs.B15);
+            Assert.True(RunUntil(() => ActiveWave == "Wave_TapToContinue(Clone)", 15f));
+            Do("tap Tile_2_4");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "_OUTRO", 20f));
+            Assert.Empty(Engine.Errors);
+        }
+
+        const string End = " KillAll Congratulations TapToContinue ShowPrize";
+        const string Load = " Final SetTriggers ShowLoading LoadLevel";
+
+        // The common waves around the level's own: start and progress first (unless the level says not), the invasion
+        // before the last own wave (not on *15), the reward only on a first win of a level that is not the last.
+        [Theory]
+        [InlineData(LevelIDs.A02, "", "StartLevel LevelProgress 1 HipsterInvasion 2" + End + " Reward" + Load)]
+        [InlineData(LevelIDs.A02, "completed", "StartLevel LevelProgress 1 HipsterInvasion 2" + End + Load)]
+        [InlineData(LevelIDs.A02, "skipping", "StartLevel LevelProgress HipsterInvasion" + End + " Reward" + Load)]
+        [InlineData(LevelIDs.A02, "no start wave", "1 HipsterInvasion 2" + End + " Reward" + Load)]
+        [InlineData(LevelIDs.B15, "", "StartLevel LevelProgress 1 2 3 4 BossAppears Boss_A Boss_B Boss_C Boss_D BossEnd" + End
+            + " Final SetTriggers ShowLoading LoadOutro")]
+        public void CommonWavesFollowTheLevelAndItsProgress(LevelIDs level, string mode, string waves)
+        {
+            NewProfile(0, Unlocked);
+            Logic.profileManager.SetLevelBool(level, LevelInfoTokens.Completed, mode == "completed");
+            Logic.skippingLevelsEnabled = mode == "skipping";
+            Logic.LoadLevel(level);
+            Logic.CurrentLevelDescriptor.dontUseStartWave = mode == "no start wave";
+            Engine.Run(0.2f);
+            Assert.Equal(waves, string.Join(" ", Logic.waveManager.Waves.Cast<Transform>().Select(t => t.name.Replace("Wave_", "").Replace("(Clone)", ""))));
+        }
+
+        // Only the boss levels keep the boss panel, in place of the progress bar.
+        [Theory]
+        [InlineData(LevelIDs.A02, false)]
+        [InlineData(LevelIDs.A15, true)]
+        public void OnlyBossLevelsKeepTheBossPanel(LevelIDs level, bool boss)
+        {
+            NewProfile(0, Unlocked);
+            Logic.LoadLevel(level);
+            Engine.Run(3f);
+            Assert.Equal(boss, GameObject.FindWithTag(Tags.UI_Tween_Boss.ToString()) != null);
+            Assert.Equal(!boss, GameObject.FindWithTag(Tags.UI_Tween_Progress.ToString()) != null);
+        }
+
+        // The kill-all wave holds the win while any enemy lives, then locks the tower slots.
+        [Fact]
+        public void KillAllWaitsForEveryEnemyThenLocksTheSlots()
+        {
+            NewProfile(0, Unlocked);
+            Logic.skippingLevelsEnabled = true;
+            Logic.LoadLevel(LevelIDs.A02);
+            Engine.Run(0.2f);
+            EnemyHealth enemy = Object.Instantiate(Logic.CurrentEnemyDatabase[(int)EnemyTypes.Basic], Find("Spawner2").transform.position,
+                Quaternion.identity).GetComponent<EnemyHealth>();
+            Assert.True(RunUntil(() => ActiveWave == "Wave_KillAll(Clone)", 10f));
+            Engine.Run(2f);
+            Assert.Equal("Wave_KillAll(Clone)", ActiveWave);
+            Assert.True(Find("TowerSlot0").GetComponent<Button>().interactable);
+            enemy.ConsumeHealth(enemy.initialHealth);
+            Assert.True(RunUntil(() => ActiveWave == "Wave_Congratulations(Clone)", 2f));
+            Assert.False(Find("TowerSlot0").GetComponent<Button>().interactable);
+        }
+
+        // A wave with a column condition ends when its first enemy walks that far, whatever the damage done.
+        [Fact]
+        public void AWaveEndsWhenItsEnemiesReachItsColumn()
+        {
+            Enter();
+            Wave first = Find("Wave_1").GetComponent<Wave>();
+            first.columnCondition = 2;
+            Assert.True(RunUntil(() => ActiveWave == "Wave_HipsterInvasion(Clone)", 15f));
+            Assert.Equal(0f, first.currentDemage);
+            Assert.Empty(Engine.Errors);
         }
     }
 }

@@ -1,0 +1,37 @@
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The A01 tutorial's steps (J28).</summary>
+    public class TutorialTests : LevelPlay
+    {
+        static string Tutorial => Logic.waveManager.tutorialText.text;
+
+        // Hire at the pointer, collect coffee past 60, then the pop-up pauses until it is tapped.
+        [Fact]
+        public void J28_TutorialStepsGuideHiringCollectingAndPause()
+        {
+            Enter(LevelIDs.A01);
+            Assert.True(RunUntil(() => Tutorial == Logic.textManager.GetString("tut_a01_1"), 3f));
+            Assert.True(Child(Child(Find("TowerSlot0"), "HintHolder"), "Pointer").GetComponent<Image>().enabled);
+            Place(0, 2, 1);
+            Assert.True(RunUntil(() => Tutorial == Logic.textManager.GetString("tut_a01_2"), 3f));
+            Assert.True(Logic.coffeSpawner.enabled);
+            Assert.True(RunUntil(() => ((RectTransform)Find("Canvas_Counter_Coffee").transform).anchoredPosition.y == 1020f, 2f));
+            Assert.True(RunUntil(() => Find("Coffee(Clone)") != null, 8f));
+            Do("tap Coffee(Clone)");
+            Assert.True(RunUntil(() => Logic.waveManager.ActiveWave.name == "Tut_A01_Enemies", 3f));
+            Assert.True(RunUntil(() => Logic.pauseManager.IsPaused, 8f));
+            Assert.True(RunUntil(() => Tutorial == Logic.textManager.GetString("tut_a01_3"), 2f));
+            Do("tap Tile_4_8");  // beside the pop-up: the game stays paused
+            Assert.True(Logic.pauseManager.IsPaused);
+            Do("tap PauseObject");
+            Engine.Run(0.5f);
+            Assert.False(Logic.pauseManager.IsPaused);
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
