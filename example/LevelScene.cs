@@ -35,6 +35,7 @@ namespace Example
             Scenes.Obj("LooseGame", null, typeof(LooseGame));
             OwnWaves(sceneName, number);
             Hud();
+            Prefabs.Tutorial2(sceneName);
         }
 
         static int LevelNumber(string sceneName)
@@ -132,6 +133,7 @@ namespace Example
                     if (number >= 12 && i % 5 == 4) type = EnemyTypes.Toughest;
                     enemies.Add(Spawn(type, 1f + i * 3f, i));
                 }
+                Prefabs.LevelKinds(sceneName, w, enemies);
                 bool last = w == count - 1;
                 Wave wave = Prefabs.WaveParts(Scenes.Obj("Wave_" + (w + 1), waves.transform, typeof(Wave)).GetComponent<Wave>());
                 wave.enemyTypes = enemies.ToArray();

@@ -44,6 +44,7 @@ namespace Example
                 BuildPickups(gl.globalDescriptor);
                 BuildCommonWaves(gl.globalDescriptor.commonWaves);
                 BuildExtras(tdb[0], tdb[1], edb[0], edb[1]);
+                BuildPowerKinds(pdb[0], pdb[1], edb[0]);
             }
             else
             {

@@ -22,6 +22,8 @@ namespace Example
             Enemy(enemies, EnemyTypes.Toughest, 150, 0.3f, 30);
             // The bosses of A15 and B15 (PrefabsBoss.cs).
             BuildBosses(enemies);
+            // The other kinds (PrefabsEnemyKinds.cs).
+            BuildEnemyKinds(enemies);
         }
 
         static AnimController EnemyController(string name)

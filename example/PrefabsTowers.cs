@@ -32,6 +32,7 @@ namespace Example
         {
             GameObject go = Part(name, null, typeof(Projectile), typeof(Rigidbody2D), typeof(SpriteRenderer));
             go.layer = NoRaycastLayer;
+            go.tag = Tags.Projectile.ToString(); // a mime's wall knows it by the tag
             Box<BoxCollider2D>(go, 0.2f, 0.2f);
             Projectile p = go.GetComponent<Projectile>();
             p.damage = damage;

@@ -201,6 +201,8 @@ namespace Example
                 }
                 list.Add(e);
             }
+            PowerKindPrizes(list);
+            Tutorial2Entries(list);
             return list.ToArray();
         }
     }

@@ -63,8 +63,9 @@ public class LumpexShoot : GenericShoot {
         foreach(var hit in hits)
         {
             // Targets already carrying a LumpexFreeze are skipped, so one tower is not frozen
-            // twice.
-            if (hit.collider != null && hit.transform.GetComponentInChildren<LumpexFreeze>() == null)
+            // twice, and so are hits without a TowerSpecial (a tower's click collider), which
+            // LumpexFreeze.Engage needs.
+            if (hit.collider != null && hit.transform.GetComponentInChildren<LumpexFreeze>() == null && hit.transform.GetComponent<TowerSpecial>() != null)
                 return hit.transform;
         }
         return null;

@@ -155,14 +155,15 @@ public class Projectile : Engageable
     }
 
     /// <summary>
-    /// Each follow-up starts here and is engaged at this projectile's target.
+    /// Each follow-up (a projectile or a power-up, such as the anvil's stun) starts here and is
+    /// engaged at this projectile's target.
     /// </summary>
     public void InstantiateNextProjectiles(GameObject[] next)
     {
         foreach (GameObject prefab in next)
         {
             GameObject go = Instantiate(prefab, transform.position, Quaternion.identity);
-            Projectile projectile = go.GetComponent<Projectile>();
+            Engageable projectile = go.GetComponent<Engageable>();
             if (projectile != null)
                 projectile.Engage(target, targetPosition);
         }

@@ -78,11 +78,12 @@ public class WhatUncover : Pausable {
 	}
 
 	/// <summary>
-	/// Strips movement, damage, health, physics and state logic so the remaining object no longer
-	/// acts as an enemy.
+	/// Strips movement, damage, health, physics and state logic, and the Enemy tag the waves count
+	/// enemies by, so the remaining object no longer acts as an enemy.
 	/// </summary>
 	private void RemoveLogic()
 	{
+		tag = Tags.Untagged.ToString();
 		Destroy(GetComponent<EnemyMove>());
 		Destroy(GetComponent<EnemyDamage>());
 		Destroy(GetComponent<EnemyHealth>());

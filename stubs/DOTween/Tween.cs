@@ -144,9 +144,10 @@ namespace DG.Tweening
         internal void Fire(TweenCallback cb)
         {
             if (cb == null) return;
-            // A callback bound to a destroyed object stops the whole tween quietly.
-            UnityEngine.Object o = cb.Target as UnityEngine.Object;
-            if (cb.Target is UnityEngine.Object && o == null) { Root.KillNow(); return; }
+            // A callback bound to a destroyed object stops the whole tween quietly, unless the tween's own
+            // target still lives (the library calls it then, as a power-up that moves a tower and is gone).
+            UnityEngine.Object o = cb.Target as UnityEngine.Object, t = Root.target as UnityEngine.Object;
+            if (cb.Target is UnityEngine.Object && o == null && t == null) { Root.KillNow(); return; }
             // As the library's safe mode: an exception in a callback is reported (StandIn.Engine.Errors), the tween goes on.
             try { cb(); }
             catch (Exception e) { StandIn.Engine.Report(e); }
