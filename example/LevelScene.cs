@@ -100,16 +100,6 @@ namespace Example
             World("Coffee_Destination", null, new Vector3(7f, 4f, 0f));
             World("Cash_Destination", null, new Vector3(-7f, 4f, 0f));
 
-            // Levels 05 and 10 lock the tower slots: their workers are placed for them.
-            if (sceneName.EndsWith("05") || sceneName.EndsWith("10"))
-                for (int row = 1; row <= 3; row++)
-                {
-                    SpawnTower st = Scenes.Obj("SpawnTower_" + row, null, typeof(SpawnTower)).GetComponent<SpawnTower>();
-                    st.delay = 2f;
-                    st.tileRow = row;
-                    st.tileColumn = 2;
-                    st.towerType = row == 2 ? TowerTypes.Cleaning_Lady : TowerTypes.HR_Junior;
-                }
         }
 
         // ---- the level's own waves ----
@@ -140,6 +130,20 @@ namespace Example
                 wave.demageCondition = last ? 1f : 0.6f;
                 wave.killAll = last;
                 wave.delayIn = w == 0 ? 1f : 2f;
+                // Levels 05 and 10 lock the tower slots: the first wave places their workers, once the level has started
+                // (and the slot descriptors exist: the Cleaning Lady's takes her in through towerSpawnEvent).
+                if (w == 0 && (sceneName.EndsWith("05") || sceneName.EndsWith("10")))
+                {
+                    wave.instantiatePrefabs = new GameObject[3];
+                    for (int row = 1; row <= 3; row++)
+                    {
+                        SpawnTower st = Engine.NewPrefab("SpawnTower_" + row, typeof(SpawnTower)).GetComponent<SpawnTower>();
+                        st.tileRow = row;
+                        st.tileColumn = 2;
+                        st.towerType = row == 2 ? TowerTypes.Cleaning_Lady : TowerTypes.HR_Junior;
+                        wave.instantiatePrefabs[row - 1] = st.gameObject;
+                    }
+                }
             }
             if (sceneName == "A15" || sceneName == "B15")
                 Prefabs.BossWaves(waves.transform, sceneName == "B15");

@@ -14,6 +14,9 @@ namespace Example
     public static partial class Prefabs
     {
         public const int TowerLayer = 8, TileLayer = 11, EnemyLayer = 12, EnemyClickLayer = 16, NoRaycastLayer = 2, CoffeeLayer = 9;
+        /// <summary>A tower's TowerClick, apart from its root's layer 8 that enemies aim at (so a dead tower, whose
+        /// Rigidbody2D is gone, is not hit through its click collider); the tower powers aim at it.</summary>
+        public const int TowerClickLayer = 13;
 
         static GameObject holder;
         static GameLogic target;

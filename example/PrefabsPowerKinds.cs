@@ -8,9 +8,9 @@ namespace Example
     /// The rest of the player's powers, at their PowerupTypes index: Teleport (PowerupMove: tap a tower, then a free
     /// tile), Trap (a MineProjectile put on a free tile), Treadmill (a RunningTrack on a free tile with its enter, exit
     /// and go-off triggers), Anvil (PowerupAnvilSpawner: an anvil falls ahead of the hipster and stuns it with
-    /// PowerupAnvil), Bomb (PowerupPackageSpawner: a package falls on the hipster), AC_Cold and AC_Hot (PowerupMultiTarget:
-    /// PowerupIce or PowerupHot on every hipster, no target). Teleport and Anvil have their preview avatars. The
-    /// levels after A02 give them as prizes in the order of the map (A06 .. A14).
+    /// PowerupAnvil), Bomb (PowerupPackageSpawner: a package falls on the hipster), AC_Cold and AC_Hot
+    /// (PowerupMultiTargetEnemyType: PowerupIce or PowerupHot on every hipster, no target). Teleport and Anvil have
+    /// their preview avatars. The levels after A02 give them as prizes in the order of the map (A06 .. A14).
     /// </summary>
     public static partial class Prefabs
     {
@@ -35,7 +35,7 @@ namespace Example
             pm.onTowerProjectilePrefab = Effect("Teleport_OnTower");
             pm.onTargetProjectilePrefab = Effect("Teleport_Out");
             pm.onDestinationProjectilePrefab = Effect("Teleport_In");
-            Power(powers, descriptors, PowerupTypes.Teleport, move, 30, 10f, 1 << TowerLayer);
+            Power(powers, descriptors, PowerupTypes.Teleport, move, 30, 10f, 1 << TowerClickLayer);
             PowerupTeleportAvatar ta = Part("Teleport_Avatar", null, typeof(SpriteRenderer), typeof(PowerupTeleportAvatar))
                 .GetComponent<PowerupTeleportAvatar>();
             ta.teleportEffectPhase1Prefab = pm.onTargetProjectilePrefab;
@@ -83,14 +83,14 @@ namespace Example
             GameObject ice = Part("Powerup_Ice", null, typeof(PowerupIce));
             ice.GetComponent<PowerupIce>().duration = 5f;
             ice.GetComponent<PowerupIce>().attachPrefab = Effect("Ice_Attach");
-            Power(powers, descriptors, PowerupTypes.AC_Cold, AllEnemies("Powerup_AC_Cold", ice), 60, 20f, 0);
+            Power(powers, descriptors, PowerupTypes.AC_Cold, AllEnemies("Powerup_AC_Cold", ice, enemies), 60, 20f, 0);
             GameObject hot = Part("Powerup_Hot", null, typeof(PowerupHot));
             PowerupHot ph = hot.GetComponent<PowerupHot>();
             ph.duration = 3f;
             ph.damage = 5;
             ph.damageCooldown = 1f;
             ph.attachPrefab = Effect("Hot_Attach");
-            Power(powers, descriptors, PowerupTypes.AC_Hot, AllEnemies("Powerup_AC_Hot", hot), 60, 20f, 0);
+            Power(powers, descriptors, PowerupTypes.AC_Hot, AllEnemies("Powerup_AC_Hot", hot, enemies), 60, 20f, 0);
         }
 
         static GameObject OnTile(string name, GameObject prefab)
@@ -125,11 +125,15 @@ namespace Example
             return go;
         }
 
-        static GameObject AllEnemies(string name, GameObject powerup)
+        /// <summary>The power on every hipster by its type (PowerupMultiTargetEnemyType), which skips what is tagged Enemy
+        /// without EnemyStats: a mime's wall (tagged Enemy so that projectiles stop at it), a thrown tofu.</summary>
+        static GameObject AllEnemies(string name, GameObject powerup, EnemyDatabase enemies)
         {
-            GameObject go = Part(name, null, typeof(PowerupMultiTarget));
-            go.GetComponent<PowerupMultiTarget>().targetTag = Tags.Enemy;
-            go.GetComponent<PowerupMultiTarget>().powerupPrefab = powerup;
+            GameObject go = Part(name, null, typeof(PowerupMultiTargetEnemyType));
+            GameObject[] byType = new GameObject[enemies.database.database.Length];
+            for (int i = 0; i < byType.Length; i++)
+                byType[i] = powerup;
+            go.GetComponent<PowerupMultiTargetEnemyType>().powerupPrefabs = new EnemyDatabaseList { database = byType };
             return go;
         }
 

@@ -31,14 +31,14 @@ namespace Example
 
             GameObject heal = Part("Powerup_Heal", null, typeof(PowerupHeal));
             heal.GetComponent<PowerupHeal>().healPrefab = Effect("Heal_Effect");
-            Power(powers, descriptors, PowerupTypes.Heal, heal, 30, 8f, 1 << TowerLayer);
+            Power(powers, descriptors, PowerupTypes.Heal, heal, 30, 8f, 1 << TowerClickLayer);
 
             GameObject delete = Part("Powerup_Delete", null, typeof(PowerupDelete));
             delete.GetComponent<PowerupDelete>().s = Scenes.SoundPrefab("DeleteSound");
-            Power(powers, descriptors, PowerupTypes.Delete, delete, 0, 1f, 1 << TowerLayer);
+            Power(powers, descriptors, PowerupTypes.Delete, delete, 0, 1f, 1 << TowerClickLayer);
 
             GameObject special = Part("Powerup_Special", null, typeof(PowerupSpecial));
-            Power(powers, descriptors, PowerupTypes.Special, special, 20, 10f, 1 << TowerLayer);
+            Power(powers, descriptors, PowerupTypes.Special, special, 20, 10f, 1 << TowerClickLayer);
         }
 
         static GameObject Effect(string name)

@@ -120,7 +120,7 @@ namespace Example
             TowerShoot special = Gun("WeaponSpecial", t.transform, specialProjectile, fireCooldown / 2f, mode, false);
             special.gameObject.SetActive(false);
             GameObject click = Part("TowerClick", t.transform, cleaning ? typeof(CleaningLadyClick) : typeof(TowerClick));
-            click.layer = TowerLayer;
+            click.layer = TowerClickLayer;
             click.transform.localPosition = new Vector3(0f, 0f, -0.5f);
             Box<BoxCollider2D>(click, 0.5f, 0.5f);
             if (cleaning)

@@ -39,8 +39,8 @@ public class KaratekaBicycle : EnemyDamage {
             if (ray.collider != null) {
                 currentHealthTarget = ray.transform.GetComponent<Health>();
 
-                //check if target's health is zero (when it was destroyed, as with the tofu animation), or it has none (a dead tower's click collider)
-                if (currentHealthTarget == null || currentHealthTarget.NormalizedHealth <= 0f) {
+                //check if target's health is zero (when it was destroyed, as with the tofu animation)
+                if (currentHealthTarget.NormalizedHealth <= 0f) {
                     state_machine.ResetTrigger(attack_trg);
                     state_machine.ResetTrigger(hit_trg);
                 } else {

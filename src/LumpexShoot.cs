@@ -63,9 +63,8 @@ public class LumpexShoot : GenericShoot {
         foreach(var hit in hits)
         {
             // Targets already carrying a LumpexFreeze are skipped, so one tower is not frozen
-            // twice, and so are hits without a TowerSpecial (a tower's click collider), which
-            // LumpexFreeze.Engage needs.
-            if (hit.collider != null && hit.transform.GetComponentInChildren<LumpexFreeze>() == null && hit.transform.GetComponent<TowerSpecial>() != null)
+            // twice.
+            if (hit.collider != null && hit.transform.GetComponentInChildren<LumpexFreeze>() == null)
                 return hit.transform;
         }
         return null;

@@ -159,7 +159,7 @@ namespace Game.Tests
         public void Level05LocksTheSlotsAddsCoffeeAndPlacesWorkers()
         {
             Enter(LevelIDs.A05);
-            Engine.Run(2f);
+            Engine.Run(3f); // the first wave places the workers, after its 1 s delay
             Assert.Equal(1050, Coffee);
             Assert.False(Find("TowerSlot0").GetComponent<Button>().interactable);
             Assert.Equal("Tower_Cleaning_Lady(Clone)", Tile(2, 2).tower.name);

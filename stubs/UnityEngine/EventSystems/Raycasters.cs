@@ -41,11 +41,11 @@ namespace UnityEngine.EventSystems
             Vector3 world = cam.ScreenToWorldPoint(eventData.position);
             float camZ = cam.transform.position.z;
             var hits = new List<RaycastHit2D>(Physics2D.RaycastAll(world, Vector2.zero, 0f, eventMask));
-            hits.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
+            hits.Sort((a, b) => a.collider.transform.position.z.CompareTo(b.collider.transform.position.z));
             foreach (RaycastHit2D hit in hits)
                 resultAppendList.Add(new RaycastResult
                 {
-                    gameObject = hit.collider.gameObject, module = this, distance = hit.transform.position.z - camZ,
+                    gameObject = hit.collider.gameObject, module = this, distance = hit.collider.transform.position.z - camZ,
                     index = resultAppendList.Count, worldPosition = hit.point, screenPosition = eventData.position
                 });
         }

@@ -9,7 +9,8 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point;
         public float distance;
-        public Transform transform => collider != null ? collider.transform : null;
+        /// <summary>The attached Rigidbody2D's transform where the collider has one, else the collider's.</summary>
+        public Transform transform => collider == null ? null : collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
