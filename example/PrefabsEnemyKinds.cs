@@ -226,13 +226,7 @@ namespace Example
             GameObject e = Part("Enemy_" + type, null, typeof(EnemyStats), typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyDeath),
                 damageType, typeof(StateMachine), typeof(Rigidbody2D), typeof(Flashing), typeof(ShaderOverlayAnim));
             Body(e, type, health, speed);
-            EnemyDamage d = e.GetComponent<EnemyDamage>();
-            d.demage = damage;
-            d.cooldown = 1f;
-            d.attackDirection = Vector2.left;
-            d.attackRange = 0.5f;
-            d.targetLayer = 1 << TowerLayer;
-            d.targetTag = Tags.Tower;
+            Attacks(e, damage);
 
             GameObject model = rootAnimated ? e : Part("Model", e.transform);
             foreach (Type t in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(HipsterBasicEvents), typeof(AudioSource) })
@@ -260,12 +254,26 @@ namespace Example
             if (e.GetComponent<EnemyDeath>() != null)
                 e.GetComponent<EnemyDeath>().destroyDelay = 3f;
             ShaderOverlayAnim o = e.GetComponent<ShaderOverlayAnim>();
+            if (o == null)
+                return;
             o.HitOverlayColor = new Color(1f, 1f, 1f, 0.8f);
             o.hitDuration = 0.1f;
             o.HotOverlayColor = new Color(1f, 0.3f, 0f, 0.6f);
             o.CoolOverlayColor = new Color(0.3f, 0.6f, 1f, 0.6f);
             o.InfestOverlayColor = new Color(0.4f, 0.8f, 0.2f, 0.6f);
             o.infestDuration = 0.5f;
+        }
+
+        /// <summary>EnemyDamage: hits the first tower in its row, in reach, every second.</summary>
+        static void Attacks(GameObject e, int damage)
+        {
+            EnemyDamage d = e.GetComponent<EnemyDamage>();
+            d.demage = damage;
+            d.cooldown = 1f;
+            d.attackDirection = Vector2.left;
+            d.attackRange = 0.5f;
+            d.targetLayer = 1 << TowerLayer;
+            d.targetTag = Tags.Tower;
         }
 
         static void Click(GameObject e)
@@ -291,18 +299,8 @@ namespace Example
         }
 
         /// <summary>A projectile flying left that hurts the first Tower-tagged collider it touches.</summary>
-        static GameObject EnemyProjectile(string name, int damage, float speed)
-        {
-            GameObject go = Part(name, null, typeof(Projectile), typeof(Rigidbody2D), typeof(SpriteRenderer));
-            go.layer = NoRaycastLayer;
-            Box<BoxCollider2D>(go, 0.3f, 0.3f);
-            Projectile p = go.GetComponent<Projectile>();
-            p.damage = damage;
-            p.movementSpeed = speed;
-            p.initialDirection = Vector3.left;
-            p.targetTag = Tags.Tower;
-            return p.gameObject;
-        }
+        static GameObject EnemyProjectile(string name, int damage, float speed) =>
+            BossProjectile(name, typeof(Projectile), damage, speed);
 
         /// <summary>A standing projectile (a splash, a blast) that hits a tower it covers and ends with its clip.</summary>
         static GameObject Effect(string name, float seconds)
@@ -344,13 +342,7 @@ namespace Example
                 typeof(SpriteRenderer), typeof(Animator));
             Body(e, EnemyTypes.What, 40, 0.5f);
             e.GetComponent<SpriteRenderer>().sharedMaterial = hipsterMaterial;
-            EnemyDamage d = e.GetComponent<EnemyDamage>();
-            d.demage = 10;
-            d.cooldown = 1f;
-            d.attackDirection = Vector2.left;
-            d.attackRange = 0.5f;
-            d.targetLayer = 1 << TowerLayer;
-            d.targetTag = Tags.Tower;
+            Attacks(e, 10);
             WhatUncover w = e.GetComponent<WhatUncover>();
             w.replaceType = EnemyTypes.Runner;
             w.useCooldown = true;

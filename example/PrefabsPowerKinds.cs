@@ -156,7 +156,7 @@ namespace Example
         {
             GameObject root = Part("Anvil_Avatar", null, typeof(PowerupAnvilSpawnerAvatar));
             GameObject hipster = Part("Hipster", root.transform, typeof(SpriteRenderer), typeof(Animator), typeof(StateMachine), typeof(PowerupSpawner));
-            var c = EnemyController("Anvil_Avatar_Hipster");
+            var c = Walker("Anvil_Avatar_Hipster");
             c.State("Bump", 1f, loop: true);
             c.Transition("Walk", "Bump").Trigger("BumpStart");
             c.Transition("Bump", "Walk").Trigger("BumpStop");

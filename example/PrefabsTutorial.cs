@@ -31,8 +31,8 @@ namespace Example
             return go;
         }
 
-        /// <summary>A pop-up: root with the zoom Animator, child "PauseObject" with a collider the player taps.</summary>
-        internal static GameObject PausePopup(string name, string token, float delay, Vector3 position)
+        /// <summary>The pop-up's zoom controller: Hidden, ZoomIn (trigger), Shown; ZoomOut (trigger, from any state).</summary>
+        internal static AnimController PopupController(string name)
         {
             var c = new AnimController(name);
             c.State("Hidden", 1f, loop: true);
@@ -43,9 +43,15 @@ namespace Example
             c.Transition("ZoomIn", "Shown").ExitTime();
             c.AnyState("ZoomOut").Trigger("ZoomOut");
             c.Transition("ZoomOut", "Hidden").ExitTime();
+            return c;
+        }
+
+        /// <summary>A pop-up: root with the zoom Animator, child "PauseObject" with a collider the player taps.</summary>
+        internal static GameObject PausePopup(string name, string token, float delay, Vector3 position)
+        {
             GameObject root = Part(name, null, typeof(Animator));
             root.transform.position = position;
-            Animated(root, c);
+            Animated(root, PopupController(name));
             GameObject po = Part("PauseObject", root.transform, typeof(PauseObject), typeof(SpriteRenderer));
             po.transform.localPosition = new Vector3(0f, 0f, -10f);
             Box<BoxCollider2D>(po, 3f, 2f);

@@ -128,18 +128,9 @@ namespace Example
         {
             if (tutorial2.TryGetValue(name, out GameObject root) && root != null)
                 return root;
-            var c = new AnimController(name);
-            c.State("Hidden", 1f, loop: true);
-            c.State("ZoomIn", 0.5f);
-            c.State("Shown", 1f, loop: true);
-            c.State("ZoomOut", 0.5f);
-            c.Transition("Hidden", "ZoomIn").Trigger("ZoomIn");
-            c.Transition("ZoomIn", "Shown").ExitTime();
-            c.AnyState("ZoomOut").Trigger("ZoomOut");
-            c.Transition("ZoomOut", "Hidden").ExitTime();
             tutorial2[name] = root = Part(name, null, typeof(Animator));
             root.transform.position = position;
-            Animated(root, c);
+            Animated(root, PopupController(name));
             GameObject po = Part("PauseObject", root.transform, typeof(PauseObjectRunner), typeof(SpriteRenderer));
             po.layer = EnemyClickLayer;
             po.transform.localPosition = new Vector3(0f, 0f, -10f);
