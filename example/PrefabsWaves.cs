@@ -56,7 +56,8 @@ namespace Example
 
             c.final = Timed(CommonWave<Wave>("Wave_Final"), 1f).gameObject;
             Wave triggers = Timed(CommonWave<Wave>("Wave_SetTriggers"), 0.2f);
-            triggers.instantiatePrefabs = new[] { Part("SetFinalTriggers", null, typeof(SetFinalTriggers)) };
+            triggers.instantiatePrefabs = new[] { Part("SetFinalTriggers", null, typeof(SetFinalTriggers)),
+                Part("UpdateAcheivements", null, typeof(UpdateAcheivements)) };
             c.setTriggers = triggers.gameObject;
             Wave loading = Timed(CommonWave<Wave>("Wave_ShowLoading"), 1.2f);
             loading.instantiatePrefabs = new[] { target.globalDescriptor.fadeInPrefab };

@@ -23,7 +23,7 @@ namespace Game.Tests
         [Fact]
         public void J24_WinALevelSavesStarsPrizeAndGoesToTheMap()
         {
-            Enter(tokens: new[] { "Tower_HR_Junior", "Tower_Coffee_Express", "Tower_Cleaning_Lady", "Tower_Guard", "Upgrade_Coffee_100" });
+            Enter(money: 900, tokens: new[] { "Tower_HR_Junior", "Tower_Coffee_Express", "Tower_Cleaning_Lady", "Tower_Guard", "Upgrade_Coffee_100" });
             Defend();
             Assert.True(RunUntil(() => Logic.waveManager.ActiveWave.name == "Wave_TapToContinue(Clone)", 40f));
             Do("tap Tile_2_4");
@@ -33,7 +33,8 @@ namespace Game.Tests
             Assert.True(pm.GetLevelBool(LevelIDs.A02, LevelInfoTokens.Completed));
             Assert.Equal(3, (int)pm.GetLevelInteger(LevelIDs.A02, LevelInfoTokens.Stars));
             Assert.True(pm.GetBool("Powerup_Statue"));
-            Assert.Equal(150, pm.GetInteger(TokenTypes.Money));
+            Assert.Equal(1050, pm.GetInteger(TokenTypes.Money));
+            Assert.True(pm.GetBool(TokenTypes.Money1000));
             Assert.Empty(Engine.Errors);
         }
 
