@@ -143,7 +143,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
         ProfileManager pm = Singleton<GameLogic>.Instance.profileManager;
         unlockedPowers.Clear();
         var powerTypes = Enum.GetValues(typeof(PowerupTypes));
-        // NONE is skipped, so it never counts as an unlocked power.
+        // None is skipped, so it never counts as an unlocked power.
         foreach(PowerupTypes pt in powerTypes) {
             if(pt == PowerupTypes.None) {
                 continue;
