@@ -19,6 +19,7 @@ public class AchievementsWindow : OptionWindow
 	// Use this for initialization
 	void Start () 
 	{
+        GetComponentInParent<BackKeyManager>().windowStack.Add(this);
         PopulateAchievementWindow();
 	}
 

@@ -183,8 +183,8 @@ public class EncyclopediaGroup : MonoBehaviour {
 					if(etb != null)
 					{
 						// Briefly unlocked so the scripted press is accepted, then locked again
-						// until the slide completes. If the entry has no tape button, the bar
-						// buttons are re-enabled here instead.
+						// until the slide completes. If the entry has no tape button (locked), the
+						// bar buttons and the raycaster are re-enabled here instead.
 						etb.locked = false;
 						etb.OnPointerDown(null);
 						etb.locked = true;
@@ -194,6 +194,7 @@ public class EncyclopediaGroup : MonoBehaviour {
 						Button[] btns2 = bar.GetComponentsInChildren<Button>();
 						foreach(Button btn in btns2)
 							btn.interactable = true;
+						UnlockRaycaster();
 					}
 				}
 			}
@@ -214,6 +215,7 @@ public class EncyclopediaGroup : MonoBehaviour {
 						Button[] btns2 = bar.GetComponentsInChildren<Button>();
 						foreach(Button btn in btns2)
 							btn.interactable = true;
+						UnlockRaycaster();
 					}
 				}
 			}
@@ -234,6 +236,7 @@ public class EncyclopediaGroup : MonoBehaviour {
 						Button[] btns2 = bar.GetComponentsInChildren<Button>();
 						foreach(Button btn in btns2)
 							btn.interactable = true;
+						UnlockRaycaster();
 					}
 				}
 			}

@@ -145,11 +145,14 @@ public class ProfileManager
 
     /// <summary>
     /// Names the profile in the slot, creating it (empty, not current) when the slot is free. Both
-    /// change a slot's label, so both raise profileRenamedEvent.
+    /// change a slot's label, so both raise profileRenamedEvent; renaming the current profile raises
+    /// profileSwitchedEvent too.
     /// </summary>
     public void SaveProfile(int position, string name)
     {
         string token = GetProfileToken(FindProfile(position));
+        // Renaming the current profile changes the name the title shows.
+        bool current = token != null && (string)GetProfileToken(GetCurrentProfileIndex()) == token;
         if (token == null)
         {
             int id = PlayerPrefs.GetInt(lastIdKey) + 1;
@@ -164,6 +167,8 @@ public class ProfileManager
 
         if (profileRenamedEvent != null)
             profileRenamedEvent();
+        if (current && profileSwitchedEvent != null)
+            profileSwitchedEvent();
     }
 
     public void SwitchProfile(int index)

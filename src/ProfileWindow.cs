@@ -3,14 +3,31 @@ using UnityEngine;
 /// <summary>
 /// The profile window: slots by position index (TitleCreateProfileButton.profileIndex), whose
 /// buttons call CreateOrSwitchProfile. The new-profile, edit and delete-confirm windows
-/// (NewProfileWindow prefabs) open as its children for one slot.
+/// (NewProfileWindow prefabs) open as its children for one slot. The back key closes it once a
+/// profile exists.
 /// </summary>
-public class ProfileWindow : MonoBehaviour
+public class ProfileWindow : MonoBehaviour, IBackKeyListener
 {
     public GameObject editButtonPrefab;
     public GameObject newProfileWindowPrefab;
     public GameObject editProfileWindowPrefab;
     public GameObject deleteProfileWindowPrefab;
+
+    void Start()
+    {
+        GetComponentInParent<BackKeyManager>().windowStack.Add(this);
+    }
+
+    void OnDestroy()
+    {
+        GetComponentInParent<BackKeyManager>().windowStack.Remove(this);
+    }
+
+    public void OnBackKeyPressed()
+    {
+        if (Singleton<GameLogic>.Instance.profileManager.GetNumProfiles() > 0)
+            GetComponentInParent<TitleCanvasManager>().CloseWindow();
+    }
 
     /// <summary>
     /// A free slot opens the new-profile window, an occupied one makes its profile current.

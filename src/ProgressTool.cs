@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level's progress bar. Each wave with enemies counts as one equal part: a wave that was
-/// activated counts in full, the wave being reported counts with its current damage (0..1).
+/// The level's progress bar. Each wave with enemies counts as one equal part: a wave after which
+/// another has been activated counts in full, any other with its current damage (0..1).
 /// Lives in the level scene; GameLogic finds it after each load.
 /// </summary>
 public class ProgressTool : MonoBehaviour
@@ -14,13 +14,19 @@ public class ProgressTool : MonoBehaviour
     {
         float done = 0f;
         int total = 0;
-        foreach (Transform t in wave.transform.parent)
+        bool laterActivated = false;
+        Transform waves = wave.transform.parent;
+        for (int i = waves.childCount - 1; i >= 0; i--)
         {
-            Wave w = t.GetComponent<Wave>();
-            if (w == null || w.enemyTypes == null || w.enemyTypes.Length == 0)
+            Wave w = waves.GetChild(i).GetComponent<Wave>();
+            if (w == null)
                 continue;
-            total++;
-            done += w == wave ? w.currentDemage : (w.isActivated ? 1f : 0f);
+            if (w.enemyTypes != null && w.enemyTypes.Length > 0)
+            {
+                total++;
+                done += laterActivated ? 1f : w.currentDemage;
+            }
+            laterActivated |= w.isActivated;
         }
         bar.fillAmount = total > 0 ? done / total : 0f;
     }

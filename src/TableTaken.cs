@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A table (tag Table) that an enemy reaching it takes: the enemy stays there, at the table.
+/// A table (tag Table) that an enemy reaching it takes: the enemy stays there, at the table, and is
+/// no longer one the waves wait for (untagged).
 /// </summary>
 public class TableTaken : MonoBehaviour
 {
@@ -18,5 +19,6 @@ public class TableTaken : MonoBehaviour
         isTaken = true;
         ed.atTable = true;
         col.GetComponent<EnemyMove>().canMove = false;
+        col.tag = Tags.Untagged.ToString();
     }
 }

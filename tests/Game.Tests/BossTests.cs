@@ -105,6 +105,37 @@ namespace Game.Tests
             Assert.False(Find("TowerSlot0").GetComponent<Button>().interactable);
         }
 
+        // A hipster that has taken a table no longer holds the kill-all wave open; the table still costs its star.
+        [Fact]
+        public void AHipsterAtATableDoesNotHoldTheKillAllWave()
+        {
+            NewProfile(0, Unlocked);
+            Logic.skippingLevelsEnabled = true;
+            Logic.LoadLevel(LevelIDs.A02);
+            Engine.Run(0.2f);
+            Object.Instantiate(Logic.CurrentEnemyDatabase[(int)EnemyTypes.Basic], GameObject.FindWithTag("Table").transform.position, Quaternion.identity);
+            Assert.True(RunUntil(() => ActiveWave == "Wave_Congratulations(Clone)", 15f));
+            Assert.Equal(2, Logic.starManager.GetNumStars());
+        }
+
+        // The progress bar only grows, from 0 at the start to full when the last wave with enemies is beaten.
+        [Fact]
+        public void TheProgressBarOnlyGrows()
+        {
+            Enter(tokens: Unlocked.Append("Upgrade_Coffee_100").ToArray());
+            Defend();
+            Image bar = Find("ProgressBar").GetComponent<Image>();
+            float last = bar.fillAmount;
+            Assert.Equal(0f, last);
+            Assert.True(RunUntil(() =>
+            {
+                Assert.True(bar.fillAmount >= last, bar.fillAmount + " after " + last);
+                last = bar.fillAmount;
+                return ActiveWave == "Wave_TapToContinue(Clone)";
+            }, 40f));
+            Assert.Equal(1f, bar.fillAmount, 3);
+        }
+
         // A wave with a column condition ends when its first enemy walks that far, whatever the damage done.
         [Fact]
         public void AWaveEndsWhenItsEnemiesReachItsColumn()

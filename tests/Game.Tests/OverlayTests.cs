@@ -89,6 +89,21 @@ namespace Game.Tests
             Assert.NotNull(Find(paper));
         }
 
+        // A tape whose first entry is locked shows nothing new, and the encyclopedia still closes.
+        [Fact]
+        public void ALockedFirstEntryLeavesTheEncyclopediaClosable()
+        {
+            Enter(tokens: new[] { "Tower_HR_Junior", "Tower_Coffee_Express", "Upgrade_Encyclopedia" });
+            Do("tap Canvas_Button_Enc");
+            Engine.Run(3f);
+            Do("tap Button_Powers");
+            Engine.Run(2f);
+            Do("tap Button_Resume");
+            Engine.Run(2f);
+            Assert.Null(Find("Encyclopedia(Clone)"));
+            Assert.False(Logic.pauseManager.IsPaused);
+        }
+
         bool started;
 
         void WithBinoculars()

@@ -104,6 +104,7 @@ namespace Game.Tests
             Assert.Equal(500, Pm.GetInteger(TokenTypes.Money));
             Assert.Equal("Create new profile", Label("Slot_0"));
             Assert.Equal("Rob", Label("Slot_1"));
+            Assert.Equal("Rob", Label("Button_Profile"));
             Assert.Empty(Engine.Errors);
         }
 
@@ -304,6 +305,21 @@ namespace Game.Tests
             Assert.False(Engine.QuitRequested);
             Do("key Escape");
             Assert.True(Engine.QuitRequested);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Theory]
+        [InlineData("Button_Achievements", "Window_Achievements(Clone)")]
+        [InlineData("Button_Profile", "Window_Profile(Clone)")]
+        public void BackKeyClosesTheAchievementsAndProfileWindows(string button, string window)
+        {
+            Saved("Ann");
+            Load("_TITLE");
+            Do("tap " + button);
+            Do("key Escape");
+            Engine.Run(0.1f);
+            Assert.Null(Find(window));
+            Assert.False(Engine.QuitRequested);
             Assert.Empty(Engine.Errors);
         }
 
