@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// How an enemy goes. Kill takes it out of play at once (untagged, colliders and damage off,
-/// movement stopped), raises deathEvent, then either puts a replacement in its place or plays the
-/// Death trigger (Trap after a mine caught it) with Flashing on and removes it after destroyDelay.
-/// A hipster's death state lets it walk again (DeathState); it then leaves to the right.
+/// How an enemy goes: Kill takes it out of play at once, raises deathEvent, then puts a replacement
+/// in its place or plays its Death (Trap) and removes it after destroyDelay.
 /// </summary>
 public class EnemyDeath : GenericDeath
 {

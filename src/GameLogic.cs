@@ -4,22 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Holds the game together and sets it going. It is kept across scene loads: it calls OnInitGame
-/// once on each game manager, OnInitLevel on each level manager after every scene load,
-/// OnStartLevel at StartLevel, and loads levels by their LevelIDs name.
-/// Where the managers live:
-/// - Children of this persistent object, set in the inspector: achievementManager, moneyManager,
-///   zOffsetManager (game managers, initialised once), cameraManager (works only through
-///   Camera.main and Find), coffeManager, starManager, pauseManager (reset their state in
-///   OnInitLevel), levelAudioManager (adds its sources once and reuses them), towerManager,
-///   powerupManager (clear and look up their buttons anew in OnInitLevel).
-/// - In the loaded scene, looked up after every load: waveManager and coffeSpawner (they switch
-///   themselves off in a scene without waves or spawn bar, and nothing switches them on again),
-///   looseGame (destroyed with its level), tileManager (the level's tiles), progressTool (the
-///   level's progress bar, may be missing) and pausable, made anew for every scene so that a level
-///   left from the pause menu does not leave the next one paused.
-/// - Made here: profileManager, textManager, recordManager.
-/// A copy placed in a later scene destroys itself, so every scene may hold one.
+/// Holds the game together and sets it going, kept across scene loads: OnInitGame once, OnInitLevel
+/// after every scene load, OnStartLevel at StartLevel; the scene's own managers are looked up anew.
 /// </summary>
 public class GameLogic : Singleton<GameLogic>
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Gun loop shared by tower and enemy weapons: each frame it looks for a target by
-/// targetDetectionMode; when the gun is free and cooled down it sets the attack trigger, and the
-/// attack animation's events come back as CreateProjectiles (fire) and OnLoopStepEnded (end of one
-/// attack). A paused gun does nothing.
+/// Gun loop of tower and enemy weapons: finds a target by targetDetectionMode and sets the attack
+/// trigger; the animation's events call CreateProjectiles and OnLoopStepEnded.
 /// </summary>
 public abstract class GenericShoot : Pausable
 {

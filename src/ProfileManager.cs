@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// The player profiles and each one's progress, all kept in PlayerPrefs so they survive a restart.
-/// "Profiles" lists the profile tokens in creation order ("Profile1,Profile3"), "CurrentProfile" is
-/// the current index in that list. A profile's name and slot position sit under "token.Name" and
-/// "token.Position", its values under "token/key" (bools as 0/1 ints, level values as
-/// "token/A01_Stars"). Tokens are never reused, so a new profile in a freed slot starts empty.
+/// The player profiles and each one's progress, kept in PlayerPrefs: "Profiles" lists the tokens,
+/// "CurrentProfile" the current index; a profile's values sit under "token/key".
 /// </summary>
 public class ProfileManager
 {

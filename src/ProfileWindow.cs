@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The profile window: slots by position index (TitleCreateProfileButton.profileIndex), whose
-/// buttons call CreateOrSwitchProfile. The new-profile, edit and delete-confirm windows
-/// (NewProfileWindow prefabs) open as its children for one slot. The back key closes it once a
-/// profile exists.
+/// The profile window: slots by position index, whose buttons call CreateOrSwitchProfile; the
+/// new-profile, edit and delete windows open as its children; the back key closes it.
 /// </summary>
 public class ProfileWindow : MonoBehaviour, IBackKeyListener
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves from where it is engaged, plus initialPositionOffset, along initialDirection at
-/// movementSpeed, or straight to the target position when aimAtTarget is set (and ends there). An
-/// object tagged targetTag touching its trigger takes Damage from its Health and the projectile is
-/// destroyed. A paused projectile stands still.
+/// Flies along initialDirection at movementSpeed, or to the target when aimAtTarget is set; an
+/// object tagged targetTag that it touches takes its damage and the projectile is destroyed.
 /// </summary>
 public class Projectile : Engageable
 {

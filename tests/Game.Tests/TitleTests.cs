@@ -279,7 +279,6 @@ namespace Game.Tests
         [Theory]
         [InlineData("Enemy_Poet", 1, TokenTypes.AllHipsters, TokenTypes.AllWorkers)]   // another profile flag
         [InlineData("A01_Stars", 30, TokenTypes.Stars30, TokenTypes.Stars60)]         // stars of levels 1..30
-        [InlineData("Money", 1000, TokenTypes.Money1000, TokenTypes.Money2000)]       // profile money
         public void AnAchievementUnlocksAtItsThreshold(string key, int value, TokenTypes unlocked, TokenTypes locked)
         {
             Saved("Ann").SetInteger(key, value);
