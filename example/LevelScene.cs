@@ -34,6 +34,11 @@ namespace Example
             Scenes.Obj("CollectableSpawner", null, typeof(CollectableSpawner));
             Scenes.Obj("LooseGame", null, typeof(LooseGame));
             OwnWaves(sceneName, number);
+            if (sceneName == "X01")
+            {
+                TestScene.Build();
+                return;
+            }
             Hud();
             Prefabs.Tutorial2(sceneName);
         }

@@ -100,13 +100,24 @@ namespace Example
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
                     Engine.Run(0.1f);
                     return "pressed " + rest;
+                case "axis":
+                    {
+                        int i = rest.LastIndexOf(' ');
+                        Engine.SetAxis(rest.Substring(0, i), Number(rest.Substring(i + 1)));
+                        Engine.Run(0.1f);
+                        return "set " + rest;
+                    }
+                case "button":
+                    Engine.PressButton(rest);
+                    Engine.Run(0.1f);
+                    return "pressed " + rest;
                 case "wait":
                     Engine.Run(Number(rest));
                     return "waited " + rest + " s";
                 case "look":
                     return Look();
                 default:
-                    return "unknown command: " + w[0] + " (tap, drag, hold, type, slide, key, wait, look, quit)";
+                    return "unknown command: " + w[0] + " (tap, drag, hold, type, slide, key, axis, button, wait, look, quit)";
             }
         }
 
@@ -156,6 +167,9 @@ namespace Example
             if (!(t is RectTransform) && t.GetComponent<Collider2D>() != null)
                 sb.Append(" at ").Append(t.position.x.ToString("0.0", CultureInfo.InvariantCulture)).Append(',')
                     .Append(t.position.y.ToString("0.0", CultureInfo.InvariantCulture));
+            else if (t is RectTransform rt && rt.sizeDelta != Vector2.zero)
+                sb.Append(" at ").Append(rt.anchoredPosition.x.ToString("0", CultureInfo.InvariantCulture)).Append(',')
+                    .Append(rt.anchoredPosition.y.ToString("0", CultureInfo.InvariantCulture));
             sb.Append('\n');
             foreach (Transform c in t)
                 Describe(c, depth + 1, sb);

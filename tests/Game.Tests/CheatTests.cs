@@ -50,5 +50,23 @@ namespace Game.Tests
             Assert.Equal(scene, Application.loadedLevelName);
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void J31_TestSceneStartsItsWavesAndTheGamepadMovesTheCursor()
+        {
+            TitleTests.Saved("Ann");
+            Load("_MAP");
+            Do("hold Button_TestScene 3.5");
+            Engine.Run(2f);
+            Assert.Null(Logic.waveManager.ActiveWave);
+            Do("tap Button_Start");
+            Assert.Equal("Wave_1", Logic.waveManager.ActiveWave.name);
+            RectTransform cursor = (RectTransform)Find("XboxCursor").transform;
+            Do("axis XboxLSH 1");
+            Assert.True(cursor.anchoredPosition.x > 0f);
+            Engine.Run(3f);
+            Assert.Null(Find("OptMenu"));
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

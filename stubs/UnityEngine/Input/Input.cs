@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, KeyCode, Cursor and CursorMode (engine not available here); the host's presses feed it.
+// Stand-in for UnityEngine.Input, KeyCode, Cursor and CursorMode (engine not available here); the host's presses and gamepad feed it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +12,8 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static bool pointerHeld;
         internal static bool pointerDown;
+        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        internal static readonly HashSet<string> buttonsDown = new HashSet<string>();
 
         public static Vector3 mousePosition { get; internal set; }
         public static bool anyKeyDown => pointerDown || keysDown.Count > 0;
@@ -19,9 +21,9 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key) || (key == KeyCode.Mouse0 && pointerDown);
         public static bool GetKey(KeyCode key) => GetKeyDown(key) || (key == KeyCode.Mouse0 && pointerHeld);
 
-        /// <summary>No axes or virtual buttons are fed by the host.</summary>
-        public static float GetAxis(string axisName) => 0f;
-        public static bool GetButtonDown(string buttonName) => false;
+        /// <summary>The value the host last set for the axis (0 before).</summary>
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
+        public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
     }
 
     public static class Cursor

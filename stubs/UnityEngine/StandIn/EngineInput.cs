@@ -48,6 +48,12 @@ namespace StandIn
         /// <summary>The key is down (GetKeyDown, anyKeyDown) for the next frame.</summary>
         public static bool PressKey(KeyCode key) => Input.keysDown.Add(key) || true;
 
+        /// <summary>The gamepad axis (GetAxis) stays at the value until it is set again.</summary>
+        public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
+
+        /// <summary>The gamepad button is down (GetButtonDown) for the next frame.</summary>
+        public static void PressButton(string buttonName) => Input.buttonsDown.Add(buttonName);
+
         static bool PressAt(Vector2 point, GameObject uiTarget)
         {
             Input.pointerHeld = Input.pointerDown = true;
@@ -178,6 +184,7 @@ namespace StandIn
         {
             Input.keysDown.Clear();
             Input.pointerDown = false;
+            Input.buttonsDown.Clear();
         }
 
         static partial void ResetInput()
@@ -187,6 +194,8 @@ namespace StandIn
             Input.pointerHeld = Input.pointerDown = false;
             Input.mousePosition = Vector3.zero;
             Cursor.StandInTexture = null;
+            Input.axes.Clear();
+            Input.buttonsDown.Clear();
         }
     }
 }
