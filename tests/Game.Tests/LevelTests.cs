@@ -27,7 +27,7 @@ namespace Game.Tests
                 pm.SetBool(t, true);
         }
 
-        /// <summary>Loads the level from the title and plays its intro until it has started.</summary>
+        /// <summary>Loads the level from the title and plays its intro until it has started and its HUD has slid in.</summary>
         protected static void Enter(LevelIDs level = LevelIDs.A02, int money = 0, params string[] tokens)
         {
             NewProfile(money, tokens.Length > 0 ? tokens : Unlocked);
@@ -35,6 +35,7 @@ namespace Game.Tests
             Logic.onLevelStartedEvent += () => started = true;
             Logic.LoadLevel(level);
             Assert.True(RunUntil(() => started, 6f));
+            Engine.Run(1f);
         }
 
         protected static int Coffee => Logic.coffeManager.CoffeAmount;

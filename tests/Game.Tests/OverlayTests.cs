@@ -89,6 +89,17 @@ namespace Game.Tests
             Assert.NotNull(Find(paper));
         }
 
+        // Without the upgrade the button stays parked at its off-screen marker, out of the player's reach.
+        [Fact]
+        public void WithoutTheUpgradeTheEncyclopediaButtonIsOutOfReach()
+        {
+            Enter();
+            Do("tap Canvas_Button_Enc");
+            Engine.Run(2f);
+            Assert.Null(Find("Encyclopedia(Clone)"));
+            Assert.False(Logic.pauseManager.IsPaused);
+        }
+
         bool started;
 
         void WithBinoculars()
@@ -114,6 +125,36 @@ namespace Game.Tests
             Do("tap Button_Back_Main");
             Assert.Equal("Main Camera", Camera.main.name);
             Assert.Empty(Engine.Errors);
+        }
+
+        // Each drag pans the view its own way and no further than the pointer went; back at the main camera all rests.
+        [Fact]
+        public void BothBinocularDragsPanTheViewAndComeToRest()
+        {
+            WithBinoculars();
+            Do("tap Button_Binoculars");
+            Transform view = Camera.main.transform;
+            Vector3 at = view.position;
+            Do("drag BinocularsDragArea Look_Right");
+            Engine.Run(3f);
+            Assert.InRange(Vector3.Dot(view.position - at, view.right), 1f, 5f);
+            Do("drag BinocularsDragArea Look_Left");
+            Engine.Run(3f);
+            Assert.InRange(Vector3.Dot(view.position - at, view.right), -5f, -1f);
+            Do("tap Button_Back_Main");
+            Engine.Run(3f);
+            at = view.position;
+            Engine.Run(1f);
+            Assert.Equal(at, view.position);
+        }
+
+        // The AR stand-in has no AR: the binoculars' AR button removes itself.
+        [Fact]
+        public void WithoutARTheBinocularsOfferNoARView()
+        {
+            WithBinoculars();
+            Assert.Null(Find("Button_AR"));
+            Assert.NotNull(Find("Button_Back_Main"));
         }
 
         // With the binoculars the level waits at the selection screen even when all towers and powers fit; Continue is open.

@@ -54,6 +54,7 @@ namespace Game.Tests
         {
             Enter(tokens: Unlocked.Append("Upgrade_Coffee_100").ToArray());
             Assert.True(RunUntil(() => Find("Coffee(Clone)") != null, 8f));
+            Engine.Run(0.5f); // it falls into view
             Do("tap Coffee(Clone)");
             Assert.True(RunUntil(() => Coffee == 175, 3f));
             Defend();

@@ -22,6 +22,7 @@ namespace Game.Tests
             Assert.True(Logic.coffeSpawner.enabled);
             Assert.True(RunUntil(() => ((RectTransform)Find("Canvas_Counter_Coffee").transform).anchoredPosition.y == 1020f, 2f));
             Assert.True(RunUntil(() => Find("Coffee(Clone)") != null, 8f));
+            Engine.Run(0.5f); // it falls into view
             Do("tap Coffee(Clone)");
             Assert.True(RunUntil(() => Logic.waveManager.ActiveWave.name == "Tut_A01_Enemies", 3f));
             Assert.True(RunUntil(() => Logic.pauseManager.IsPaused, 8f));

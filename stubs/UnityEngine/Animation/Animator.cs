@@ -82,17 +82,18 @@ namespace UnityEngine
 
         bool Ready()
         {
-            if (running != controller as AnimController) Restart();
+            // A fresh animator (a new clone) keeps the parameters set before its first update.
+            if (running != controller as AnimController) Restart(running != null);
             if (running != null && state == null) state = running.DefaultState;
             return state != null;
         }
 
         // Back to the default state with fresh parameters, as the engine does when an animator is switched off.
-        void Restart()
+        void Restart(bool clearParameters = true)
         {
             running = controller as AnimController;
             state = null; entered = false; time = 0f; pendingPlay = null; generation++;
-            values.Clear();
+            if (clearParameters) values.Clear();
         }
 
         // Active and enabled at the last step; switching off is noticed at the next step.

@@ -5,7 +5,8 @@ namespace UnityEngine
 {
     public enum TransparencySortMode { Default, Perspective, Orthographic, CustomAxis }
 
-    /// <summary>An orthographic camera looking along +z from its position over the whole screen (rotation is ignored).</summary>
+    /// <summary>An orthographic camera over the whole screen, looking from its position along its forward (+z turned by its
+    /// rotation); the screen, world and viewport conversions follow its rotation, the matrices ignore it.</summary>
     public class Camera : Behaviour
     {
         public bool orthographic = true;
@@ -38,14 +39,14 @@ namespace UnityEngine
 
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
-            Vector3 p = transform.position;
-            return new Vector3(p.x + (v.x - 0.5f) * 2f * orthographicSize * aspect, p.y + (v.y - 0.5f) * 2f * orthographicSize, p.z + v.z);
+            var local = new Vector3((v.x - 0.5f) * 2f * orthographicSize * aspect, (v.y - 0.5f) * 2f * orthographicSize, v.z);
+            return transform.position + transform.rotation * local;
         }
 
         public Vector3 WorldToViewportPoint(Vector3 w)
         {
-            Vector3 p = transform.position;
-            return new Vector3((w.x - p.x) / (2f * orthographicSize * aspect) + 0.5f, (w.y - p.y) / (2f * orthographicSize) + 0.5f, w.z - p.z);
+            Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
+            return new Vector3(l.x / (2f * orthographicSize * aspect) + 0.5f, l.y / (2f * orthographicSize) + 0.5f, l.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));

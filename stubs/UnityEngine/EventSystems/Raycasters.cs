@@ -31,13 +31,14 @@ namespace UnityEngine.EventSystems
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
 
-    /// <summary>Hits the 2D colliders in eventMask under the pointer seen through this object's camera, nearest the camera first.</summary>
+    /// <summary>Hits the 2D colliders in eventMask under the pointer seen through this object's camera (when the pointer is in its
+    /// view), nearest the camera first.</summary>
     public class Physics2DRaycaster : PhysicsRaycaster
     {
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Camera cam = eventCamera;
-            if (cam == null) return;
+            if (cam == null || !Engine.InView(eventData.position)) return;
             Vector3 world = cam.ScreenToWorldPoint(eventData.position);
             float camZ = cam.transform.position.z;
             var hits = new List<RaycastHit2D>(Physics2D.RaycastAll(world, Vector2.zero, 0f, eventMask));

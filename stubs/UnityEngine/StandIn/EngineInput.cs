@@ -101,10 +101,13 @@ namespace StandIn
             return hit;
         }
 
+        /// <summary>The raycasters hit only what lies inside the camera's view; every camera here fills the screen.</summary>
+        internal static bool InView(Vector2 p) => p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
+
         static GameObject UiTarget(GameObject go) => go.GetComponentInParent<Canvas>() != null ? go : null;
 
-        /// <summary>Screen point of an object: a UI object's rect centre (or position) through its canvas camera, a world
-        /// object's collider centre (or position) through Camera.main.</summary>
+        /// <summary>Screen point of an object: a UI object's rect centre (or position), in the canvas's screen pixels; a
+        /// world object's collider centre (or position) through Camera.main.</summary>
         static Vector2 PointOf(GameObject go)
         {
             if (UiTarget(go) != null)
@@ -116,8 +119,7 @@ namespace StandIn
                     rt.GetWorldCorners(c);
                     p = (c[0] + c[2]) * 0.5f;
                 }
-                GraphicRaycaster gr = go.GetComponentInParent<GraphicRaycaster>();
-                return RectTransformUtility.WorldToScreenPoint(gr != null ? gr.eventCamera : go.GetComponentInParent<Canvas>().worldCamera, p);
+                return p;
             }
             Collider2D col = go.GetComponent<Collider2D>();
             if (col == null) col = go.GetComponentInChildren<Collider2D>();

@@ -6,8 +6,8 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     /// <summary>Hits the UI objects below this raycaster (raycast-target Graphics and Selectables) whose rect holds the
-    /// pointer, topmost (last in hierarchy order) first. An object the host points at whose rect is not laid out
-    /// (sizeDelta zero) counts as hit.</summary>
+    /// pointer, topmost (last in hierarchy order) first, and nothing when the pointer is outside the view. An object
+    /// the host points at whose rect is not laid out (sizeDelta zero) counts as hit.</summary>
     public class GraphicRaycaster : BaseRaycaster
     {
         public override Camera eventCamera
@@ -18,8 +18,7 @@ namespace UnityEngine.UI
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Canvas canvas = GetComponent<Canvas>();
-            if (canvas != null && !canvas.enabled) return;
-            Camera cam = eventCamera;
+            if (canvas != null && !canvas.enabled || !Engine.InView(eventData.position)) return;
             var hits = new List<GameObject>();
             var corners = new Vector3[4];
             foreach (Component c in Candidates())
@@ -30,7 +29,7 @@ namespace UnityEngine.UI
                 RectTransform rt = go.transform as RectTransform;
                 if (rt == null || rt.sizeDelta == Vector2.zero) continue;
                 rt.GetWorldCorners(corners);
-                Vector2 a = RectTransformUtility.WorldToScreenPoint(cam, corners[0]), b = RectTransformUtility.WorldToScreenPoint(cam, corners[2]);
+                Vector3 a = corners[0], b = corners[2];
                 Vector2 p = eventData.position;
                 if (p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y) hits.Add(go);
             }

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
     }
 
-    /// <summary>A UI root; with no worldCamera it is an overlay whose world units are screen pixels.</summary>
+    /// <summary>A UI root over the screen (an overlay, or drawn by worldCamera): its world units are screen pixels.</summary>
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
