@@ -8,10 +8,10 @@ namespace Example
 {
     /// <summary>
     /// Every level scene (A01..A15, B01..B15, X01) from one builder: the field (tiles, tables, spawners, house, coffee
-    /// area), the camera, the scene's managers, the level's own waves and the HUD with its tween panels, slots, counters,
-    /// pause menu, selection screen and tutorial canvas. Names a player taps: TowerSlot0..4, PowerSlot0..2,
-    /// Button_Delete, Button_SA, Tile_ROW_COL, enemies (Enemy_Basic(Clone)), towers, Coffee(Clone), Bill_*(Clone),
-    /// PauseButton, PauseResumeButton, RestartButton, ExitButton, MusicButton, Button_Continue.
+    /// area), the camera, the scene's managers, the level's own waves, the HUD with its tween panels, slots, counters,
+    /// pause menu, selection screen and tutorial canvas, and B15's intro dialogue. Names a player taps: TowerSlot0..4,
+    /// PowerSlot0..2, Button_Delete, Button_SA, Tile_ROW_COL, enemies (Enemy_Basic(Clone)), towers, Coffee(Clone),
+    /// Bill_*(Clone), PauseButton, PauseResumeButton, RestartButton, ExitButton, MusicButton, Button_Continue.
     /// </summary>
     public static class LevelScene
     {
@@ -23,7 +23,9 @@ namespace Example
             int number = LevelNumber(sceneName);
             Camera cam = Scenes.MainCamera();
             Custom2DRaycaster raycaster = cam.GetComponent<Custom2DRaycaster>();
-            raycaster.eventMask = ~(1 << Prefabs.NoRaycastLayer);
+            // The pickups are swept up under a pressed pointer (over a tower too), so a press does not hit them again.
+            raycaster.collectableLayers = 1 << Prefabs.CoffeeLayer;
+            raycaster.eventMask = ~(1 << Prefabs.NoRaycastLayer | 1 << Prefabs.CoffeeLayer);
             GameObject viewport = World("MinViewport", null, new Vector3(0f, 0f, 10f));
             viewport.layer = Prefabs.NoRaycastLayer;
             Prefabs.Box<BoxCollider2D>(viewport, 16f, 9f);
@@ -36,6 +38,22 @@ namespace Example
             OwnWaves(sceneName, number);
             Hud();
             Prefabs.Tutorial2(sceneName);
+            if (sceneName == "B15")
+                IntroDialogue();
+        }
+
+        /// <summary>B15 opens with a dialogue, which CameraManager runs before the zoom: the CEO comes in and talks for a
+        /// while, then the last stage starts the level (the touch catcher goes when the dialogue ends).</summary>
+        static void IntroDialogue()
+        {
+            GameObject stages = OutroScene.Dialogue(GameObject.Find("Canvas").transform);
+            Transform spot = World("Spot_CEO", stages.transform.parent, RowPosition(2, FieldOrigin.x - 1f)).transform;
+            GameObject ceo = OutroScene.Character("Intro_CEO");
+            OutroScene.Stage(stages, "Stage_Create", StageType.Create, StageAdvanceType.Immediate).Set(s => { s.characterPrefab = ceo; s.position = spot; });
+            OutroScene.Stage(stages, "Stage_Talk", StageType.Talk, StageAdvanceType.Duration).Set(s => { s.triggerName = "Talk"; s.duration = 2f; });
+            DialogueStage start = OutroScene.Stage(stages, "Stage_StartLevel", StageType.None, StageAdvanceType.Immediate);
+            start.stageActions = new DialogueStage.StageActions();
+            start.stageActions.AddListener(start.StartLevel);
         }
 
         static int LevelNumber(string sceneName)
@@ -71,8 +89,8 @@ namespace Example
                     // Counted from the right: the bosses keep to the columns up to their maxColumnIndex.
                     tile.GetComponent<TileTaken>().columnIndex = Columns - 1 - col;
                 }
-            // Tables stand in the outer rows, in front of the house; the waves walk the middle rows.
-            foreach (int row in new[] { 0, Rows - 1 })
+            // Tables stand at the house end of the outer rows the waves walk (1 and 3); the middle row leads to the house.
+            foreach (int row in new[] { 1, Rows - 2 })
             {
                 GameObject table = World("Table_" + row, null, RowPosition(row, FieldOrigin.x - 1.5f), typeof(TableTaken));
                 table.tag = Tags.Table.ToString();

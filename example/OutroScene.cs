@@ -18,12 +18,9 @@ namespace Example
             GameObject canvas = Scenes.Canvas();
             Image black = Scenes.UI("Canvas_Black_Screen", canvas.transform, typeof(Image)).GetComponent<Image>();
             black.color = new Color(0f, 0f, 0f, 0f);
-            Scenes.UI("Canvas_Dialogue_Touch", canvas.transform, typeof(Image), typeof(DialogueCanvasInput));
-
-            GameObject dm = Scenes.Obj("DialogueManager", null, typeof(DialogueManager), typeof(AudioSource));
-            GameObject stages = Scenes.Obj("Stages", dm.transform);
-            dm.GetComponent<DialogueManager>().stages = stages;
-            Transform left = Scenes.Obj("Spot_Left", dm.transform).transform, right = Scenes.Obj("Spot_Right", dm.transform).transform;
+            GameObject stages = Dialogue(canvas.transform);
+            Transform dm = stages.transform.parent;
+            Transform left = Scenes.Obj("Spot_Left", dm).transform, right = Scenes.Obj("Spot_Right", dm).transform;
             left.position = new Vector3(-4f, -2f, 0f);
             right.position = new Vector3(2f, -2f, 0f);
 
@@ -38,7 +35,18 @@ namespace Example
             end.stageActions.AddListener(end.LoadMap);
         }
 
-        static DialogueStage Stage(GameObject stages, string name, StageType type, StageAdvanceType advance)
+        /// <summary>The touch catcher "Canvas_Dialogue_Touch" on the canvas and "DialogueManager" (AudioSource);
+        /// returns its "Stages", whose children are the stages in order.</summary>
+        internal static GameObject Dialogue(Transform canvas)
+        {
+            Scenes.UI("Canvas_Dialogue_Touch", canvas, typeof(Image), typeof(DialogueCanvasInput));
+            GameObject dm = Scenes.Obj("DialogueManager", null, typeof(DialogueManager), typeof(AudioSource));
+            GameObject stages = Scenes.Obj("Stages", dm.transform);
+            dm.GetComponent<DialogueManager>().stages = stages;
+            return stages;
+        }
+
+        internal static DialogueStage Stage(GameObject stages, string name, StageType type, StageAdvanceType advance)
         {
             DialogueStage s = Scenes.Obj(name, stages.transform, typeof(DialogueStage)).GetComponent<DialogueStage>();
             s.stageType = type;
@@ -46,7 +54,7 @@ namespace Example
             return s;
         }
 
-        static DialogueStage Set(this DialogueStage s, System.Action<DialogueStage> set)
+        internal static DialogueStage Set(this DialogueStage s, System.Action<DialogueStage> set)
         {
             set(s);
             return s;
@@ -55,7 +63,7 @@ namespace Example
         /// <summary>A dialogue character: the root moves, child "Body" holds the Animator, DialogueCharacterEvents
         /// and an AudioSource. Walk leaves into Moving (starting the move), the move's end sets ReachedDestination,
         /// and leaving Arrived moves the dialogue on.</summary>
-        static GameObject Character(string name)
+        internal static GameObject Character(string name)
         {
             GameObject root = Engine.NewPrefab(name);
             GameObject body = Scenes.Obj("Body", root.transform, typeof(SpriteRenderer), typeof(Animator), typeof(DialogueCharacterEvents), typeof(AudioSource));

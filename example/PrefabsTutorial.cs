@@ -31,12 +31,15 @@ namespace Example
             return go;
         }
 
-        /// <summary>The pop-up's zoom controller: Hidden, ZoomIn (trigger), Shown; ZoomOut (trigger, from any state).</summary>
-        internal static AnimController PopupController(string name)
+        /// <summary>The pop-up's zoom controller: Hidden, ZoomIn (trigger), Shown; ZoomOut (trigger, from any state). A
+        /// method given as shown is sent as the zoom-in begins.</summary>
+        internal static AnimController PopupController(string name, string shown = null)
         {
             var c = new AnimController(name);
             c.State("Hidden", 1f, loop: true);
-            c.State("ZoomIn", 0.5f);
+            AnimState zoomIn = c.State("ZoomIn", 0.5f);
+            if (shown != null)
+                zoomIn.Event(0f, shown);
             c.State("Shown", 1f, loop: true);
             c.State("ZoomOut", 0.5f);
             c.Transition("Hidden", "ZoomIn").Trigger("ZoomIn");
@@ -46,15 +49,17 @@ namespace Example
             return c;
         }
 
-        /// <summary>A pop-up: root with the zoom Animator, child "PauseObject" with a collider the player taps.</summary>
+        /// <summary>A pop-up: root with the zoom Animator, child "PauseObject" with a collider the player taps, off until
+        /// the zoom-in shows it (the clip's curve, ColliderCurve).</summary>
         internal static GameObject PausePopup(string name, string token, float delay, Vector3 position)
         {
-            GameObject root = Part(name, null, typeof(Animator));
+            GameObject root = Part(name, null, typeof(Animator), typeof(ColliderCurve));
             root.transform.position = position;
-            Animated(root, PopupController(name));
+            Animated(root, PopupController(name, "ColliderOn"));
             GameObject po = Part("PauseObject", root.transform, typeof(PauseObject), typeof(SpriteRenderer));
             po.transform.localPosition = new Vector3(0f, 0f, -10f);
-            Box<BoxCollider2D>(po, 3f, 2f);
+            root.GetComponent<ColliderCurve>().target = Box<BoxCollider2D>(po, 3f, 2f);
+            root.GetComponent<ColliderCurve>().target.enabled = false;
             PauseObject p = po.GetComponent<PauseObject>();
             p.delay = delay;
             p.tutorialToken = token;

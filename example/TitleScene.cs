@@ -57,6 +57,8 @@ namespace Example
 
             tcm.profileWindowPrefab = ProfileWindow("Window_Profile", click);
             tcm.firstProfileWindowPrefab = ProfileWindow("Window_FirstProfile", click);
+            // Opened when there is no profile: its close button goes then, so a profile is made first.
+            tcm.firstProfileWindowPrefab.transform.Find("Button_CloseProfiles").gameObject.AddComponent<ButtonCloseCreateNewProfile>();
             tcm.optionWindowPrefab = OptionWindow(click);
             tcm.creditsWindowPrefab = Scenes.UIPrefab("Window_Credits", typeof(CreditsWindow));
             Scenes.Label(tcm.creditsWindowPrefab.transform, "Credits");

@@ -148,8 +148,11 @@ namespace DG.Tweening
             // target still lives (the library calls it then, as a power-up that moves a tower and is gone).
             UnityEngine.Object o = cb.Target as UnityEngine.Object, t = Root.target as UnityEngine.Object;
             if (cb.Target is UnityEngine.Object && o == null && t == null) { Root.KillNow(); return; }
-            // As the library's safe mode: an exception in a callback is reported (StandIn.Engine.Errors), the tween goes on.
+            // As the library's safe mode: an exception in a callback is reported (StandIn.Engine.Errors), the tween goes on;
+            // one bound through its closure ("<>4__this") to a destroyed object fails there and stops the tween quietly.
             try { cb(); }
+            catch (Exception) when (cb.Target?.GetType().GetField("<>4__this")?.GetValue(cb.Target) is UnityEngine.Object owner
+                && owner == null && t == null) { Root.KillNow(); }
             catch (Exception e) { StandIn.Engine.Report(e); }
         }
 

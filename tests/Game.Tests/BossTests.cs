@@ -44,7 +44,7 @@ namespace Game.Tests
             NewProfile(0, Unlocked);
             Logic.skippingLevelsEnabled = true;
             Logic.LoadLevel(LevelIDs.B15);
-            Assert.True(RunUntil(() => ActiveWave == "Wave_TapToContinue(Clone)", 15f));
+            Assert.True(RunUntil(() => ActiveWave == "Wave_TapToContinue(Clone)" && Logic.waveManager.ActiveWave.isActivated, 15f));
             Do("tap Tile_2_4");
             Assert.True(RunUntil(() => Application.loadedLevelName == "_OUTRO", 20f));
             Assert.Empty(Engine.Errors);

@@ -38,18 +38,17 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // A star for the tables, the balloon and the workers: an enemy at a table and a lost worker leave one.
+        // A star for the tables, the balloon and the workers: the first wave's hipster at its row's table and a lost
+        // worker leave one.
         [Fact]
         public void TakenTableAndDestroyedTowerCostAStarEach()
         {
             Enter();
+            Place(0, 2, 0);
             Assert.Equal(3, Logic.starManager.GetNumStars());
-            Assert.True(RunUntil(() => Enemies.Length > 0, 5f));
-            Enemies[0].transform.position = new Vector3(-4f, -3f, 0f);
-            Assert.True(RunUntil(() => Find("Table_0").GetComponent<TableTaken>().isTaken, 10f));
+            Assert.True(RunUntil(() => Find("Table_1").GetComponent<TableTaken>().isTaken, 30f));
             Assert.Equal(2, Logic.starManager.GetNumStars());
-            Place(0, 2, 8);
-            Assert.True(RunUntil(() => !Tile(2, 8).isTaken, 20f));
+            Assert.True(RunUntil(() => !Tile(2, 0).isTaken, 20f));
             Assert.Equal(1, Logic.starManager.GetNumStars());
         }
     }

@@ -81,6 +81,23 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // B15 opens with the CEO's talk: its last stage starts the level as the dialogue ends, before the camera zooms in.
+        [Fact]
+        public void J29_AnIntroDialogueStartsTheLevelBeforeTheZoom()
+        {
+            NewProfile(0, Unlocked);
+            bool started = false;
+            Logic.onLevelStartedEvent += () => started = true;
+            Logic.LoadLevel(LevelIDs.B15);
+            Engine.Run(1f);
+            Assert.NotNull(Find("Intro_CEO(Clone)"));
+            Assert.False(started);
+            Assert.True(RunUntil(() => Find("Canvas_Dialogue_Touch") == null, 3f));
+            Assert.True(started);
+            Assert.True(RunUntil(() => Camera.main.orthographicSize == 4.5f, 4f));
+            Assert.Empty(Engine.Errors);
+        }
+
         [Fact]
         public void J13_LevelStartMakesSlotsUsableAndStartsWaves()
         {

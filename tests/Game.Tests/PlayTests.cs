@@ -64,6 +64,25 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // A press collects the pickups under it, one lying over a tower too, and each counts once.
+        [Fact]
+        public void APressCollectsAPickupOverATowerOnce()
+        {
+            Enter();
+            GameObject tower = Place(1, 2, 2);
+            foreach (Vector3 at in new[] { tower.transform.position, Tile(2, 5).transform.position })
+            {
+                GameObject coffee = Object.Instantiate(Logic.CurrentLevelDescriptor.coffePrefab, new Vector3(at.x, at.y, -1f), Quaternion.identity);
+                coffee.GetComponent<Collectable>().Destination = coffee.transform.position;
+                Engine.Run(0.1f);
+                Do("tap Coffee(Clone)");
+                Engine.Run(1f);
+                Assert.Null(Find("Coffee(Clone)"));
+            }
+            Assert.Equal(70, Coffee);
+            Assert.Empty(Engine.Errors);
+        }
+
         [Fact]
         public void J22_DeleteATowerFreesItsTile()
         {

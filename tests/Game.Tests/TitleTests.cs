@@ -33,6 +33,7 @@ namespace Game.Tests
             Load("_TITLE");
             Assert.NotNull(Find("Window_FirstProfile(Clone)/Window_NewProfile(Clone)/InputField_Name"));
             Assert.Null(Find("Button_Cancel"));
+            Assert.Null(Find("Button_CloseProfiles"));
             Assert.True(Find("Background").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Idle"));
             Assert.Empty(Engine.Errors);
         }

@@ -24,6 +24,9 @@ namespace Game.Tests
             Assert.True(RunUntil(() => Find("Coffee(Clone)") != null, 8f));
             Do("tap Coffee(Clone)");
             Assert.True(RunUntil(() => Logic.waveManager.ActiveWave.name == "Tut_A01_Enemies", 3f));
+            Engine.Run(1f);
+            Do("tap PauseObject");  // not shown yet: the tap does not reach it
+            Assert.NotNull(Find("PauseObject"));
             Assert.True(RunUntil(() => Logic.pauseManager.IsPaused, 8f));
             Assert.True(RunUntil(() => Tutorial == Logic.textManager.GetString("tut_a01_3"), 2f));
             Do("tap Tile_4_8");  // beside the pop-up: the game stays paused
@@ -31,6 +34,20 @@ namespace Game.Tests
             Do("tap PauseObject");
             Engine.Run(0.5f);
             Assert.False(Logic.pauseManager.IsPaused);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // A05's hint loops from the special-ability button toward the HR junior's desk, and stops quietly with the level.
+        [Fact]
+        public void TheA05HintLoopsTowardTheDeskAndStopsWithTheLevel()
+        {
+            Enter(LevelIDs.A05);
+            Vector2 start = ((RectTransform)Find("Hint_A05").transform).anchoredPosition;
+            Engine.Run(1.5f);
+            Assert.NotEqual(start, ((RectTransform)Find("Hint_A05").transform).anchoredPosition);
+            Engine.Run(3f);
+            Logic.LoadLevel(LevelIDs.A02);
+            Engine.Run(5f);
             Assert.Empty(Engine.Errors);
         }
     }
