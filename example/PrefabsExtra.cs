@@ -1,4 +1,3 @@
-using System;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,22 +5,12 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// The rest of the tower types (plain shooters, so every tower a player can own has a prefab and a selector), the
-    /// Cleaning Lady's sponge (J16) and the enemies' encyclopedia descriptors with their binocular avatars (J26, J27).
+    /// The Cleaning Lady's sponge (J16) and the enemies' encyclopedia descriptors with their binocular avatars (J26, J27).
     /// </summary>
     public static partial class Prefabs
     {
         static void BuildExtras(TowerDatabase towers, TowerDatabase descriptors, EnemyDatabase enemies, EnemyDatabase enemyDescriptors)
         {
-            GameObject paper = Projectile("Projectile_Folder", 15, 5f), cup = TowerDescriptors[(int)TowerTypes.Coffee_Express]
-                .GetComponent<TowerDescriptor>().towerPrefab.GetComponent<TowerTile>().WeaponNormal.GetComponent<TowerShoot>().projectiles[0];
-            foreach (TowerTypes type in Enum.GetValues(typeof(TowerTypes)))
-                if (type != TowerTypes.None && towers.database.database[(int)type] == null)
-                {
-                    bool coffee = type == TowerTypes.Super_Coffee_Express;
-                    Tower(towers, descriptors, type, 40 + 10 * (int)type, 5f, 100 + 20 * (int)type, coffee ? cup : paper, coffee ? cup : paper,
-                        coffee ? 5f : 1.5f, coffee ? TargetDetectionMode.FIXED : TargetDetectionMode.ONE_ROW);
-                }
             Sponge(towers.database.database[(int)TowerTypes.Cleaning_Lady], descriptors.database.database[(int)TowerTypes.Cleaning_Lady]);
 
             for (int i = 0; i < enemies.database.database.Length; i++)

@@ -5,7 +5,8 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// Tower prefabs (one per TowerTypes the levels place), their descriptors for the slots and their projectiles.
+    /// Tower prefabs (one per TowerTypes), their descriptors for the slots and their projectiles: the first four here,
+    /// the other kinds in PrefabsTowerKinds.cs.
     /// </summary>
     public static partial class Prefabs
     {
@@ -18,19 +19,29 @@ namespace Example
             GameObject paper = Projectile("Projectile_Paper", 10, 5f);
             GameObject stapler = Projectile("Projectile_Stapler", 25, 7f);
             GameObject sponge = Projectile("Projectile_Sponge", 15, 4f);
-            GameObject bucket = Projectile("Projectile_Bucket", 20, 4f);
             GameObject cup = CoffeePickup("CoffeeExp_Cup", typeof(CoffeeExp), 25, 0f);
 
+            // She picks targets in three rows: her sponge flies at the one she picked. Her special throws a mop that
+            // splashes the hipster it hits.
+            sponge.GetComponent<Projectile>().aimAtTarget = true;
+            GameObject mop = Projectile("Projectile_Mop", 30, 6f, typeof(CleaningLadyPushProjectile));
+            mop.GetComponent<Projectile>().aimAtTarget = true;
+            mop.GetComponent<Projectile>().hitProjectiles = new[] { Splash("Mop_Splash", 10, 0.4f) };
+
             Tower(towers, descriptors, TowerTypes.HR_Junior, 30, 3f, 100, paper, stapler, 1.5f, TargetDetectionMode.ONE_ROW);
-            Tower(towers, descriptors, TowerTypes.Coffee_Express, 20, 5f, 60, cup, cup, 6f, TargetDetectionMode.FIXED);
-            Tower(towers, descriptors, TowerTypes.Cleaning_Lady, 50, 6f, 160, sponge, bucket, 2f, TargetDetectionMode.THREE_ROWS);
+            Tower(towers, descriptors, TowerTypes.Coffee_Express, 20, 5f, 60, cup, cup, 6f, TargetDetectionMode.FIXED)
+                .GetComponent<TowerTile>().WeaponNormal.AddComponent<CoffeProjectileHandler>();
+            Tower(towers, descriptors, TowerTypes.Cleaning_Lady, 50, 6f, 160, sponge, mop, 2f, TargetDetectionMode.THREE_ROWS,
+                shoot: typeof(TowerShootCleaningLady), specialKind: typeof(TowerSpecialCleaningLady));
             Tower(towers, descriptors, TowerTypes.Guard, 70, 8f, 300, stapler, stapler, 2.5f, TargetDetectionMode.ONE_ROW);
+            BuildTowerKinds(towers, descriptors, cup);
         }
 
-        /// <summary>A straight-flying projectile that hurts the first Enemy-tagged collider it touches.</summary>
-        static GameObject Projectile(string name, int damage, float speed)
+        /// <summary>A straight-flying projectile (of the Projectile kind given) that hurts the first Enemy-tagged collider
+        /// it touches.</summary>
+        static GameObject Projectile(string name, int damage, float speed, Type kind = null)
         {
-            GameObject go = Part(name, null, typeof(Projectile), typeof(Rigidbody2D), typeof(SpriteRenderer));
+            GameObject go = Part(name, null, kind ?? typeof(Projectile), typeof(Rigidbody2D), typeof(SpriteRenderer));
             go.layer = NoRaycastLayer;
             go.tag = Tags.Projectile.ToString(); // a mime's wall knows it by the tag
             Box<BoxCollider2D>(go, 0.2f, 0.2f);
@@ -42,13 +53,25 @@ namespace Example
             return go;
         }
 
+        /// <summary>A standing projectile (a splash, a puff) that hurts a hipster it covers and ends with its clip.</summary>
+        static GameObject Splash(string name, int damage, float seconds)
+        {
+            GameObject go = Projectile(name, damage, 0f);
+            var c = new AnimController(name);
+            c.State("Play", seconds).Event(seconds, "DestroyProjectile");
+            Animated(go, c);
+            return go;
+        }
+
         /// <summary>Idle and Attack (TowerShoot and AttackLoopEnd events), Death, Win (passed on by TowerWin_state) and
-        /// the Idle trigger sent after a special.</summary>
-        static AnimController TowerController(string name)
+        /// the Idle trigger sent after a special; with shootEffect the attack also calls ShootEffect (LGSeniorTowerEvents).</summary>
+        static AnimController TowerController(string name, bool shootEffect = false)
         {
             var c = new AnimController(name);
             c.State("Idle", 1f, loop: true);
-            c.State("Attack", 0.6f).Event(0.3f, "TowerShoot").Event(0.55f, "AttackLoopEnd");
+            AnimState attack = c.State("Attack", 0.6f).Event(0.3f, "TowerShoot").Event(0.55f, "AttackLoopEnd");
+            if (shootEffect)
+                attack.Event(0.3f, "ShootEffect");
             c.State("Death", 1f);
             c.State("Win", 1.5f).Behaviour<TowerWin_state>();
             c.Transition("Idle", "Attack").Trigger("Attack");
@@ -77,17 +100,17 @@ namespace Example
             return c;
         }
 
-        static GameObject Model(string name, Transform parent, AnimController controller)
+        static GameObject Model(string name, Transform parent, AnimController controller, Type events)
         {
-            GameObject m = Part(name, parent, typeof(SpriteRenderer), typeof(Animator), typeof(TowerEvents), typeof(TowerWounds), typeof(AudioSource));
+            GameObject m = Part(name, parent, typeof(SpriteRenderer), typeof(Animator), events, typeof(TowerWounds), typeof(AudioSource));
             Animated(m, controller);
             m.GetComponent<TowerWounds>().Wounds = new Wound[0];
             return m;
         }
 
-        static TowerShoot Gun(string name, Transform parent, GameObject projectile, float cooldown, TargetDetectionMode mode, bool cleaning)
+        static TowerShoot Gun(string name, Transform parent, GameObject projectile, float cooldown, TargetDetectionMode mode, Type kind)
         {
-            GameObject g = Part(name, parent, cleaning ? typeof(TowerShootCleaningLady) : typeof(TowerShoot));
+            GameObject g = Part(name, parent, kind);
             TowerShoot s = g.GetComponent<TowerShoot>();
             s.projectiles = new[] { projectile };
             s.cooldown = cooldown;
@@ -105,19 +128,24 @@ namespace Example
             return s;
         }
 
-        static void Tower(TowerDatabase towers, TowerDatabase descriptors, TowerTypes type, int price, float cooldown, int health,
-            GameObject projectile, GameObject specialProjectile, float fireCooldown, TargetDetectionMode mode)
+        /// <summary>A tower and its descriptor. shoot and specialShoot are the TowerShoot kinds of WeaponNormal and
+        /// WeaponSpecial, specialKind the TowerSpecialDuration kind, events the models' TowerEvents kind (plain ones when not
+        /// given). Returns the tower prefab.</summary>
+        static GameObject Tower(TowerDatabase towers, TowerDatabase descriptors, TowerTypes type, int price, float cooldown, int health,
+            GameObject projectile, GameObject specialProjectile, float fireCooldown, TargetDetectionMode mode,
+            Type shoot = null, Type specialShoot = null, Type specialKind = null, Type events = null)
         {
             string name = "Tower_" + type;
-            bool cleaning = type == TowerTypes.Cleaning_Lady;
+            bool cleaning = type == TowerTypes.Cleaning_Lady, effect = events == typeof(LGSeniorTowerEvents);
+            events = events ?? typeof(TowerEvents);
             GameObject t = Part(name, null, typeof(TowerStats), typeof(TowerTile), typeof(TowerHealth), typeof(StateMachine),
-                typeof(Rigidbody2D), typeof(TowerSpecialDuration), typeof(AudioSource));
+                typeof(Rigidbody2D), specialKind ?? typeof(TowerSpecialDuration), typeof(AudioSource));
             t.tag = Tags.Tower.ToString();
             t.layer = TowerLayer;
             Box<BoxCollider2D>(t, 0.8f, 0.8f);
-            GameObject model = Model("Model", t.transform, TowerController(name));
-            TowerShoot gun = Gun("WeaponNormal", t.transform, projectile, fireCooldown, mode, cleaning);
-            TowerShoot special = Gun("WeaponSpecial", t.transform, specialProjectile, fireCooldown / 2f, mode, false);
+            GameObject model = Model("Model", t.transform, TowerController(name, effect), events);
+            TowerShoot gun = Gun("WeaponNormal", t.transform, projectile, fireCooldown, mode, shoot ?? typeof(TowerShoot));
+            TowerShoot special = Gun("WeaponSpecial", t.transform, specialProjectile, fireCooldown / 2f, mode, specialShoot ?? typeof(TowerShoot));
             special.gameObject.SetActive(false);
             GameObject click = Part("TowerClick", t.transform, cleaning ? typeof(CleaningLadyClick) : typeof(TowerClick));
             click.layer = TowerClickLayer;
@@ -139,8 +167,8 @@ namespace Example
             TowerSpecialDuration sd = t.GetComponent<TowerSpecialDuration>();
             sd.duration = 5f;
             sd.normalObject = model;
-            sd.normalPrefab = Model(name + "_Model", null, TowerController(name));
-            sd.specialPrefab = Model(name + "_Special", null, SpecialController(name + "_Special"));
+            sd.normalPrefab = Model(name + "_Model", null, TowerController(name, effect), events);
+            sd.specialPrefab = Model(name + "_Special", null, SpecialController(name + "_Special"), events);
             towers.database.database[(int)type] = t;
 
             GameObject d = Part("Descriptor_" + type, null, cleaning ? typeof(CleaningLadyDescriptor) : typeof(TowerDescriptor));
@@ -165,6 +193,7 @@ namespace Example
             td.TowerDragIcon = Part(type + "_DragIcon", null, typeof(SpriteRenderer));
             td.TowerAvatar = td.TowerAvatarEnc = Part(type + "_Avatar", null, typeof(SpriteRenderer));
             descriptors.database.database[(int)type] = d;
+            return t;
         }
     }
 }

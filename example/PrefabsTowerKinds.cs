@@ -1,0 +1,104 @@
+using StandIn;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// The tower kinds past the first four, each with the shooter, special and projectiles its name fits. HR Manager:
+    /// folders; his special gun (TowerShootHRManagerSpecial) lobs a review at the hipster in his row, else at the tile
+    /// half way to the field's end, where it splashes. HR Senior: after Button_SA his special (TowerSpecialSelectable)
+    /// waits for a tap on a hipster ("SelectHipster"), whom his special gun (TowerShootSpecialSelectableTarget) drops a
+    /// binder on. Logistics Junior and Manager (three rows): parcels lobbed over the desks (ProjectileParabolic); one
+    /// that lands on nothing lies there ("Parcel_Lying") until a hipster walks into it or the player taps it away (its
+    /// "Touch", ProjectileTouchable on layer 15); the manager's special drops pallets. Logistics Senior: tap him, then a
+    /// hipster, and he throws at that one (TowerShootSelectableTarget); his model (LGSeniorTowerEvents) puffs at each
+    /// throw; his special sends a freight down the row. Mobile PR Specialist (TowerShootMobilePR_S): calls; his special's
+    /// call rings out from him and moves with him (TowerShootParent). Super Coffee Express: cups like the Coffee
+    /// Express, faster; his special (TowerShootSExpSpec) throws cups onto the tiles ahead. CEO: contracts; his special
+    /// aims at hipsters all over the floor.
+    /// </summary>
+    public static partial class Prefabs
+    {
+        /// <summary>The layer PauseObject and PauseObjectRunner look for touchable projectiles on.</summary>
+        public const int TouchableLayer = 15;
+
+        static void BuildTowerKinds(TowerDatabase towers, TowerDatabase descriptors, GameObject cup)
+        {
+            GameObject review = Projectile("Projectile_Review", 10, 6f, typeof(ProjectileParabolic));
+            review.GetComponent<Projectile>().hitProjectiles = new[] { Splash("Review_Splash", 25, 0.4f) };
+            Tower(towers, descriptors, TowerTypes.HR_Manager, 50, 5f, 140, Projectile("Projectile_Folder", 20, 5f), review, 1.5f,
+                TargetDetectionMode.ONE_ROW, specialShoot: typeof(TowerShootHRManagerSpecial));
+
+            GameObject binder = Falling("Projectile_Binder", typeof(Projectile));
+            binder.GetComponent<Projectile>().targetTag = Tags.Enemy;
+            binder.GetComponent<Projectile>().damage = 60;
+            GameObject senior = Tower(towers, descriptors, TowerTypes.HR_Senior, 70, 6f, 160, Projectile("Projectile_Policy", 25, 6f), binder,
+                1.5f, TargetDetectionMode.ONE_ROW, specialShoot: typeof(TowerShootSpecialSelectableTarget), specialKind: typeof(TowerSpecialSelectable));
+            senior.GetComponent<TowerSpecialSelectable>().selectableTag = Tags.Enemy;
+            TowerShootSpecialSelectableTarget drop = senior.GetComponent<TowerTile>().WeaponSpecial.GetComponent<TowerShootSpecialSelectableTarget>();
+            drop.selectableTargetTag = Tags.Enemy;
+            drop.layerMask = 1 << EnemyClickLayer;
+            drop.shootCount = 1;
+            drop.selectEnemy = Prompt("SelectHipster", "Tap a hipster for the binder");
+
+            GameObject lying = Projectile("Parcel_Lying", 15, 0f);
+            GameObject touch = Part("Touch", lying.transform, typeof(ProjectileTouchable));
+            touch.layer = TouchableLayer;
+            touch.transform.localPosition = new Vector3(0f, 0f, -0.5f);
+            Box<BoxCollider2D>(touch, 0.3f, 0.3f);
+            GameObject parcel = Parcel("Projectile_Parcel", 15, lying), crate = Parcel("Projectile_Crate", 25, lying);
+            Tower(towers, descriptors, TowerTypes.Logistics_Junior, 40, 4f, 100, parcel, Parcel("Projectile_HeavyParcel", 40, lying), 2f,
+                TargetDetectionMode.ONE_ROW);
+            GameObject pallet = Falling("Projectile_Pallet", typeof(Projectile));
+            pallet.GetComponent<Projectile>().targetTag = Tags.Enemy;
+            pallet.GetComponent<Projectile>().damage = 50;
+            Tower(towers, descriptors, TowerTypes.Logistics_Manager, 60, 6f, 140, crate, pallet, 2.5f, TargetDetectionMode.THREE_ROWS);
+
+            GameObject logistics = Tower(towers, descriptors, TowerTypes.Logistics_Senior, 80, 7f, 180, Parcel("Projectile_Shipment", 30, lying),
+                Projectile("Projectile_Freight", 60, 4f), 2f, TargetDetectionMode.ONE_ROW, shoot: typeof(TowerShootSelectableTarget),
+                events: typeof(LGSeniorTowerEvents));
+            TowerShootSelectableTarget aim = logistics.GetComponent<TowerTile>().WeaponNormal.GetComponent<TowerShootSelectableTarget>();
+            aim.selectableTargetTag = Tags.Enemy;
+            aim.activateClickListener = true;
+            aim.layerMask = 1 << EnemyClickLayer;
+            aim.selectEnemy = Prompt("SelectShipment", "Tap a hipster for the shipment");
+            GameObject puff = Splash("Shipment_Puff", 0, 0.3f);
+            puff.GetComponent<Projectile>().targetTag = Tags.Finish;
+            TowerSpecial ls = logistics.GetComponent<TowerSpecial>();
+            foreach (GameObject model in new[] { ls.normalObject, ls.normalPrefab, ls.specialPrefab })
+                model.GetComponent<LGSeniorTowerEvents>().shootEffectPrefab = puff;
+
+            GameObject ring = Splash("Projectile_ConferenceCall", 20, 1.5f);
+            ring.GetComponent<Projectile>().movementSpeed = 4f;
+            Tower(towers, descriptors, TowerTypes.Mobile_PR_Specialist, 60, 6f, 120, Projectile("Projectile_Call", 10, 5f), ring, 1.5f,
+                TargetDetectionMode.ONE_ROW, shoot: typeof(TowerShootMobilePR_S), specialShoot: typeof(TowerShootParent));
+
+            GameObject thrown = Projectile("CoffeeExp_Thrown", 0, 5f, typeof(ProjectileParabolic));
+            thrown.GetComponent<Projectile>().targetTag = Tags.Finish;
+            thrown.GetComponent<Projectile>().hitProjectiles = new[] { cup };
+            Tower(towers, descriptors, TowerTypes.Super_Coffee_Express, 40, 8f, 80, cup, thrown, 4f, TargetDetectionMode.FIXED,
+                specialShoot: typeof(TowerShootSExpSpec)).GetComponent<TowerTile>().WeaponNormal.AddComponent<CoffeProjectileHandler>();
+
+            GameObject buyout = Projectile("Projectile_Buyout", 60, 8f);
+            buyout.GetComponent<Projectile>().aimAtTarget = true;
+            Tower(towers, descriptors, TowerTypes.CEO, 150, 15f, 400, Projectile("Projectile_Contract", 40, 6f), buyout, 2f, TargetDetectionMode.ONE_ROW)
+                .GetComponent<TowerTile>().WeaponSpecial.GetComponent<TowerShoot>().targetDetectionMode = TargetDetectionMode.BOARD;
+        }
+
+        /// <summary>A parcel lobbed onto the hipster aimed at; where it lands on nothing it leaves the lying one.</summary>
+        static GameObject Parcel(string name, int damage, GameObject lying)
+        {
+            GameObject go = Projectile(name, damage, 6f, typeof(ProjectileParabolic));
+            go.GetComponent<Projectile>().hitProjectiles = new[] { lying };
+            return go;
+        }
+
+        /// <summary>The prompt a tower's pick-a-target gun shows under "Canvas".</summary>
+        static GameObject Prompt(string name, string text)
+        {
+            GameObject go = Scenes.UIPrefab(name);
+            Scenes.Label(go.transform, text, name + "Text");
+            return go;
+        }
+    }
+}
