@@ -81,7 +81,7 @@ namespace Example
                 Achievement("achiv_01_id_hipsters", TokenTypes.AllHipsters, 0, TokenTypes.Enemy_Poet),
                 Achievement("achiv_02_id_workers", TokenTypes.AllWorkers, 0, TokenTypes.Tower_CEO),
                 Achievement("achiv_03_id_powers", TokenTypes.AllPowers, 0, TokenTypes.Powerup_Special),
-                Achievement("achiv_04_id_upgrades", TokenTypes.AllUpgrades, 0, TokenTypes.Upgrade_Encyclopedia),
+                Achievement("achiv_04_id_upgrades", TokenTypes.AllUpgrades, 0, TokenTypes.Upgrade_Power_Slot_2),
                 Achievement("achiv_05_id_stars_30", TokenTypes.Stars30, 30),
                 Achievement("achiv_06_id_stars_60", TokenTypes.Stars60, 60),
                 Achievement("achiv_07_id_stars_90", TokenTypes.Stars90, 90),

@@ -150,7 +150,9 @@ namespace Example
         }
 
         /// <summary>One entry per LevelIDs. A01 is the tutorial with one fixed slot; the others take the profile's
-        /// towers and powers. First wins hand out the next worker, power, special or upgrade.</summary>
+        /// towers and powers. First wins hand out the next worker, power, special or upgrade, so that A01 to B15 give
+        /// every one: the encyclopedia after A07 (A08's tutorial opens it), the binoculars after A11 (A12's tutorial),
+        /// a fifth worker after A10 (the selection screen's choice from A11 on), the second power slot after the first.</summary>
         static LevelEntry[] LevelEntries()
         {
             var list = new List<LevelEntry>();
@@ -192,13 +194,42 @@ namespace Example
                     case LevelIDs.A04: e.prizePower = PowerDescriptors[(int)PowerupTypes.Heal]; break;
                     case LevelIDs.A05: e.prizeSA = TowerDescriptors[(int)TowerTypes.HR_Junior]; break;
                     case LevelIDs.A06: e.prizeUpgrade = Upgrade(TokenTypes.Upgrade_Coffee_50); break;
-                    case LevelIDs.A07: e.prizeTower = TowerDescriptors[(int)TowerTypes.Guard]; break;
+                    case LevelIDs.A07:
+                        e.prizeTower = TowerDescriptors[(int)TowerTypes.Guard];
+                        e.rewardTokens = new[] { TokenTypes.Upgrade_Encyclopedia };
+                        break;
                     case LevelIDs.A08: e.prizeUpgrade = Upgrade(TokenTypes.Upgrade_Power_Slot_1); break;
                     case LevelIDs.A09: e.prizeSA = TowerDescriptors[(int)TowerTypes.Coffee_Express]; break;
-                    case LevelIDs.A10: e.prizeUpgrade = Upgrade(TokenTypes.Upgrade_Coffee_100); break;
-                    case LevelIDs.A11: e.prizeSA = TowerDescriptors[(int)TowerTypes.Cleaning_Lady]; break;
+                    case LevelIDs.A10:
+                        e.prizeUpgrade = Upgrade(TokenTypes.Upgrade_Coffee_100);
+                        e.rewardTokens = new[] { TokenTypes.Tower_HR_Manager };
+                        break;
+                    case LevelIDs.A11:
+                        e.prizeSA = TowerDescriptors[(int)TowerTypes.Cleaning_Lady];
+                        e.rewardTokens = new[] { TokenTypes.Upgrade_Binoculars };
+                        break;
                     case LevelIDs.A12: e.prizeUpgrade = Upgrade(TokenTypes.Upgrade_Tower_Slot); break;
                     case LevelIDs.A13: e.prizeSA = TowerDescriptors[(int)TowerTypes.Guard]; break;
+                    case LevelIDs.A14: e.rewardTokens = new[] { TokenTypes.Powerup_Delete }; break;
+                    case LevelIDs.A15: e.prizeTower = TowerDescriptors[(int)TowerTypes.HR_Senior]; break;
+                    case LevelIDs.B01: e.prizeSA = TowerDescriptors[(int)TowerTypes.HR_Manager]; break;
+                    case LevelIDs.B02: e.prizeTower = TowerDescriptors[(int)TowerTypes.Logistics_Junior]; break;
+                    case LevelIDs.B03: e.prizePower = PowerDescriptors[(int)PowerupTypes.Special]; break;
+                    case LevelIDs.B04: e.prizeSA = TowerDescriptors[(int)TowerTypes.HR_Senior]; break;
+                    case LevelIDs.B05: e.prizeTower = TowerDescriptors[(int)TowerTypes.Logistics_Manager]; break;
+                    case LevelIDs.B06: e.prizeUpgrade = Upgrade(TokenTypes.Upgrade_Power_Slot_2); break;
+                    case LevelIDs.B07: e.prizeSA = TowerDescriptors[(int)TowerTypes.Logistics_Junior]; break;
+                    case LevelIDs.B08: e.prizeTower = TowerDescriptors[(int)TowerTypes.Mobile_PR_Specialist]; break;
+                    case LevelIDs.B09: e.prizeSA = TowerDescriptors[(int)TowerTypes.Logistics_Manager]; break;
+                    case LevelIDs.B10: e.prizeTower = TowerDescriptors[(int)TowerTypes.Logistics_Senior]; break;
+                    case LevelIDs.B11: e.prizeSA = TowerDescriptors[(int)TowerTypes.Mobile_PR_Specialist]; break;
+                    case LevelIDs.B12: e.prizeTower = TowerDescriptors[(int)TowerTypes.Super_Coffee_Express]; break;
+                    case LevelIDs.B13: e.prizeSA = TowerDescriptors[(int)TowerTypes.Logistics_Senior]; break;
+                    case LevelIDs.B14: e.prizeTower = TowerDescriptors[(int)TowerTypes.CEO]; break;
+                    case LevelIDs.B15:
+                        e.prizeSA = TowerDescriptors[(int)TowerTypes.Super_Coffee_Express];
+                        e.rewardTokens = new[] { TokenTypes.Tower_CEO_SA };
+                        break;
                 }
                 list.Add(e);
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -36,6 +37,31 @@ namespace Game.Tests
             Assert.Equal(1050, pm.GetInteger(TokenTypes.Money));
             Assert.True(pm.GetBool(TokenTypes.Money1000));
             Assert.Empty(Engine.Errors);
+        }
+
+        // The reward window of each first win, A01 to B15 in order, gives every worker, special, power and upgrade; the
+        // encyclopedia is there before A08 (its tutorial) and the binoculars before A12.
+        [Fact]
+        public void WinningA01ToB15GivesEveryWorkerSpecialPowerAndUpgrade()
+        {
+            NewProfile(0);
+            ProfileManager pm = Logic.profileManager;
+            GameObject reward = Logic.GlobalDescriptor.commonWaves.reward.GetComponent<Wave>().instantiatePrefabs[0];
+            foreach (LevelIDs id in Enum.GetValues(typeof(LevelIDs)))
+            {
+                Assert.Equal(id > LevelIDs.A07, (bool)pm.GetBool(TokenTypes.Upgrade_Encyclopedia));
+                Assert.Equal(id > LevelIDs.A11, (bool)pm.GetBool(TokenTypes.Upgrade_Binoculars));
+                if (id == LevelIDs.X01)
+                    break;
+                Logic.LoadLevel(id);
+                Engine.Step();
+                PrizeRewardEvents window = UnityEngine.Object.Instantiate(reward).GetComponent<PrizeRewardEvents>();
+                Engine.Step();
+                window.ShowRewardDescription();
+            }
+            foreach (TokenTypes token in Enum.GetValues(typeof(TokenTypes)))
+                if (new[] { "Tower_", "Powerup_", "Upgrade_" }.Any(token.ToString().StartsWith))
+                    Assert.True(pm.GetBool(token), token.ToString());
         }
 
         // A star for the tables, the balloon and the workers: an enemy at a table and a lost worker leave one.
