@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.True(RunUntil(() => GameObject.FindObjectsOfType<Bill>().Any(), 30f));
             Bill bill = GameObject.FindObjectsOfType<Bill>().First();
             Do("tap " + bill.name);
-            Assert.True(RunUntil(() => Money == bill.worth, 3f));
+            Assert.True(RunUntil(() => Money >= bill.worth, 3f)); // with any other bill lying under the pointer
             Assert.Empty(Engine.Errors);
         }
 
