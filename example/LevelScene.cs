@@ -9,7 +9,7 @@ namespace Example
     /// <summary>
     /// Every level scene (A01..A15, B01..B15, X01) from one builder: the field (tiles, tables, spawners, house, coffee
     /// area), the camera, the scene's managers, the level's own waves, the HUD with its tween panels, slots, counters,
-    /// pause menu, selection screen and tutorial canvas, and B15's intro dialogue. Names a player taps: TowerSlot0..4,
+    /// pause menu, selection screen and tutorial canvas, and A01's intro dialogue. Names a player taps: TowerSlot0..4,
     /// PowerSlot0..2, Button_Delete, Button_SA, Tile_ROW_COL, enemies (Enemy_Basic(Clone)), towers, Coffee(Clone),
     /// Bill_*(Clone), PauseButton, PauseResumeButton, RestartButton, ExitButton, MusicButton, Button_Continue.
     /// </summary>
@@ -43,11 +43,11 @@ namespace Example
             }
             Hud();
             Prefabs.Tutorial2(sceneName);
-            if (sceneName == "B15")
+            if (sceneName == "A01")
                 IntroDialogue();
         }
 
-        /// <summary>B15 opens with a dialogue, which CameraManager runs before the zoom: the CEO comes in and talks for a
+        /// <summary>A01 opens with a dialogue, which CameraManager runs before the zoom: the CEO comes in and talks for a
         /// while, then the last stage starts the level (the touch catcher goes when the dialogue ends).</summary>
         static void IntroDialogue()
         {

@@ -152,7 +152,8 @@ namespace Example
         /// <summary>One entry per LevelIDs. A01 is the tutorial with one fixed slot; the others take the profile's
         /// towers and powers. First wins hand out the next worker, power, special or upgrade, so that A01 to B15 give
         /// every one: the encyclopedia after A07 (A08's tutorial opens it), the binoculars after A11 (A12's tutorial),
-        /// a fifth worker after A10 (the selection screen's choice from A11 on), the second power slot after the first.</summary>
+        /// a fifth worker after A10 (the selection screen's choice from A11 on), the second power slot after the first; B15,
+        /// the last level, shows no reward.</summary>
         static LevelEntry[] LevelEntries()
         {
             var list = new List<LevelEntry>();
@@ -224,10 +225,12 @@ namespace Example
                     case LevelIDs.B10: e.prizeTower = TowerDescriptors[(int)TowerTypes.Logistics_Senior]; break;
                     case LevelIDs.B11: e.prizeSA = TowerDescriptors[(int)TowerTypes.Mobile_PR_Specialist]; break;
                     case LevelIDs.B12: e.prizeTower = TowerDescriptors[(int)TowerTypes.Super_Coffee_Express]; break;
-                    case LevelIDs.B13: e.prizeSA = TowerDescriptors[(int)TowerTypes.Logistics_Senior]; break;
-                    case LevelIDs.B14: e.prizeTower = TowerDescriptors[(int)TowerTypes.CEO]; break;
-                    case LevelIDs.B15:
-                        e.prizeSA = TowerDescriptors[(int)TowerTypes.Super_Coffee_Express];
+                    case LevelIDs.B13:
+                        e.prizeSA = TowerDescriptors[(int)TowerTypes.Logistics_Senior];
+                        e.rewardTokens = new[] { TokenTypes.Tower_Super_Coffee_Express_SA };
+                        break;
+                    case LevelIDs.B14:
+                        e.prizeTower = TowerDescriptors[(int)TowerTypes.CEO];
                         e.rewardTokens = new[] { TokenTypes.Tower_CEO_SA };
                         break;
                 }

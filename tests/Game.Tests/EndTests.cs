@@ -39,7 +39,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // The reward window of each first win, A01 to B15 in order, gives every worker, special, power and upgrade; the
+        // The reward window of each first win (the last level has none), A01 to B15 in order, gives every worker, special, power and upgrade; the
         // encyclopedia is there before A08 (its tutorial) and the binoculars before A12.
         [Fact]
         public void WinningA01ToB15GivesEveryWorkerSpecialPowerAndUpgrade()
@@ -55,6 +55,8 @@ namespace Game.Tests
                     break;
                 Logic.LoadLevel(id);
                 Engine.Step();
+                if (!Logic.waveManager.Waves.Cast<Transform>().Any(t => t.name == "Wave_Reward(Clone)"))
+                    continue;
                 PrizeRewardEvents window = UnityEngine.Object.Instantiate(reward).GetComponent<PrizeRewardEvents>();
                 Engine.Step();
                 window.ShowRewardDescription();
@@ -62,6 +64,7 @@ namespace Game.Tests
             foreach (TokenTypes token in Enum.GetValues(typeof(TokenTypes)))
                 if (new[] { "Tower_", "Powerup_", "Upgrade_" }.Any(token.ToString().StartsWith))
                     Assert.True(pm.GetBool(token), token.ToString());
+            Assert.Empty(Engine.Errors);
         }
 
         // A star for the tables, the balloon and the workers: the first wave's hipster at its row's table and a lost

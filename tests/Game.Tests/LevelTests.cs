@@ -82,14 +82,14 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // B15 opens with the CEO's talk: its last stage starts the level as the dialogue ends, before the camera zooms in.
+        // A01 opens with the CEO's talk: its last stage starts the level as the dialogue ends, before the camera zooms in.
         [Fact]
         public void J29_AnIntroDialogueStartsTheLevelBeforeTheZoom()
         {
             NewProfile(0, Unlocked);
             bool started = false;
             Logic.onLevelStartedEvent += () => started = true;
-            Logic.LoadLevel(LevelIDs.B15);
+            Logic.LoadLevel(LevelIDs.A01);
             Engine.Run(1f);
             Assert.NotNull(Find("Intro_CEO(Clone)"));
             Assert.False(started);
