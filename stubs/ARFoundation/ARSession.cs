@@ -3,9 +3,7 @@ namespace UnityEngine.XR.ARFoundation
 {
     public enum ARSystemState
     {
-        None,
         Unsupported,
-        CheckingAvailability,
         Ready
     }
 

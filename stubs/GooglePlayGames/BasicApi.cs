@@ -3,8 +3,6 @@ namespace GooglePlayGames.BasicApi
 {
     public enum CommonStatusCodes
     {
-        Success = 0,
-        Error = 13
     }
 
     public class PlayerStats

@@ -129,9 +129,6 @@ namespace StandIn
         public AnimTransition Trigger(string param) => Add(param, 't', 0f);
         public AnimTransition Bool(string param, bool value = true) => Add(param, '=', value ? 1f : 0f);
         public AnimTransition Int(string param, int value) => Add(param, '=', value);
-        public AnimTransition IntNot(string param, int value) => Add(param, '!', value);
-        public AnimTransition Greater(string param, float value) => Add(param, '>', value);
-        public AnimTransition Less(string param, float value) => Add(param, '<', value);
         /// <summary>Only once normalizedTime reaches this (1 = end of the state). For a looping state a
         /// value below 1 is checked in every loop.</summary>
         public AnimTransition ExitTime(float normalizedTime = 1f) { exitTime = normalizedTime; return this; }

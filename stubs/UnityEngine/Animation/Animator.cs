@@ -33,16 +33,12 @@ namespace UnityEngine
         /// <summary>0 freezes the animator: no time, events, transitions or callbacks.</summary>
         public float speed { get => speedValue; set => speedValue = value; }
 
-        /// <summary>CRC-32 of the text, as state and parameter names are hashed (0 for "").</summary>
+        /// <summary>A stable hash of the name, by which states and parameters are looked up.</summary>
         public static int StringToHash(string name)
         {
-            uint crc = 0xFFFFFFFF;
-            foreach (char ch in name ?? "")
-            {
-                crc ^= (byte)ch;
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-            }
-            return (int)~crc;
+            int hash = 17;
+            foreach (char ch in name ?? "") hash = hash * 31 + ch;
+            return hash;
         }
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));

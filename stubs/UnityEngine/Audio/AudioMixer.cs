@@ -27,7 +27,6 @@ namespace UnityEngine.Audio
         /// <summary>Sets an exposed parameter (the stand-in exposes any name on first set).</summary>
         public bool SetFloat(string name, float value) { exposed[name] = value; return true; }
         public bool GetFloat(string name, out float value) => exposed.TryGetValue(name, out value);
-        public bool ClearFloat(string name) => exposed.Remove(name);
     }
 
     public class AudioMixerGroup : Object
@@ -40,6 +39,5 @@ namespace UnityEngine.Audio
             this.mixer = mixer; this.path = path;
             name = path.Substring(path.LastIndexOf('/') + 1);
         }
-        public AudioMixer audioMixer => mixer;
     }
 }

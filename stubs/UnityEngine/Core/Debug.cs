@@ -9,13 +9,10 @@ namespace UnityEngine
         public static bool StandInVerbose = true;
         public static void Log(object message) { if (StandInVerbose) Console.WriteLine(message); }
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float duration = 0f) { }
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
         internal bool ActiveChain => activeSelfRaw && (tr.parentT == null || tr.parentT.go.ActiveChain);
         internal bool IsAsset => tr.root.go.standInAsset;
         public bool activeInHierarchy => activeSelfRaw && (tr.parentT == null ? !standInAsset : tr.parentT.go.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
         public override string ToString() => IsNull(this) ? "null" : $"{name} ({GetType().Name})";
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
         /// <summary>Stand-in's own: every GameObject of the loaded scenes (DontDestroyOnLoad ones too, no prefabs) and their components.</summary>
         public static IEnumerable<Object> StandInAllObjects
@@ -48,7 +47,6 @@ namespace UnityEngine
         {
             if (t <= 0f) Destroy(obj); else StandIn.Engine.AddTimer(t, () => Destroy(obj));
         }
-        public static void DestroyImmediate(Object obj) => StandIn.Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {

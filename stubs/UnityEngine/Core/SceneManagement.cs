@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager

@@ -3,16 +3,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double now, unscaledNow;
-        internal static float dt, unscaledDt, scale = 1f;
+        internal static double now;
+        internal static float dt, scale = 1f;
         internal static bool inFixed;
         public static float time => (float)now;
-        public static float unscaledTime => (float)unscaledNow;
         public static float deltaTime => inFixed ? fixedDeltaTime : dt;
-        public static float unscaledDeltaTime => unscaledDt;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup => (float)unscaledNow;
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine.EventSystems
         public int index;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
-        public bool isValid => module != null && gameObject != null;
     }
 
     public interface IEventSystemHandler { }

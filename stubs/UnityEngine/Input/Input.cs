@@ -19,7 +19,6 @@ namespace UnityEngine
         public static bool anyKeyDown => pointerDown || keysDown.Count > 0;
         public static bool anyKey => pointerHeld || anyKeyDown;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key) || (key == KeyCode.Mouse0 && pointerDown);
-        public static bool GetKey(KeyCode key) => GetKeyDown(key) || (key == KeyCode.Mouse0 && pointerHeld);
 
         /// <summary>The value the host last set for the axis (0 before).</summary>
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;

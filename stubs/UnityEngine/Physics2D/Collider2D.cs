@@ -42,7 +42,6 @@ namespace UnityEngine
             return tMin;
         }
 
-        public bool OverlapPoint(Vector2 point) => Cast(point, Vector2.zero, 0f) >= 0f;
 
         internal bool Overlaps(Collider2D other)
         {

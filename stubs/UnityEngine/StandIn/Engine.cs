@@ -97,7 +97,6 @@ namespace StandIn
         public static void Step(float dt = 1f / 60f)
         {
             Time.frameCount++;
-            Time.unscaledDt = dt; Time.unscaledNow += dt;
             Time.dt = dt * Time.scale; Time.now += Time.dt;
             BeginFrameInput();
             RunStarts();
@@ -133,7 +132,7 @@ namespace StandIn
             scenes.Clear(); pendingScene = null; CurrentScene = ""; QuitRequested = false;
             deferred.Clear(); pendingStart.Clear(); destroyQueue.Clear(); timers.Clear(); coroutines.Clear(); invokes.Clear(); Errors.Clear();
             deferDepth = 0; fixedAccum = 0;
-            Time.now = Time.unscaledNow = 0; Time.dt = Time.unscaledDt = 0; Time.scale = 1f; Time.frameCount = 0; Time.fixedDeltaTime = 0.02f;
+            Time.now = 0; Time.dt = 0; Time.scale = 1f; Time.frameCount = 0; Time.fixedDeltaTime = 0.02f;
             SetScreenSize(1920, 1080);
             SceneManager.ClearEvents();
             ResetInput(); ResetPhysics(); ResetAnimation(); ResetTweens();
