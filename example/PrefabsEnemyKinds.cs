@@ -303,14 +303,7 @@ namespace Example
             BossProjectile(name, typeof(Projectile), damage, speed);
 
         /// <summary>A standing projectile (a splash, a blast) that hits a tower it covers and ends with its clip.</summary>
-        static GameObject Effect(string name, float seconds)
-        {
-            GameObject go = EnemyProjectile(name, 0, 0f);
-            var c = new AnimController(name);
-            c.State("Play", seconds).Event(seconds, "DestroyProjectile");
-            Animated(go, c);
-            return go;
-        }
+        static GameObject Effect(string name, float seconds) => EndsWithClip(EnemyProjectile(name, 0, 0f), seconds);
 
         static GameObject What()
         {

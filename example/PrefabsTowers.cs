@@ -54,10 +54,12 @@ namespace Example
         }
 
         /// <summary>A standing projectile (a splash, a puff) that hurts a hipster it covers and ends with its clip.</summary>
-        static GameObject Splash(string name, int damage, float seconds)
+        static GameObject Splash(string name, int damage, float seconds) => EndsWithClip(Projectile(name, damage, 0f), seconds);
+
+        /// <summary>A projectile whose one clip destroys it at its end.</summary>
+        static GameObject EndsWithClip(GameObject go, float seconds)
         {
-            GameObject go = Projectile(name, damage, 0f);
-            var c = new AnimController(name);
+            var c = new AnimController(go.name);
             c.State("Play", seconds).Event(seconds, "DestroyProjectile");
             Animated(go, c);
             return go;
