@@ -48,7 +48,7 @@ namespace Example
         }
 
         /// <summary>A01 opens with a dialogue, which CameraManager runs before the zoom: the CEO comes in and talks for a
-        /// while, then the last stage starts the level (the touch catcher goes when the dialogue ends).</summary>
+        /// while (the touch catcher goes when the dialogue ends); the zoom that follows starts the level.</summary>
         static void IntroDialogue()
         {
             GameObject stages = OutroScene.Dialogue(GameObject.Find("Canvas").transform);
@@ -56,9 +56,6 @@ namespace Example
             GameObject ceo = OutroScene.Character("Intro_CEO");
             OutroScene.Stage(stages, "Stage_Create", StageType.Create, StageAdvanceType.Immediate).Set(s => { s.characterPrefab = ceo; s.position = spot; });
             OutroScene.Stage(stages, "Stage_Talk", StageType.Talk, StageAdvanceType.Duration).Set(s => { s.triggerName = "Talk"; s.duration = 2f; });
-            DialogueStage start = OutroScene.Stage(stages, "Stage_StartLevel", StageType.None, StageAdvanceType.Immediate);
-            start.stageActions = new DialogueStage.StageActions();
-            start.stageActions.AddListener(start.StartLevel);
         }
 
         static int LevelNumber(string sceneName)
@@ -90,7 +87,8 @@ namespace Example
                     GameObject tile = World("Tile_" + row + "_" + col, tiles.transform, new Vector3(col, row, 0f), typeof(TileTaken));
                     tile.tag = Tags.Tile.ToString();
                     tile.layer = Prefabs.TileLayer;
-                    Prefabs.Box<BoxCollider2D>(tile, 1f, 1f);
+                    // A tile's position is its left edge (TowerShootSExpSpec's range reads it so): its box lies right of it.
+                    Prefabs.Box<BoxCollider2D>(tile, 1f, 1f).offset = new Vector2(0.5f, 0f);
                     // Counted from the right: the bosses keep to the columns up to their maxColumnIndex.
                     tile.GetComponent<TileTaken>().columnIndex = Columns - 1 - col;
                 }

@@ -8,13 +8,13 @@ public class CoffeProjectileHandler : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Each projectile is destroyed when the tower's special turns on; the subscription is never
+    /// Each projectile is destroyed when the tower's special begins; the subscription is never
     /// removed.
     /// </summary>
     void OnProjectileCreated(GameObject projectile)
     {
-        TowerEvents te = transform.parent.GetComponentInChildren<TowerEvents>();
-        te.weaponSpecialOnEvent += delegate()
+        TowerSpecial special = transform.parent.GetComponent<TowerSpecial>();
+        special.specialBeginEvent += delegate(Object caller)
         {
             Destroy(projectile);
         };

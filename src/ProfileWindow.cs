@@ -23,8 +23,7 @@ public class ProfileWindow : MonoBehaviour, IBackKeyListener
 
     public void OnBackKeyPressed()
     {
-        if (Singleton<GameLogic>.Instance.profileManager.GetNumProfiles() > 0)
-            GetComponentInParent<TitleCanvasManager>().CloseWindow();
+        GetComponentInParent<TitleCanvasManager>().CloseWindow();
     }
 
     /// <summary>

@@ -118,12 +118,12 @@ namespace Game.Tests
             Assert.Equal(2, Logic.starManager.GetNumStars());
         }
 
-        // The progress bar only grows, from 0 at the start to full when the last wave with enemies is beaten.
+        // The progress bar only grows, from 0 at the start to full when the last wave with enemies is beaten, also while
+        // a wave's last hipsters are hit after the next wave has come (A09).
         [Fact]
         public void TheProgressBarOnlyGrows()
         {
-            Enter(tokens: Unlocked.Append("Upgrade_Coffee_100").ToArray());
-            Defend();
+            Enter(LevelIDs.A09);
             Image bar = Find("ProgressBar").GetComponent<Image>();
             float last = bar.fillAmount;
             Assert.Equal(0f, last);
@@ -131,8 +131,10 @@ namespace Game.Tests
             {
                 Assert.True(bar.fillAmount >= last, bar.fillAmount + " after " + last);
                 last = bar.fillAmount;
+                foreach (EnemyHealth enemy in Object.FindObjectsOfType<EnemyHealth>())
+                    enemy.ConsumeHealth(3);
                 return ActiveWave == "Wave_TapToContinue(Clone)";
-            }, 40f));
+            }, 60f));
             Assert.Equal(1f, bar.fillAmount, 3);
         }
 

@@ -82,20 +82,21 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // A01 opens with the CEO's talk: its last stage starts the level as the dialogue ends, before the camera zooms in.
+        // A01 opens with the CEO's talk; the zoom after it starts the level, once.
         [Fact]
-        public void J29_AnIntroDialogueStartsTheLevelBeforeTheZoom()
+        public void J29_AnIntroDialogueRunsBeforeTheLevelStartsOnce()
         {
             NewProfile(0, Unlocked);
-            bool started = false;
-            Logic.onLevelStartedEvent += () => started = true;
+            int started = 0;
+            Logic.onLevelStartedEvent += () => started++;
             Logic.LoadLevel(LevelIDs.A01);
             Engine.Run(1f);
             Assert.NotNull(Find("Intro_CEO(Clone)"));
-            Assert.False(started);
             Assert.True(RunUntil(() => Find("Canvas_Dialogue_Touch") == null, 3f));
-            Assert.True(started);
-            Assert.True(RunUntil(() => Camera.main.orthographicSize == 4.5f, 4f));
+            Assert.Equal(0, started);
+            Assert.True(RunUntil(() => started > 0, 4f));
+            Engine.Run(3f);
+            Assert.Equal(1, started);
             Assert.Empty(Engine.Errors);
         }
 

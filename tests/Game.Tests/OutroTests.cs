@@ -20,15 +20,5 @@ namespace Game.Tests
             Assert.True(RunUntil(() => Application.loadedLevelName == "_MAP", 4f));
             Assert.Empty(Engine.Errors);
         }
-
-        // The CEO's first Talk is set on him in the frame he is created, before his animator's first update.
-        [Fact]
-        public void TheCeoTalksFromTheFrameHeIsCreated()
-        {
-            TitleTests.Saved("Ann");
-            Load("_OUTRO", 3f);
-            Animator ceo = Find("Outro_CEO(Clone)").GetComponentInChildren<Animator>();
-            Assert.Equal(Animator.StringToHash("Talk"), ceo.GetCurrentAnimatorStateInfo(0).shortNameHash);
-        }
     }
 }

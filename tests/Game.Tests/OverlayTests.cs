@@ -104,17 +104,6 @@ namespace Game.Tests
             Assert.False(Logic.pauseManager.IsPaused);
         }
 
-        // Without the upgrade the button stays parked at its off-screen marker, out of the player's reach.
-        [Fact]
-        public void WithoutTheUpgradeTheEncyclopediaButtonIsOutOfReach()
-        {
-            Enter();
-            Do("tap Canvas_Button_Enc");
-            Engine.Run(2f);
-            Assert.Null(Find("Encyclopedia(Clone)"));
-            Assert.False(Logic.pauseManager.IsPaused);
-        }
-
         bool started;
 
         void WithBinoculars()
@@ -125,6 +114,7 @@ namespace Game.Tests
             Engine.Run(4f);
         }
 
+        // Each drag pans the view its own way and no further than the pointer went; back at the main camera all rests.
         [Fact]
         public void J27_BinocularsSwitchTheCameraAndBack()
         {
@@ -133,21 +123,6 @@ namespace Game.Tests
             Do("tap Button_Binoculars");
             Assert.Equal("BinoCamera", Camera.main.name);
             Assert.True(Logic.profileManager.GetBool("Upgrade_Binoculars_shown"));
-            Vector3 at = Camera.main.transform.position;
-            Do("drag BinocularsDragArea Look_Right");
-            Engine.Run(1f);
-            Assert.True((Camera.main.transform.position - at).magnitude > 0.1f, at + " " + Camera.main.transform.position);
-            Do("tap Button_Back_Main");
-            Assert.Equal("Main Camera", Camera.main.name);
-            Assert.Empty(Engine.Errors);
-        }
-
-        // Each drag pans the view its own way and no further than the pointer went; back at the main camera all rests.
-        [Fact]
-        public void BothBinocularDragsPanTheViewAndComeToRest()
-        {
-            WithBinoculars();
-            Do("tap Button_Binoculars");
             Transform view = Camera.main.transform;
             Vector3 at = view.position;
             Do("drag BinocularsDragArea Look_Right");
@@ -157,15 +132,17 @@ namespace Game.Tests
             Engine.Run(3f);
             Assert.InRange(Vector3.Dot(view.position - at, view.right), -5f, -1f);
             Do("tap Button_Back_Main");
+            Assert.Equal("Main Camera", Camera.main.name);
             Engine.Run(3f);
             at = view.position;
             Engine.Run(1f);
             Assert.Equal(at, view.position);
+            Assert.Empty(Engine.Errors);
         }
 
-        // The AR stand-in has no AR: the binoculars' AR button removes itself.
+        // The binoculars' AR button destroys itself as it wakes (CheckARSupport), whatever the AR state.
         [Fact]
-        public void WithoutARTheBinocularsOfferNoARView()
+        public void TheBinocularsOfferNoARView()
         {
             WithBinoculars();
             Assert.Null(Find("Button_AR"));

@@ -60,8 +60,12 @@ namespace Game.Tests
             Defend();
             Assert.True(RunUntil(() => GameObject.FindObjectsOfType<Bill>().Any(), 30f));
             Bill bill = GameObject.FindObjectsOfType<Bill>().First();
+            int worth = Physics2D.RaycastAll(bill.GetComponent<Collider2D>().bounds.center, Vector2.zero, 0f, ~0)
+                .Select(hit => hit.collider.GetComponent<Bill>()).Where(b => b != null).Sum(b => b.worth);
             Do("tap " + bill.name);
-            Assert.True(RunUntil(() => Money >= bill.worth, 3f)); // with any other bill lying under the pointer
+            Assert.True(RunUntil(() => Money >= worth, 3f));
+            Engine.Run(1f);
+            Assert.Equal(worth, Money); // each bill under the pointer once
             Assert.Empty(Engine.Errors);
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -5,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The A01 tutorial's steps (J28).</summary>
+    /// <summary>The tutorials' steps (J28).</summary>
     public class TutorialTests : LevelPlay
     {
         static string Tutorial => Logic.waveManager.tutorialText.text;
@@ -38,18 +39,18 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // A05's hint loops from the special-ability button toward the HR junior's desk, and stops quietly with the level.
+        // A08 opens with the encyclopedia's step: it holds the waves until the player has closed the encyclopedia.
         [Fact]
-        public void TheA05HintLoopsTowardTheDeskAndStopsWithTheLevel()
+        public void TheA08StepWaitsForTheEncyclopediaToBeClosed()
         {
-            Enter(LevelIDs.A05);
-            Vector2 start = ((RectTransform)Find("Hint_A05").transform).anchoredPosition;
-            Engine.Run(1.5f);
-            Assert.NotEqual(start, ((RectTransform)Find("Hint_A05").transform).anchoredPosition);
-            Engine.Run(3f);
-            Logic.LoadLevel(LevelIDs.A02);
+            EncyclopediaResumeButton.encyclopediaClosed = false; // as when the program starts
+            Enter(LevelIDs.A08, tokens: Unlocked.Append("Upgrade_Encyclopedia").ToArray());
             Engine.Run(5f);
-            Assert.Empty(Engine.Errors);
+            Assert.Equal("Tut_A08_Encyclopedia", Logic.waveManager.ActiveWave.name);
+            Do("tap Canvas_Button_Enc");
+            Engine.Run(3f);
+            Do("tap Button_Resume");
+            Assert.True(RunUntil(() => Logic.waveManager.ActiveWave.name != "Tut_A08_Encyclopedia", 3f));
         }
     }
 }
