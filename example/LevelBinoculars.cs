@@ -71,7 +71,7 @@ namespace Example
             Scenes.Label(ui.transform, "Drag to look around", "Canvas_Tutorial_Binoculars");
             BinocularcsSwitch toMain = ui.AddComponent<BinocularcsSwitch>();
             Scenes.Button("Button_Back_Main", ui.transform, "Back", toMain.SwitchOnMain).GetComponent<Image>().enabled = false;
-            // The AR view is offered only where AR is supported: the button's own check removes it here at once.
+            // The button's CheckARSupport destroys it in Awake, whatever the AR state: the AR view is never offered.
             Button ar = Scenes.Button("Button_AR", ui.transform, "AR", toMain.SwitchOnAR);
             ar.GetComponent<Image>().enabled = false;
             ar.gameObject.AddComponent<CheckARSupport>();

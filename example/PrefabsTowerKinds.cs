@@ -4,18 +4,8 @@ using UnityEngine;
 namespace Example
 {
     /// <summary>
-    /// The tower kinds past the first four, each with the shooter, special and projectiles its name fits. HR Manager:
-    /// folders; his special gun (TowerShootHRManagerSpecial) lobs a review at the hipster in his row, else at the tile
-    /// half way to the field's end, where it splashes. HR Senior: after Button_SA his special (TowerSpecialSelectable)
-    /// waits for a tap on a hipster ("SelectHipster"), whom his special gun (TowerShootSpecialSelectableTarget) drops a
-    /// binder on. Logistics Junior and Manager (three rows): parcels lobbed over the desks (ProjectileParabolic); one
-    /// that lands on nothing lies there ("Parcel_Lying") until a hipster walks into it or the player taps it away (its
-    /// "Touch", ProjectileTouchable on layer 15); the manager's special drops pallets. Logistics Senior: tap him, then a
-    /// hipster, and he throws at that one (TowerShootSelectableTarget); his model (LGSeniorTowerEvents) puffs at each
-    /// throw; his special sends a freight down the row. Mobile PR Specialist (TowerShootMobilePR_S): calls; his special's
-    /// call rings out from him and moves with him (TowerShootParent). Super Coffee Express: cups like the Coffee
-    /// Express, faster; his special (TowerShootSExpSpec) throws cups onto the tiles ahead. CEO: contracts; his special
-    /// aims at hipsters all over the floor.
+    /// The tower kinds past the first four, each with the shooter, special and projectiles its name fits (HR Manager,
+    /// HR Senior, Logistics Junior, Manager and Senior, Mobile PR Specialist, Super Coffee Express, CEO).
     /// </summary>
     public static partial class Prefabs
     {

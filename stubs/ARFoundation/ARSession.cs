@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.XR.ARFoundation (not available here): AR is reported unsupported.
+// Stand-in for UnityEngine.XR.ARFoundation (not available here): the AR state names and the session component; no state is reported.
 namespace UnityEngine.XR.ARFoundation
 {
     public enum ARSystemState
@@ -7,8 +7,5 @@ namespace UnityEngine.XR.ARFoundation
         Ready
     }
 
-    public class ARSession : Behaviour
-    {
-        public static ARSystemState state { get { return ARSystemState.Unsupported; } }
-    }
+    public class ARSession : Behaviour { }
 }

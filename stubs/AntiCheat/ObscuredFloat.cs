@@ -5,9 +5,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         float value;
 
-        public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat { value = value }; }
-        public static implicit operator float(ObscuredFloat o) { return o.value; }
-
         public override bool Equals(object obj) { return obj is ObscuredFloat o && o.value == value; }
         public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return value.ToString(); }

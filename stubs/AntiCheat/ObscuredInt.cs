@@ -7,8 +7,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt { value = value }; }
         public static implicit operator int(ObscuredInt o) { return o.value; }
-        public static ObscuredInt operator ++(ObscuredInt o) { return o.value + 1; }
-        public static ObscuredInt operator --(ObscuredInt o) { return o.value - 1; }
 
         public override bool Equals(object obj) { return obj is ObscuredInt o && o.value == value; }
         public override int GetHashCode() { return value.GetHashCode(); }

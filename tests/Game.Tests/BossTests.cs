@@ -51,15 +51,15 @@ namespace Game.Tests
         }
 
         const string End = " KillAll Congratulations TapToContinue ShowPrize";
-        const string Load = " Final SetTriggers ShowLoading LoadLevel";
+        const string Leave = " Final SetTriggers ShowLoading LoadLevel";
 
         // The common waves around the level's own: start and progress first (unless the level says not), the invasion
         // before the last own wave (not on *15), the reward only on a first win of a level that is not the last.
         [Theory]
-        [InlineData(LevelIDs.A02, "", "StartLevel LevelProgress 1 HipsterInvasion 2" + End + " Reward" + Load)]
-        [InlineData(LevelIDs.A02, "completed", "StartLevel LevelProgress 1 HipsterInvasion 2" + End + Load)]
-        [InlineData(LevelIDs.A02, "skipping", "StartLevel LevelProgress HipsterInvasion" + End + " Reward" + Load)]
-        [InlineData(LevelIDs.A02, "no start wave", "1 HipsterInvasion 2" + End + " Reward" + Load)]
+        [InlineData(LevelIDs.A02, "", "StartLevel LevelProgress 1 HipsterInvasion 2" + End + " Reward" + Leave)]
+        [InlineData(LevelIDs.A02, "completed", "StartLevel LevelProgress 1 HipsterInvasion 2" + End + Leave)]
+        [InlineData(LevelIDs.A02, "skipping", "StartLevel LevelProgress HipsterInvasion" + End + " Reward" + Leave)]
+        [InlineData(LevelIDs.A02, "no start wave", "1 HipsterInvasion 2" + End + " Reward" + Leave)]
         [InlineData(LevelIDs.B15, "", "StartLevel LevelProgress 1 2 3 4 BossAppears Boss_A Boss_B Boss_C Boss_D BossEnd" + End
             + " Final SetTriggers ShowLoading LoadOutro")]
         public void CommonWavesFollowTheLevelAndItsProgress(LevelIDs level, string mode, string waves)

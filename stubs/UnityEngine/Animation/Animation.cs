@@ -9,15 +9,12 @@ namespace UnityEngine
     {
         [SerializeField] float clipLength;
         public AnimationClip() { }
-        /// <summary>Stand-in's own constructor for the host: a blank clip of this length in seconds.</summary>
-        public AnimationClip(string name, float length) { this.name = name; clipLength = length; }
         public float length => clipLength;
     }
 
     public class AnimationState
     {
         public AnimationClip clip { get; internal set; }
-        public string name => clip != null ? clip.name : "";
         public float length => clip != null ? clip.length : 0f;
         public float speed = 1f;
         public float time;
@@ -35,8 +32,6 @@ namespace UnityEngine
         public Animation() { all.Add(this); }
 
         AnimationState State => state != null && state.clip == clip ? state : state = new AnimationState { clip = clip };
-
-        public bool isPlaying => clip != null && State.enabled;
 
         /// <summary>Plays the default clip from its start; false when there is none.</summary>
         public bool Play()

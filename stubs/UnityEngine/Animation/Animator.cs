@@ -47,16 +47,8 @@ namespace UnityEngine
         public void ResetTrigger(int id) => values[id] = 0f;
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value) => values[id] = value ? 1f : 0f;
-        public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => Get(id) != 0f;
-        public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => values[id] = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => (int)Get(id);
-        public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
-        public void SetFloat(int id, float value) => values[id] = value;
-        public float GetFloat(string name) => GetFloat(StringToHash(name));
-        public float GetFloat(int id) => Get(id);
         float Get(int id) => values.TryGetValue(id, out float v) ? v : 0f;
 
         /// <summary>Switches to the state (short name or "Base Layer.path", or its hash) at the next frame.</summary>

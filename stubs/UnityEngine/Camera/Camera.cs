@@ -3,13 +3,12 @@ using StandIn;
 
 namespace UnityEngine
 {
-    public enum TransparencySortMode { Default, Perspective, Orthographic, CustomAxis }
+    public enum TransparencySortMode { Default, Orthographic }
 
     /// <summary>An orthographic camera over the whole screen, looking from its position along its forward (+z turned by its
     /// rotation); the screen, world and viewport conversions follow its rotation, the matrices ignore it.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public TransparencySortMode transparencySortMode;
         Matrix4x4? customCulling;

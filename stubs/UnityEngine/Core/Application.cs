@@ -9,6 +9,5 @@ namespace UnityEngine
         public static string loadedLevelName => StandIn.Engine.CurrentScene;
         public static int loadedLevel => StandIn.Engine.SceneIndex(StandIn.Engine.CurrentScene);
         public static void Quit() => StandIn.Engine.QuitRequested = true;
-        public static bool isPlaying => true;
     }
 }

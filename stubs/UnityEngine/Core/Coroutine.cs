@@ -13,8 +13,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -61,7 +59,7 @@ namespace UnityEngine
                     case IEnumerator nested: stack.Push(nested); continue;
                     case WaitForSeconds w: waitUntil = Time.now + w.seconds; return;
                     case Coroutine c: waitFor = c; return;
-                    default: return; // null, WaitForEndOfFrame and the rest: next frame
+                    default: return; // null and the rest: next frame
                 }
             }
         }

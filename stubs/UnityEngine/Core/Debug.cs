@@ -8,11 +8,8 @@ namespace UnityEngine
         /// <summary>Stand-in's own switch: false silences Log (warnings and errors still go to stderr).</summary>
         public static bool StandInVerbose = true;
         public static void Log(object message) { if (StandInVerbose) Console.WriteLine(message); }
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
     }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfRaw;
         /// <summary>Active itself and all parents (prefab assets aside).</summary>
         internal bool ActiveChain => activeSelfRaw && (tr.parentT == null || tr.parentT.go.ActiveChain);
-        internal bool IsAsset => tr.root.go.standInAsset;
         public bool activeInHierarchy => activeSelfRaw && (tr.parentT == null ? !standInAsset : tr.parentT.go.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -99,13 +98,6 @@ namespace UnityEngine
             var gs = new List<GameObject>(); Subtree(gs, includeInactive);
             foreach (var g in gs) { var t = g.GetComponent<T>(); if (t != null) return t; }
             return default;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var r = new List<T>();
-            for (var t = tr; t != null; t = t.parentT)
-                if (includeInactive || t.go.ActiveChain) r.AddRange(t.go.GetComponents<T>());
-            return r.ToArray();
         }
         public T GetComponentInParent<T>(bool includeInactive = false)
         {

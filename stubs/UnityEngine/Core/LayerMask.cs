@@ -13,7 +13,6 @@ namespace UnityEngine
             "EnemyClick", "UI_Drag", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
 
         public int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
         public static implicit operator int(LayerMask m) => m.m_Mask;
         public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
         public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? StandInNames[layer] : "";

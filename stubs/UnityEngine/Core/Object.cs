@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Object (engine not available here): destroyed objects compare equal to null.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -28,25 +27,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override string ToString() => IsNull(this) ? "null" : $"{name} ({GetType().Name})";
 
-        /// <summary>Stand-in's own: every GameObject of the loaded scenes (DontDestroyOnLoad ones too, no prefabs) and their components.</summary>
-        public static IEnumerable<Object> StandInAllObjects
-        {
-            get
-            {
-                foreach (var g in GameObject.live.ToArray())
-                {
-                    if (g.standInDestroyed || g.IsAsset) continue;
-                    yield return g;
-                    foreach (var c in g.components.ToArray()) yield return c;
-                }
-            }
-        }
-
         public static void Destroy(Object obj) => StandIn.Engine.QueueDestroy(obj);
-        public static void Destroy(Object obj, float t)
-        {
-            if (t <= 0f) Destroy(obj); else StandIn.Engine.AddTimer(t, () => Destroy(obj));
-        }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -66,12 +47,8 @@ namespace UnityEngine
             }
             return r.ToArray();
         }
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType<Object>().FirstOrDefault(type.IsInstanceOfType);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
     }
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
@@ -18,7 +18,5 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         internal static void RaiseLoaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
         internal static void ClearEvents() => sceneLoaded = null;
-        public static void LoadScene(string name) => StandIn.Engine.RequestLoad(name);
-        public static void LoadScene(int index) => StandIn.Engine.RequestLoad(StandIn.Engine.SceneName(index));
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class BaseRaycaster : UIBehaviour
     {
-        public abstract Camera eventCamera { get; }
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
     }
 
@@ -27,7 +26,7 @@ namespace UnityEngine.EventSystems
         [SerializeField] protected LayerMask m_EventMask = -1;
 
         public LayerMask eventMask { get => m_EventMask; set => m_EventMask = value; }
-        public override Camera eventCamera => GetComponent<Camera>();
+        public Camera eventCamera => GetComponent<Camera>();
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
 

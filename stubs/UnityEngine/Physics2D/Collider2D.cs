@@ -42,7 +42,6 @@ namespace UnityEngine
             return tMin;
         }
 
-
         internal bool Overlaps(Collider2D other)
         {
             if (this is CircleCollider2D a && other is CircleCollider2D c)

@@ -11,7 +11,6 @@ namespace UnityEngine
         public float distance;
         /// <summary>The attached Rigidbody2D's transform where the collider has one, else the collider's.</summary>
         public Transform transform => collider == null ? null : collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine Renderer, SpriteRenderer, MeshRenderer, Material, Shader, Sprite, Texture, Texture2D, Mesh and MeshFilter
+// Stand-in for UnityEngine Renderer, SpriteRenderer, Material, Shader, Sprite, Texture, Texture2D, Mesh and MeshFilter
 // (engine not available here; rendering data only, nothing is drawn).
 using System.Collections.Generic;
 using StandIn;
@@ -48,8 +48,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
     }
-
-    public class MeshRenderer : Renderer { }
 
     public class Material : Object
     {

@@ -28,7 +28,6 @@ namespace StandIn
         static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        static readonly List<(double at, Action act)> timers = new List<(double, Action)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal class Invocation { public MonoBehaviour owner; public string method; public double at; }
@@ -130,7 +129,7 @@ namespace StandIn
             foreach (var g in GameObject.live) { g.standInDestroyed = true; foreach (var c in g.components) c.standInDestroyed = true; }
             GameObject.live.Clear();
             scenes.Clear(); pendingScene = null; CurrentScene = ""; QuitRequested = false;
-            deferred.Clear(); pendingStart.Clear(); destroyQueue.Clear(); timers.Clear(); coroutines.Clear(); invokes.Clear(); Errors.Clear();
+            deferred.Clear(); pendingStart.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); Errors.Clear();
             deferDepth = 0; fixedAccum = 0;
             Time.now = 0; Time.dt = 0; Time.scale = 1f; Time.frameCount = 0; Time.fixedDeltaTime = 0.02f;
             SetScreenSize(1920, 1080);
@@ -233,8 +232,7 @@ namespace StandIn
             }
         }
 
-        // ---- coroutines, invokes, timers ----
-        internal static void AddTimer(float t, Action act) => timers.Add((Time.now + t, act));
+        // ---- coroutines, invokes ----
         static void RunCoroutines()
         {
             foreach (var c in coroutines.ToArray())
@@ -248,8 +246,6 @@ namespace StandIn
                 if (inv.at > Time.now + 1e-6 || !invokes.Remove(inv)) continue;
                 if (inv.owner != null) Send(inv.owner, inv.method);
             }
-            foreach (var t in timers.ToArray())
-                if (t.at <= Time.now + 1e-6) { timers.Remove(t); t.act(); }
         }
 
         // ---- destruction ----

@@ -20,7 +20,6 @@ namespace StandIn
 
         public static bool Tap(GameObject go) => Press(go) | Release(go);
 
-
         /// <summary>Press at one object, begin drag, drag to the other, drop on what is hit there, end drag, release.</summary>
         public static bool Drag(GameObject from, GameObject onto)
         {

@@ -10,21 +10,16 @@ namespace UnityEngine.UI
     /// the host points at whose rect is not laid out (sizeDelta zero) counts as hit.</summary>
     public class GraphicRaycaster : BaseRaycaster
     {
-        public override Camera eventCamera
-        {
-            get { Canvas c = GetComponentInParent<Canvas>(); return c != null ? c.worldCamera : null; }
-        }
-
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Canvas canvas = GetComponent<Canvas>();
-            if (canvas != null && !canvas.enabled || !Engine.InView(eventData.position)) return;
+            if ((canvas != null && !canvas.enabled) || !Engine.InView(eventData.position)) return;
             var hits = new List<GameObject>();
             var corners = new Vector3[4];
             foreach (Component c in Candidates())
             {
                 GameObject go = c.gameObject;
-                if (hits.Contains(go) || !Engine.IsActiveAndEnabled((Behaviour)c) || c is Graphic g && !g.raycastTarget) continue;
+                if (hits.Contains(go) || !Engine.IsActiveAndEnabled((Behaviour)c) || (c is Graphic g && !g.raycastTarget)) continue;
                 if (go.GetComponentInParent<GraphicRaycaster>() != this) continue;
                 RectTransform rt = go.transform as RectTransform;
                 if (rt == null || rt.sizeDelta == Vector2.zero) continue;
