@@ -10,7 +10,7 @@ namespace Example
     /// Every level scene (A01..A15, B01..B15, X01) from one builder: the field (tiles, tables, spawners, house, coffee
     /// area), the camera, the scene's managers, the level's own waves, the HUD with its tween panels, slots, counters,
     /// pause menu, selection screen and tutorial canvas, and A01's intro dialogue. Names a player taps: TowerSlot0..4,
-    /// PowerSlot0..2, Button_Delete, Button_SA, Tile_ROW_COL, enemies (Enemy_Basic(Clone)), towers, Coffee(Clone),
+    /// PowerSlot0..3, Button_Delete, Button_SA, Tile_ROW_COL, enemies (Enemy_Basic(Clone)), towers, Coffee(Clone),
     /// Bill_*(Clone), PauseButton, PauseResumeButton, RestartButton, ExitButton, MusicButton, Button_Continue.
     /// </summary>
     public static class LevelScene
@@ -272,7 +272,7 @@ namespace Example
                 PointerDownTrigger.Wire(slot, tb.OnPointerDown);
             }
             GameObject powers = Panel(canvas, "Canvas_Slots_Powers", Tags.UI_Tween_Powers, new Vector2(1820f, 540f), typeof(AudioSource));
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 4; i++)
                 PowerButton("PowerSlot" + i, powers.transform, i);
             FixedPower(canvas, "Canvas_Delete", Tags.UI_Tween_Delete, "Button_Delete", 10, PowerupTypes.Delete, "PowerupDeleteDescriptor", new Vector2(1820f, 200f));
             FixedPower(canvas, "Canvas_SA", Tags.UI_Tween_SA, "Button_SA", 11, PowerupTypes.Special, "PowerupSpecialDescriptor", new Vector2(1820f, 100f));

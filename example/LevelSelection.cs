@@ -51,7 +51,7 @@ namespace Example
         static GameObject Item(Transform row, string name, int i)
         {
             GameObject item = Scenes.UI("Item_" + name, row);
-            ((RectTransform)item.transform).anchoredPosition = new Vector2(-450f + i * 150f, row.name == "Towers" ? 100f : -100f);
+            ((RectTransform)item.transform).anchoredPosition = new Vector2(-825f + i * 150f, row.name == "Towers" ? 100f : -100f);
             return item;
         }
 

@@ -80,6 +80,7 @@ namespace Example
         static MapLevelButton Node(LevelIDs id, Transform map, MapLevelButton previous)
         {
             GameObject node = Scenes.UI("Level_" + id, map, typeof(MapLevelButton), typeof(HandleDistrict));
+            ((RectTransform)node.transform).anchoredPosition = new Vector2(250f + 50f * (int)id, 540f); // x 300-1750: on screen at map x 0 and -212
             node.GetComponent<HandleDistrict>().levelID = id;
             MapLevelButton b = node.GetComponent<MapLevelButton>();
             b.handleDistrict = node.GetComponent<HandleDistrict>();

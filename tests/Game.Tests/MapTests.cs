@@ -70,6 +70,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // At either offset the cups lie on screen and a tap loads the level.
         [Theory]
         [InlineData(LevelIDs.A15, 0f)]
         [InlineData(LevelIDs.B01, -212f)]
@@ -78,6 +79,8 @@ namespace Game.Tests
             TitleTests.Saved("Ann").SetInteger("LastLoadedLevel", (int)last);
             Load("_MAP");
             Assert.Equal(x, Find("Map").GetComponent<RectTransform>().anchoredPosition.x);
+            Do("tap Cup_A01");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "A01", 3f));
             Assert.Empty(Engine.Errors);
         }
     }

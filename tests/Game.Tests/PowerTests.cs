@@ -39,6 +39,15 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // With both slot upgrades four powers fill PowerSlot0-3 (in the order of their types).
+        [Fact]
+        public void BothSlotUpgradesGiveAFourthPowerSlot()
+        {
+            Enter(tokens: Unlocked.Concat(new[] { "Powerup_Teleport", "Powerup_Trap", "Upgrade_Power_Slot_1", "Upgrade_Power_Slot_2" }).ToArray());
+            Assert.Equal(PowerupTypes.Heal, Find("PowerSlot3").GetComponent<PowerSlot>().powerup.powerupType);
+            Assert.Empty(Engine.Errors);
+        }
+
         // Without the money a power is not selected: a tap on an enemy then does nothing.
         [Theory]
         [InlineData("PowerSlot0", "Not enough money for this power.")]

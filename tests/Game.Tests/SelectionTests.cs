@@ -89,6 +89,17 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // With all twelve workers owned the last two selectors are on screen as well.
+        [Fact]
+        public void TheLastTwoOfTwelveWorkersCanBePicked()
+        {
+            NewProfile(0, System.Enum.GetNames(typeof(TowerTypes)).Skip(1).Select(t => "Tower_" + t).Append("Powerup_Statue").ToArray());
+            Logic.LoadLevel(LevelIDs.A02);
+            Assert.True(RunUntil(() => Find("Selector_CEO")?.GetComponent<Button>().interactable == true, 6f));
+            Pick("CEO", "Super_Coffee_Express");
+            Assert.Equal(2, Logic.towerManager.towerSelectors.Count);
+        }
+
         // A level's preselected tower takes the first slot at once and cannot be taken back.
         [Fact]
         public void APreselectedTowerHoldsTheFirstSlot()
