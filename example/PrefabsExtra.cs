@@ -65,7 +65,7 @@ namespace Example
                 var c = (AnimController)a.runtimeAnimatorController;
                 c.State("AttackTwo", 0.6f).Event(0.3f, "TowerShoot").Event(0.55f, "AttackLoopEnd");
                 c.Transition("AttackTwo", "Idle").ExitTime();
-                c.AnyState("AttackTwo").Trigger("AttackTwo");
+                c.Transition("Idle", "AttackTwo").Trigger("AttackTwo");
             }
 
             CleaningLadyDescriptor cld = descriptor.GetComponent<CleaningLadyDescriptor>();

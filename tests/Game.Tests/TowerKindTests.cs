@@ -51,5 +51,21 @@ namespace Game.Tests
                 Assert.Empty(Engine.Errors);
             }
         }
+
+        // J16: the Cleaning Lady tapped, then a hipster, while her normal attack runs: the aimed sponge flies, then she shoots on.
+        [Fact]
+        public void TheSpongePickedMidAttackFliesAndSheShootsOn()
+        {
+            Enter();
+            GameObject lady = Place(3, 2, 1), hipster = Hipster();
+            TowerShootSelectableCleaningLady sponge = lady.GetComponentInChildren<TowerShootSelectableCleaningLady>();
+            Assert.True(RunUntil(() => sponge.regularGun.lockGun, 8f));
+            int aimed = 0, shotsAfter = 0;
+            sponge.spongeShootEvent += () => aimed++;
+            sponge.regularGun.shootEvent += () => shotsAfter += aimed;
+            Engine.Tap(Child(lady, "TowerClick"));
+            Engine.Tap(Child(hipster, "EnemyClick"));
+            Assert.True(RunUntil(() => shotsAfter > 0, 6f));
+        }
     }
 }
