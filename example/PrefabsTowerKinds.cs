@@ -45,13 +45,7 @@ namespace Example
             Tower(towers, descriptors, TowerTypes.Logistics_Manager, 60, 6f, 140, crate, pallet, 2.5f, TargetDetectionMode.THREE_ROWS);
 
             GameObject logistics = Tower(towers, descriptors, TowerTypes.Logistics_Senior, 80, 7f, 180, Parcel("Projectile_Shipment", 30, lying),
-                Projectile("Projectile_Freight", 60, 4f), 2f, TargetDetectionMode.ONE_ROW, shoot: typeof(TowerShootSelectableTarget),
-                events: typeof(LGSeniorTowerEvents));
-            TowerShootSelectableTarget aim = logistics.GetComponent<TowerTile>().WeaponNormal.GetComponent<TowerShootSelectableTarget>();
-            aim.selectableTargetTag = Tags.Enemy;
-            aim.activateClickListener = true;
-            aim.layerMask = 1 << EnemyClickLayer;
-            aim.selectEnemy = Prompt("SelectShipment", "Tap a hipster for the shipment");
+                Projectile("Projectile_Freight", 60, 4f), 2f, TargetDetectionMode.ONE_ROW, events: typeof(LGSeniorTowerEvents));
             GameObject puff = Splash("Shipment_Puff", 0, 0.3f);
             puff.GetComponent<Projectile>().targetTag = Tags.Finish;
             TowerSpecial ls = logistics.GetComponent<TowerSpecial>();

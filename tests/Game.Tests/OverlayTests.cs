@@ -39,6 +39,22 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // Picked while her normal attack runs, the aimed sponge still flies, and she shoots on after it.
+        [Fact]
+        public void TheSpongePickedMidAttackFliesAndSheShootsOn()
+        {
+            Enter();
+            GameObject lady = Place(3, 2, 1);
+            TowerShootSelectableCleaningLady sponge = lady.GetComponentInChildren<TowerShootSelectableCleaningLady>();
+            Assert.True(RunUntil(() => sponge.regularGun.lockGun, 8f));
+            int aimed = 0, shotsAfter = 0;
+            sponge.spongeShootEvent += () => aimed++;
+            sponge.regularGun.shootEvent += () => shotsAfter += aimed;
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Do("tap Enemy_Basic(Clone)");
+            Assert.True(RunUntil(() => shotsAfter > 0, 6f));
+        }
+
         // A tap on something not an enemy ends the prompt without a shot: the regular gun is back, the sponge still ready.
         [Fact]
         public void ASpongePromptTappedBesideAnEnemyFiresNothing()
