@@ -71,7 +71,7 @@ public abstract class GenericShoot : Pausable
     /// <summary>
     /// A gun switched off in the middle of an attack would otherwise stay locked.
     /// </summary>
-    void OnEnable()
+    protected virtual void OnEnable()
     {
         _lockGun = false;
     }

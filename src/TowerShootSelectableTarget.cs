@@ -105,6 +105,7 @@ public class TowerShootSelectableTarget : TowerShoot
        
         Singleton<UIEventManager>.Instance.pointerDownEvent -= OnTargetClicked;
         DisplayTargetInfo(false);
+        tc.towerClickEvent -= OnTowerClicked;
         tc.towerClickEvent += OnTowerClicked;
         // Resets the shot counter for the new target.
         _shootCount = shootCount;
@@ -151,6 +152,18 @@ public class TowerShootSelectableTarget : TowerShoot
                 Destroy(selectMessage);
             selectMessage = null;
         }
+    }
+
+    /// <summary>
+    /// A gun switched on again after Init (as after a Lumpex freeze) listens to the tower's taps
+    /// again, once.
+    /// </summary>
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (raycaster == null || !activateClickListener) return;
+        tc.towerClickEvent -= OnTowerClicked;
+        tc.towerClickEvent += OnTowerClicked;
     }
 
     void OnDisable()

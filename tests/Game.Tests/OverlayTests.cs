@@ -39,6 +39,21 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // A Lumpex's freeze switches her sponge gun off and on again; after it a tap still offers the sponge.
+        [Fact]
+        public void AfterALumpexFreezeTheSpongeIsOfferedAgain()
+        {
+            Enter();
+            GameObject lady = Place(3, 2, 3);
+            GameObject freeze = Logic.CurrentEnemyDatabase[(int)EnemyTypes.Lumpex].GetComponentInChildren<LumpexShoot>().projectiles[0];
+            Object.Instantiate(freeze).GetComponent<LumpexFreeze>().Engage(lady, lady.transform.position);
+            Assert.True(RunUntil(() => lady.GetComponentInChildren<LumpexFreeze>() == null && Enemies.Length > 0, 9f));
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Assert.NotNull(Find("SelectEnemy(Clone)"));
+            Do("tap Enemy_Basic(Clone)");
+            Assert.True(RunUntil(() => Find("Projectile_Sponge_Aimed(Clone)") != null, 1f));
+        }
+
         // Picked while her normal attack runs, the aimed sponge still flies, and she shoots on after it.
         [Fact]
         public void TheSpongePickedMidAttackFliesAndSheShootsOn()
