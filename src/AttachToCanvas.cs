@@ -11,6 +11,6 @@ public class AttachToCanvas : MonoBehaviour
 
     public void DestroyAnnoucement()
     {
-		Destroy(this);
+		Destroy(gameObject);
     }
 }

@@ -137,9 +137,9 @@ public class CameraManager : MonoBehaviour,ILevelManager
         GameObject goAvatarCam = GameObject.Find("AvatarCamera");
         if (goAvatarCam != null)
             goAvatarCam.GetComponent<Camera>().orthographicSize = defaultOrthoSize * 1.05f;
-        // Stays 0 for a CameraSettings whose sceneType is not Title, so the tween then runs toward
-        // size 0.
-        float targetZoomSize = 0f;
+        // Only a Title CameraSettings sets its own size; any other scene zooms to 1.05 like a scene
+        // without one.
+        float targetZoomSize = defaultOrthoSize * 1.05f;
         GameObject goDialogueMgr = GameObject.Find("DialogueManager");
         if (goDialogueMgr != null)
         {

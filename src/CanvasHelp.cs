@@ -41,7 +41,9 @@ public class CanvasHelp : MonoBehaviour {
         // The field values are text-manager tokens, not the text shown.
         string text = Singleton<GameLogic>.Instance.textManager.GetString(token);
         GetComponentInChildren<Text>().text = text;
-        // Runs on this object, so the hide timer can start only after it is activated above.
+        // Runs on this object, so the hide timer can start only after it is activated above. An
+        // earlier message's timer is stopped so it does not cut this one short.
+        StopAllCoroutines();
         StartCoroutine(HideRoutine());
     }
 

@@ -15,6 +15,7 @@ public class CanvasHintA05 : MonoBehaviour {
 	Image image;
 	GameObject dest;
 	Vector2 start;
+	Sequence running;
 
 	void OnEnable() {
 		image = GetComponent<Image>();
@@ -22,14 +23,14 @@ public class CanvasHintA05 : MonoBehaviour {
 		// local.
 		GameObject dest = GameObject.Find ("A05_hint_dest");
 		start = transform.GetComponent <RectTransform>().anchoredPosition;
-		Sequence s = DOTween.Sequence ();
+		Sequence s = running = DOTween.Sequence ();
 		// The short delay lets the scene settle before the tile position is read and the loop
 		// starts.
 		s.AppendInterval (0.1f);
 		s.AppendCallback (() => {
 			dest.transform.position = GameObject.Find("Tile6_EXP_1").transform.position;
 			hintHandler = () => {
-				Sequence q = DOTween.Sequence ();
+				Sequence q = running = DOTween.Sequence ();
 				q.AppendCallback (() => {
 					image.DOFade (1f, 0.5f);
 				});
@@ -60,11 +61,11 @@ public class CanvasHintA05 : MonoBehaviour {
 	static Action abl;
 
 	/// <summary>
-	/// Replacing the handler with an empty action stops the loop, because the last callback of a
-	/// running sequence then calls nothing.
+	/// Killing the running setup or loop pass stops the loop; OnEnable starts it anew.
 	/// </summary>
 	void OnDisable()
 	{
 		hintHandler = () => { };
+		running.Kill();
 	}
 }

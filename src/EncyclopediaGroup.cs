@@ -165,6 +165,11 @@ public class EncyclopediaGroup : MonoBehaviour {
 		{
 			Tween t = tape.GetComponent<RectTransform>().DOAnchorPos(tapeEnd.GetComponent<RectTransform>().anchoredPosition, 0.625f);
             GetComponent<AudioSource>().PlayOneShot(Singleton<GameLogic>.Instance.GlobalDescriptor.encyclopediaSounds.tapeIn);
+            // A tape coming back scrolls again; a press of its first entry below stops it until
+            // the paper is in.
+            ScrollRect incoming = tape.GetComponentInParent<ScrollRect>();
+            if (incoming != null)
+                incoming.enabled = true;
             // Tape buttons unlock only once the new tape has fully slid in.
             t.OnComplete(() => 
                 {

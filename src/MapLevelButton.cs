@@ -66,7 +66,8 @@ public class MapLevelButton : MonoBehaviour {
 				Destroy(Star2);
 				Destroy(Star3);
 
-                if (!pm.GetLevelBool(levelID, LevelInfoTokens.AvailableAnimated))
+                // A level with no previous level has no reveal to wait for: its cup shows at once.
+                if (!pm.GetLevelBool(levelID, LevelInfoTokens.AvailableAnimated) && previousLevel != null)
                 {
                     cup.GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
                     // Registering the node makes MapManager.IsAnimating true, blocking clicks

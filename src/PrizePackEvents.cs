@@ -37,6 +37,13 @@ public class PrizePackEvents : MonoBehaviour
         Singleton<UIEventManager>.Instance.pointerDownEvent += TimeSpeedup;
     }
 
+    // A pack gone before the tap lets go of the event too.
+    private void OnDestroy()
+    {
+        if (Singleton<UIEventManager>.Instance != null)
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= TimeSpeedup;
+    }
+
     /// <summary>
     /// Crea la instancia del ceo
     /// </summary>

@@ -90,7 +90,7 @@ public class XboxCursor : MonoBehaviour
 		rt.GetWorldCorners(corners);
 
 
-		Vector3[] boundCorners = new Vector3[4];
+		Vector3[] boundCorners = new Vector3[2];
 		// Viewport (0,0) and (1,1) are the bottom-left and top-right corners of the view.
 		boundCorners[0] = Camera.main.ViewportToWorldPoint(
 			new Vector3(0, 0, 1));

@@ -68,5 +68,23 @@ namespace Game.Tests
             Assert.Null(Find("OptMenu"));
             Assert.Empty(Engine.Errors);
         }
+
+        // With the view away from the world's origin, the stick still stops the cursor at the view's edge.
+        [Fact]
+        public void TheGamepadCursorStaysInAViewAwayFromTheOrigin()
+        {
+            TitleTests.Saved("Ann");
+            Load("_MAP");
+            Do("hold Button_TestScene 3.5");
+            Engine.Run(2f);
+            Vector3 away = new Vector3(20f, 0f, 0f);
+            Camera.main.transform.position += away;
+            Find("Canvas").transform.position += away;
+            Do("axis XboxLSH -1");
+            Engine.Run(3f);
+            var corners = new Vector3[4];
+            ((RectTransform)Find("XboxCursor").transform).GetWorldCorners(corners);
+            Assert.True(corners[0].x >= Camera.main.ViewportToWorldPoint(new Vector3(0f, 0f, 1f)).x);
+        }
     }
 }

@@ -82,6 +82,20 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // A level whose camera holds CameraSettings of a type other than Title zooms as one without them.
+        [Fact]
+        public void ALevelsOwnCameraSettingsKeepTheIntroZoom()
+        {
+            Engine.RegisterScene("A02", () =>
+            {
+                Example.GameLogicObject.Ensure();
+                Example.LevelScene.Build("A02");
+                Camera.main.gameObject.AddComponent<CameraSettings>().sceneType = SceneType.Level;
+            });
+            Enter();
+            Assert.Equal(4.5f, Camera.main.orthographicSize, 2);
+        }
+
         // A01 opens with the CEO's talk; the zoom after it starts the level, once.
         [Fact]
         public void J29_AnIntroDialogueRunsBeforeTheLevelStartsOnce()

@@ -70,6 +70,17 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // A01 open without its reveal shown has no previous level to wait for: its cup shows and a tap loads it.
+        [Fact]
+        public void AFirstLevelWhoseRevealWasNotShownStillLoads()
+        {
+            TitleTests.Saved("Ann").SetLevelBool(LevelIDs.A01, LevelInfoTokens.AvailableAnimated, false);
+            Load("_MAP");
+            Assert.Equal(Vector3.one, Find("Cup_A01").transform.localScale);
+            Do("tap Cup_A01");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "A01", 3f));
+        }
+
         // At either offset the cups lie on screen and a tap loads the level.
         [Theory]
         [InlineData(LevelIDs.A15, 0f)]

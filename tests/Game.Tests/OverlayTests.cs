@@ -120,7 +120,8 @@ namespace Game.Tests
             Assert.NotNull(Find(paper));
         }
 
-        // A tape whose first entry is locked shows nothing new, and the encyclopedia still closes.
+        // A tape whose first entry is locked shows nothing new, scrolls again when it comes back, and the encyclopedia
+        // still closes.
         [Fact]
         public void ALockedFirstEntryLeavesTheEncyclopediaClosable()
         {
@@ -129,6 +130,11 @@ namespace Game.Tests
             Engine.Run(3f);
             Do("tap Button_Powers");
             Engine.Run(2f);
+            Do("tap Button_Workers");
+            Engine.Run(2f);
+            Do("tap Button_Powers");
+            Engine.Run(2f);
+            Assert.True(Find("Tape_Powers").GetComponent<UnityEngine.UI.ScrollRect>().enabled);
             Do("tap Button_Resume");
             Engine.Run(2f);
             Assert.Null(Find("Encyclopedia(Clone)"));

@@ -16,6 +16,8 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopAllCoroutines() { foreach (var c in StandIn.Engine.coroutines) if (c.owner == this) c.done = true; }
+
         /// <summary>Calls the method named methodName after time seconds of scaled game time.</summary>
         public void Invoke(string methodName, float time) => StandIn.Engine.invokes.Add(new StandIn.Engine.Invocation { owner = this, method = methodName, at = Time.now + time });
     }
