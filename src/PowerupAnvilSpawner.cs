@@ -31,6 +31,7 @@ public class PowerupAnvilSpawner : Powerup
         // This edits the spawned instance's offset, not the prefab. The lead is toward -x, which
         // assumes enemies move left.
         projectile.initialPositionOffset.x -= distanceToBeCovered;
+        bool engaged = true;
         if (!hitTile)
         {
             projectile.Engage(go, go.transform.position + new Vector3(-distanceToBeCovered, 0f, 0f));
@@ -38,17 +39,22 @@ public class PowerupAnvilSpawner : Powerup
         else
         {
             // In hitTile mode, the anvil targets the layer 11 collider at the predicted point;
-            // with none there, it is never engaged, but success is still reported.
+            // with none there, the anvil is destroyed and failure is reported.
             RaycastHit2D hit = Physics2D.Raycast(go.transform.position + new Vector3(-distanceToBeCovered, 0f, 0f), Vector2.zero, 0f, 1<<11);
             if (hit.collider != null)
             {
                 projectile.Engage(hit.collider.gameObject, go.transform.position + new Vector3(-distanceToBeCovered, 0f, 0f));
             }
+            else
+            {
+                Destroy(g);
+                engaged = false;
+            }
         }
 
         Singleton<GameLogic>.Instance.powerupManager.DestroyPowerup(this);
-        RaiseEngagedEvent(true);
+        RaiseEngagedEvent(engaged);
 
-        return true;
+        return engaged;
     }
 }

@@ -62,9 +62,11 @@ public class PowerupCloth : PowerupWithDuration {
 
     public override bool Engage(GameObject go, Vector3 targetPos) {
         var tss = go.GetComponent<TowerSpecial>();
-        // The cloth needs a TowerSpecial whose special is not active. Otherwise it fails without
-        // calling base.Engage and without raising the engaged event, so no money is taken.
+        // The cloth needs a TowerSpecial whose special is not active. Otherwise this powerup object
+        // is destroyed and it fails without calling base.Engage and without raising the engaged
+        // event, so no money is taken.
         if (tss == null || tss.SpecialActivated) {
+            Destroy(gameObject);
             return false;
         }
 

@@ -80,14 +80,14 @@ public class PowerupDescriptor : Pausable {
         if (paused) {
             return;
         }
-		// Counts down while unavailable. When cd reaches zero or below it is reset to cooldown and
-		// the power becomes available again.
+		// Counts down while unavailable. When cd reaches zero or below it is set to 0 and the
+		// power becomes available again.
 		if (Available == false) {
             if (cd > 0) {
                 cd -= Time.deltaTime;
             }
             else {
-                cd = cooldown;
+                cd = 0;
                 Available = true;
             }
         }
@@ -111,7 +111,7 @@ public class PowerupDescriptor : Pausable {
 
     public virtual bool Engage(GameObject go) {
         // The Powerup is instantiated before the money check. When money is short, that instance
-        // is left in the scene.
+        // is destroyed again.
         GameObject g = GameObject.Instantiate(Singleton<GameLogic>.Instance.CurrentPowerupDatabase[(int) powerupType]);
         Powerup p = g.GetComponent<Powerup>();
 
@@ -120,6 +120,7 @@ public class PowerupDescriptor : Pausable {
         // Failing for lack of money still reports through OnPowerupEngaged, with succeeded false,
         // so nothing is charged.
         if (m.money < price) {
+            GameObject.Destroy(g);
             OnPowerupEngaged(false);
             return false;
         }

@@ -50,24 +50,23 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
             }
 
             if (mscr.money < value.price) {
-                selected = null;
-                raycaster.ReturnPriority(this);
+                Selected = null;
                 return;
             }
 
             if (selected == null) {
                 // A power with no target layer engages right away on selection, without
-                // subscribing to input and without becoming Selected.
+                // subscribing to input and without becoming Selected, and hands priority back.
                 if (value.targetLayer == 0) {//None
+                    raycaster.ReturnPriority(this);
                     EngagePowerup(null, value);
                     return;
                 }
-                // pointerDownEvent is subscribed only on the first selection. Switching powers
-                // keeps that subscription but adds another OnDrop handler on each switch.
+                // Input is subscribed only on the first selection. Switching powers keeps those
+                // subscriptions.
                 Singleton<UIEventManager>.Instance.pointerDownEvent += OnPointerDown;
+                Singleton<UIEventManager>.Instance.dropEvent += OnDrop;
             }
-
-            Singleton<UIEventManager>.Instance.dropEvent += OnDrop;
 
             selected = value;
 
@@ -367,12 +366,13 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
 
     public void DeselectPowerups() {
         if (Selected != null) {
-            // Releases input and raycast priority, but unlike setting Selected to null, it leaves
-            // selected set.
+            // Releases input and raycast priority and clears selected, so the next selection
+            // subscribes again.
             raycaster.ReturnPriority(this);
             Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
             Singleton<UIEventManager>.Instance.dropEvent -= OnDrop;
             selected.button.OnDeselect();
+            selected = null;
         }
     }
 }

@@ -22,8 +22,8 @@ public class PowerupPush : PowerupWithDuration {
         // found.
         RaycastHit2D[] rch2d1 = Physics2D.RaycastAll(target.transform.position, Vector3.right, rightLimit - target.transform.position.x, layerMask);
         RaycastHit2D[] rch2d2 = Physics2D.RaycastAll(target.transform.position + Vector3.down * 0.25f, Vector3.right, rightLimit - target.transform.position.x, layerMask);
-        // An object hit by both rays is moved twice in that frame.
-        rch2d1 = rch2d1.Concat(rch2d2).ToArray();
+        // An object hit by both rays is kept once, so it is moved once a frame.
+        rch2d1 = rch2d1.Concat(rch2d2).GroupBy(h => h.collider).Select(g => g.First()).ToArray();
 
         foreach (RaycastHit2D rch2d in rch2d1) {
             if (rch2d.collider != null) {

@@ -65,6 +65,9 @@ public class PowerupTelephone : PowerupWithDuration, IInterruptable {
 		if (enemyDamage != null) {
 			enemyDamage.enabled = true;
 		}
+		// The call is over, so later deaths and modifiers no longer reach this power-up.
+		target.GetComponent<EnemyDeath>().deathEvent -= new GenericDeath.DeathHandler(OnTargetDeath);
+		target.GetComponent<EnemyStats>().modifierAppended -= OnModifierAppended;
         Singleton<GameLogic>.Instance.powerupManager.DestroyPowerup (this);
 	}
 		

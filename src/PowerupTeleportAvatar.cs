@@ -29,9 +29,8 @@ public class PowerupTeleportAvatar : MonoBehaviour {
         seq.AppendCallback(() => {
             var zegInstance = Instantiate(teleportEffectPhase2Prefab);
             zegInstance.transform.SetParent(transform.parent, false);
-            // The effect is placed another distance further on; with distance 2 and a start x of
-            // 0, the avatar is at 2 and the effect at 4.
-            zegInstance.transform.position = transform.position + Vector3.right * distance;
+            // The arrival effect shows where the avatar now stands.
+            zegInstance.transform.position = transform.position;
         });
         seq.Append(transform.DOScale(1f, 0.8f));
         seq.AppendInterval(timeBetween);
@@ -48,7 +47,7 @@ public class PowerupTeleportAvatar : MonoBehaviour {
         seq.AppendCallback(() => {
             var zegInstance = Instantiate(teleportEffectPhase2Prefab);
             zegInstance.transform.SetParent(transform.parent, false);
-            zegInstance.transform.position = transform.position - Vector3.right * distance;
+            zegInstance.transform.position = transform.position;
         });
         seq.Append(transform.DOScale(1f, 0.8f));
         seq.AppendInterval(timeBetween);

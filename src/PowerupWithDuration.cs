@@ -28,7 +28,8 @@ public abstract class PowerupWithDuration : Powerup {
 			cd -= Time.deltaTime;
 		} else {
 			// OnStop runs every frame until the subclass removes the power-up, so OnStop must end
-			// this power-up.
+			// this power-up; the won-round handler is released first.
+			Singleton<GameLogic>.Instance.winGameEvent -= new GameLogic.EventHandler(OnWinGame);
 			OnStop ();
 		}
 

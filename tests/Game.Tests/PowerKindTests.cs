@@ -1,6 +1,7 @@
 using System.Linq;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -53,6 +54,36 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // After the cold air (no target) a worker still goes onto a tile a hipster walks over (the tile, not the hipster, takes the tap).
+        [Fact]
+        public void AfterColdAirAWorkerGoesOntoATileUnderAHipster()
+        {
+            EnterWith(PowerupTypes.AC_Cold);
+            GameObject hipster = Hipster(2, 5);
+            Use(null);
+            Collider2D click = Child(hipster, "EnemyClick").GetComponent<Collider2D>();
+            float tile = Tile(2, 4).GetComponent<Collider2D>().bounds.center.x;
+            Assert.True(RunUntil(() => Mathf.Abs(click.bounds.center.x - tile) < 0.1f, 5f));
+            Assert.NotNull(Place(1, 2, 4));
+            Assert.Empty(Engine.Errors);
+        }
+
+        // The teleport preview shows its arrival where the avatar lands, on the way out and on the way back.
+        [Fact]
+        public void TheTeleportAvatarArrivesWhereItLands()
+        {
+            NewProfile(0, Towers.Concat(new[] { "Powerup_Statue", "Powerup_Heal", "Powerup_Teleport" }).ToArray());
+            Logic.LoadLevel(LevelIDs.A02);
+            Assert.True(RunUntil(() => Find("Name")?.GetComponent<Text>().text.Length > 0, 6f));
+            Do("tap Icon_Teleport");
+            float x = Find("Teleport_Avatar(Clone)").transform.position.x;
+            Assert.True(RunUntil(() => Arrivals().Length == 2, 6f));
+            Assert.Equal(new[] { x, x + 1f }, Arrivals().OrderBy(a => a));
+        }
+
+        static float[] Arrivals() =>
+            Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.name == "Teleport_In(Clone)").Select(r => r.transform.position.x).ToArray();
+
         // The mine arms, traps the hipster that steps on it (it dies where it stands, no walking off) and frees its tile.
         [Fact]
         public void TrapCatchesAHipsterAndFreesItsTile()
@@ -104,6 +135,19 @@ namespace Game.Tests
             Assert.True(RunUntil(() => hipster.transform.position.x < x, 2f));
             Assert.Equal(55, Money);
             Assert.Empty(Engine.Errors);
+        }
+
+        // An anvil aimed at the tiles, with no tile ahead of a hipster at the house, fails and leaves no anvil behind.
+        [Fact]
+        public void AnAnvilAimedAtNoTileFailsAndLeavesNothing()
+        {
+            EnterWith(PowerupTypes.Anvil);
+            GameObject hipster = Hipster(0, 0);
+            var spawner = Object.Instantiate(Logic.CurrentPowerupDatabase[(int)PowerupTypes.Anvil]).GetComponent<PowerupAnvilSpawner>();
+            spawner.hitTile = true;
+            Assert.False(spawner.Engage(hipster, hipster.transform.position));
+            Engine.Run(0.1f);
+            Assert.Null(Find("Anvil(Clone)"));
         }
 
         // The package drops from above onto the hipster tapped and takes its damage off.

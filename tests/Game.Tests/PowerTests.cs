@@ -25,6 +25,24 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // A power selected before the encyclopedia opens is selected again after it closes, and the tap engages it.
+        [Fact]
+        public void APowerSelectedAgainAfterTheEncyclopediaEngages()
+        {
+            Enter(money: 100, tokens: Unlocked.Append("Upgrade_Encyclopedia").ToArray());
+            Assert.True(RunUntil(() => Enemies.Length > 0, 5f));
+            Do("tap PowerSlot0");
+            Do("tap Canvas_Button_Enc");
+            Engine.Run(3f);
+            Do("tap Button_Resume");
+            Engine.Run(2f);
+            Do("tap PowerSlot0");
+            Engine.Tap(Child(Enemies[0], "EnemyClick"));
+            Engine.Run(0.5f);
+            Assert.Equal(60, Money);
+            Assert.Empty(Engine.Errors);
+        }
+
         [Fact]
         public void J21_SpecialAbilityTurnsATowerSpecial()
         {
