@@ -11,8 +11,8 @@ public class BillParentDestroy : MonoBehaviour {
     public delegate void DestroyHandler();
 
     void Start() {
-        // GetComponentInParent also searches this object, so it can return this same component.
-        var parentBillParentDestroy = GetComponentInParent<BillParentDestroy>();
+        // The search starts at the parent, since GetComponentInParent also searches this object.
+        var parentBillParentDestroy = transform.parent != null ? transform.parent.GetComponentInParent<BillParentDestroy>() : null;
         if (parentBillParentDestroy != null) {
             destroyEvent += new DestroyHandler(parentBillParentDestroy.OnChildDestroyed);
         }

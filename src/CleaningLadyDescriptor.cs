@@ -120,8 +120,8 @@ public class CleaningLadyDescriptor : TowerDescriptor {
             return 1.0f;
         }
         float a = Mathf.Max(asCd, 0.0f);
-        // Remaining fraction 0..1; if modifiedCooldown is 0 this divides by zero.
-        return a / modifiedCooldown;
+        // Remaining fraction 0..1; with no cooldown left (modifiedCooldown 0) nothing remains.
+        return modifiedCooldown > 0.0f ? a / modifiedCooldown : 0.0f;
     }
 
     public override TowerButton button

@@ -261,7 +261,7 @@ public class TowerButton : Pausable, IBeginDragHandler, IDragHandler, IEndDragHa
             {
                 seq.Append(transform.DOLocalMoveX(initPos.x, 0.5f));
                 seq.Join(transform.DOScale(initScale, 0.5f));
-                
+                transform.SetSiblingIndex(sibIndex);
             }
             buttonIsSelected = false;
         }
@@ -336,6 +336,12 @@ public class TowerButton : Pausable, IBeginDragHandler, IDragHandler, IEndDragHa
         }
 
         if (!towerDescriptor.Available || Singleton<GameLogic>.Instance.coffeManager.CoffeAmount < towerDescriptor.price)
+        {
+            return;
+        }
+
+        // A drag begun while the tower was not available has no icon, even if it is available now.
+        if (Singleton<UIEventManager>.Instance.draggedObject == null)
         {
             return;
         }

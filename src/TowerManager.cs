@@ -98,6 +98,9 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 					pt.mask = 1 << 11;
 				}
 				
+				// Removed first, so a slot selected while another is still selected subscribes once.
+				Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
+				Singleton<UIEventManager>.Instance.dropEvent -= OnDrop;
 				Singleton<UIEventManager>.Instance.pointerDownEvent += OnPointerDown;
 				Singleton<UIEventManager>.Instance.dropEvent += OnDrop;
 
@@ -131,7 +134,8 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 			raycaster.ReturnPriority(this);
 			Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
 			Singleton<UIEventManager>.Instance.dropEvent -= OnDrop;
-			return _selectedDescriptor.button.SetSelected(false);
+			returnSequence = _selectedDescriptor.button.SetSelected(false);
+			_selectedDescriptor = null;
 		}
 		return returnSequence;
 	}
@@ -200,10 +204,11 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 			}
 			for(int i = 0; i < transform.childCount; ++i)
 			{
-				// Level-fixed towers are added to selectedTowers but not to
-				// towerDescriptorInstances, so SelectedDescriptor does not reach them.
+				// Level-fixed towers are already instances, so they go to selectedTowers and to
+				// towerDescriptorInstances, where SelectedDescriptor deselects them.
 				TowerDescriptor tdescriptor = (TowerDescriptor)transform.GetChild(i).GetComponent<TowerDescriptor>();
 				selectedTowers.Add((TowerDescriptor)tdescriptor);
+				towerDescriptorInstances.Add(tdescriptor);
 			}
 
 			for(int i = 0; i < towerButtons.Count; ++i)
@@ -546,7 +551,7 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 	}
 
 	/// <summary>
-	/// The death event is raised even without TowerStats, and then throws on the null stats.
+	/// Without TowerStats there is no tower type, so nothing is counted and no death event is raised.
 	/// </summary>
 	public void OnTowerDestroyed(object caller)
 	{
@@ -558,7 +563,7 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 			destroyedTowers.Add(towerStats.towerType);
 		}
 
-		if(towerDeathEvent != null)
+		if(towerStats != null && towerDeathEvent != null)
 		{
 			towerDeathEvent(towerStats.towerType);
 		}

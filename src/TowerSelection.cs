@@ -30,12 +30,12 @@ public class TowerSelection : MonoBehaviour
             }
         }
         //DISTRUGGO L'AVATAR DELLA TORRE PRECEDENTE
-        if(avatarParent.transform.childCount > 0)
+        if(avatarParent != null && avatarParent.transform.childCount > 0)
         {
             Destroy(avatarParent.transform.GetChild(0).transform.gameObject);
         }
         //INIZIALIZZO L'AVATAR PER LA TORRE SELEZIONATA
-        if(avatarPrefab != null)
+        if(avatarParent != null && avatarPrefab != null)
         {
             GameObject temp;
             temp = Instantiate(avatarPrefab);

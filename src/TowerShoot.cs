@@ -63,13 +63,13 @@ public class TowerShootCleaningLady : TowerShoot
     int attack_trg2 = Animator.StringToHash("AttackTwo");
 
     /// <summary>
-    /// Returns the base trigger, so the value switched in CountShots is never used by this getter.
+    /// Returns the trigger switched in CountShots.
     /// </summary>
     protected override int attack_trg
     {
         get
         {
-            return base.attack_trg;
+            return _attack_trg;
         }
     }
 

@@ -41,13 +41,13 @@ public class TowerShootSelectableCleaningLady : TowerShootSelectableTarget {
     public override void OnTowerClicked(object caller, PointerEventData eventData)
     {
         // Order counts: a click that is taken by the powerup only clears the flag, and then does
-        // nothing else.
-        if (!descriptor.ShootAvailable) return;
-
+        // nothing else, even while the shot is not available.
         if (powerupEngaged) {
             powerupEngaged = false;
             return;
         }
+
+        if (!descriptor.ShootAvailable) return;
 
         if (Singleton<GameLogic>.Instance.powerupManager.Selected != null) return;
 
@@ -119,5 +119,12 @@ public class TowerShootSelectableCleaningLady : TowerShootSelectableTarget {
     void OnPowerupEngaged(PowerupDescriptor pd)
     {
         powerupEngaged = true;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (Singleton<GameLogic>.Instance != null)
+            Singleton<GameLogic>.Instance.powerupManager.powerupEngagedEvent -= OnPowerupEngaged;
     }
 }

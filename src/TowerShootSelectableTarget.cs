@@ -65,7 +65,7 @@ public class TowerShootSelectableTarget : TowerShoot
         
         DisplayTargetInfo(true);
         // Further tower clicks are ignored until a target is clicked. The listener is added again
-        // in OnTargetClicked.
+        // in OnTargetClicked when activateClickListener is set.
         tc.towerClickEvent -= OnTowerClicked;
 
         raycaster = Camera.main.GetComponent<Custom2DRaycaster>();
@@ -106,7 +106,7 @@ public class TowerShootSelectableTarget : TowerShoot
         Singleton<UIEventManager>.Instance.pointerDownEvent -= OnTargetClicked;
         DisplayTargetInfo(false);
         tc.towerClickEvent -= OnTowerClicked;
-        tc.towerClickEvent += OnTowerClicked;
+        if (activateClickListener) tc.towerClickEvent += OnTowerClicked;
         // Resets the shot counter for the new target.
         _shootCount = shootCount;
     }
@@ -170,5 +170,17 @@ public class TowerShootSelectableTarget : TowerShoot
     {
         tc.towerClickEvent -= OnTowerClicked;
         fixedTarget = null;
+    }
+
+    /// <summary>
+    /// A tower gone while it waits for a target click hands back the pointer-down listener and the
+    /// raycast priority, and removes the prompt.
+    /// </summary>
+    protected virtual void OnDestroy()
+    {
+        if (Singleton<UIEventManager>.Instance != null)
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnTargetClicked;
+        if (raycaster != null) raycaster.ReturnPriority(this);
+        DisplayTargetInfo(false);
     }
 }

@@ -88,8 +88,8 @@ public class TowerWin_state : StateMachineBehaviour
         {
             StateMachine sm = tower.GetComponent<StateMachine>();
 
-            // If the special is running, the trigger waits until it finishes. Each wait adds a new
-            // handler that is never removed.
+            // If the special is running, the trigger waits until it finishes; the handler removes
+            // itself when it runs.
             if (!special.SpecialActivated)
             {
                 sm.SetTrigger(win_trg);
@@ -97,9 +97,12 @@ public class TowerWin_state : StateMachineBehaviour
             }
             else
             {
-                special.specialFinishedEvent += delegate (UnityEngine.Object caller) {
+                TowerSpecial.EventHandler onFinished = null;
+                onFinished = delegate (UnityEngine.Object caller) {
+                    special.specialFinishedEvent -= onFinished;
                     sm.SetTrigger(win_trg);
                 };
+                special.specialFinishedEvent += onFinished;
             }
 
             

@@ -70,6 +70,23 @@ namespace Game.Tests
             Assert.True(RunUntil(() => shotsAfter > 0, 6f));
         }
 
+        // A sponge gun set not to listen to her taps, its pick begun from code, still ignores her taps after the pick.
+        [Fact]
+        public void ASpongeGunDeafToTapsStaysDeafAfterAPick()
+        {
+            Enter();
+            Logic.CurrentTowerDatabase[(int)TowerTypes.Cleaning_Lady].GetComponentInChildren<TowerShootSelectableCleaningLady>(true).activateClickListener = false;
+            GameObject lady = Place(3, 2, 3);
+            Assert.True(RunUntil(() => Enemies.Length > 0, 8f));
+            lady.GetComponentInChildren<TowerShootSelectableCleaningLady>().OnTowerClicked(null, null);
+            Assert.NotNull(Find("SelectEnemy(Clone)"));
+            Do("tap Enemy_Basic(Clone)");
+            Assert.True(RunUntil(() => Find("Projectile_Sponge_Aimed(Clone)") != null, 1f));
+            Engine.Run(6f);
+            Do("tap Tower_Cleaning_Lady(Clone)");
+            Assert.Null(Find("SelectEnemy(Clone)"));
+        }
+
         // A tap on something not an enemy ends the prompt without a shot: the regular gun is back, the sponge still ready.
         [Fact]
         public void ASpongePromptTappedBesideAnEnemyFiresNothing()

@@ -1,6 +1,7 @@
 using System.Linq;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -21,6 +22,20 @@ namespace Game.Tests
             Assert.Null(Place(3, 1, 1));
             Assert.Equal(0, Coffee);
             Assert.Empty(Engine.Errors);
+        }
+
+        // A drag begun on a slot short of coffee makes no icon, and coffee coming in mid-drag moves none.
+        [Fact]
+        public void ADragBegunShortOfCoffeeMovesNoIcon()
+        {
+            Enter();
+            TowerButton guard = Find("TowerSlot2").GetComponent<TowerButton>();
+            var drag = new PointerEventData(EventSystem.current) { position = new Vector2(500f, 500f) };
+            guard.OnBeginDrag(drag);
+            Logic.coffeManager.IncreaseCoffee(50);
+            guard.OnDrag(drag);
+            guard.OnEndDrag(drag);
+            Assert.Null(Singleton<UIEventManager>.Instance.draggedObject);
         }
 
         [Fact]
@@ -67,6 +82,24 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.Equal(worth, Money); // each bill under the pointer once
             Assert.Empty(Engine.Errors);
+        }
+
+        // Bills in a container inside another: when the last bill goes, its container goes, and then the outer one.
+        [Fact]
+        public void EmptiedBillContainersGoUpTheNesting()
+        {
+            Enter();
+            GameObject outer = new GameObject("Bills", typeof(BillParentDestroy));
+            GameObject inner = new GameObject("Bills_Row", typeof(BillParentDestroy));
+            inner.transform.SetParent(outer.transform);
+            GameObject bill = Object.Instantiate(Logic.GlobalDescriptor.cashPrefabs[0]);
+            bill.transform.SetParent(inner.transform);
+            bill.AddComponent<BillParentDestroy>();
+            Engine.Run(0.1f);
+            Object.Destroy(bill);
+            Engine.Run(0.1f);
+            Assert.True(inner == null);
+            Assert.True(outer == null);
         }
 
         // A press collects the pickups under it, one lying over a tower too, and each counts once.

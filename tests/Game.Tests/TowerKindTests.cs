@@ -92,6 +92,17 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // Her throws after the first take her second attack clip (TowerShootCleaningLady), as the sponge does.
+        [Fact]
+        public void TheCleaningLadyThrowsWithHerSecondAttackToo()
+        {
+            GameObject lady = Hire(TowerTypes.Cleaning_Lady);
+            Hipster(0, 6);
+            Animator model = lady.GetComponentInChildren<Animator>();
+            Assert.True(RunUntil(() => model.GetCurrentAnimatorStateInfo(0).IsName("AttackTwo"), 8f));
+            Assert.Empty(Engine.Errors);
+        }
+
         // His special aims at hipsters all over the floor, not only in his row.
         [Fact]
         public void TheCEOsSpecialAimsAcrossTheFloor()
