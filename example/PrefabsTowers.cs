@@ -31,8 +31,10 @@ namespace Example
             Tower(towers, descriptors, TowerTypes.HR_Junior, 30, 3f, 100, paper, stapler, 1.5f, TargetDetectionMode.ONE_ROW);
             Tower(towers, descriptors, TowerTypes.Coffee_Express, 20, 5f, 60, cup, cup, 6f, TargetDetectionMode.FIXED)
                 .GetComponent<TowerTile>().WeaponNormal.AddComponent<CoffeProjectileHandler>();
+            // Her cycle holds two sponges, so her throws take turns between her two attack clips.
             Tower(towers, descriptors, TowerTypes.Cleaning_Lady, 50, 6f, 160, sponge, mop, 2f, TargetDetectionMode.THREE_ROWS,
-                shoot: typeof(TowerShootCleaningLady), specialKind: typeof(TowerSpecialCleaningLady));
+                shoot: typeof(TowerShootCleaningLady), specialKind: typeof(TowerSpecialCleaningLady))
+                .GetComponent<TowerTile>().WeaponNormal.GetComponent<TowerShoot>().projectiles = new[] { sponge, sponge };
             Tower(towers, descriptors, TowerTypes.Guard, 70, 8f, 300, stapler, stapler, 2.5f, TargetDetectionMode.ONE_ROW);
             BuildTowerKinds(towers, descriptors, cup);
         }

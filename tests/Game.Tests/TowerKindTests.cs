@@ -92,14 +92,15 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // Her throws after the first take her second attack clip (TowerShootCleaningLady), as the sponge does.
+        // Her throws take turns between her two attack clips (TowerShootCleaningLady).
         [Fact]
-        public void TheCleaningLadyThrowsWithHerSecondAttackToo()
+        public void TheCleaningLadyThrowsWithHerTwoAttacksInTurn()
         {
             GameObject lady = Hire(TowerTypes.Cleaning_Lady);
             Hipster(0, 6);
             Animator model = lady.GetComponentInChildren<Animator>();
             Assert.True(RunUntil(() => model.GetCurrentAnimatorStateInfo(0).IsName("AttackTwo"), 8f));
+            Assert.True(RunUntil(() => model.GetCurrentAnimatorStateInfo(0).IsName("Attack"), 8f));
             Assert.Empty(Engine.Errors);
         }
 
