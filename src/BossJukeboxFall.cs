@@ -33,9 +33,14 @@ public class BossJukeboxFall : BossJukeboxShoot
 			Destroy(fallAlarmInstance);
 		}
 
+		if (statueHintInstance != null)
+		{
+			Destroy(statueHintInstance);
+		}
+
 		if (statueHintOffPrefab != null)
 		{
-			statueHintInstance = GameObject.Instantiate(statueHintOffPrefab);
+			statueHintOffInstance = GameObject.Instantiate(statueHintOffPrefab);
 		}
 	}
 

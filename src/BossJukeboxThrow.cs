@@ -132,10 +132,10 @@ public class BossJukeboxThrow : MonoBehaviour, IBossState
 		if (--_shootCount == 0)
 		{
             stateStopEvent(this);
-		}
 
-		// The target is cleared after every throw and is set again only by ResetShootCount.
-		_target = null;
+			// The target is kept for every throw of the count and is set again only by ResetShootCount.
+			_target = null;
+		}
 	}
     #endregion
 }

@@ -78,8 +78,7 @@ public class TutorialWave : Wave
         Singleton<GameLogic>.Instance.powerupManager.powerupEngagedEvent += OnPowerupEngaged;
     }
     /// <summary>
-    /// Counts only Delete powerups. The flag also turns true on a non-Delete powerup when
-    /// deletedTowersAmount is 0, since 0 &gt;= 0.
+    /// Counts only Delete powerups. A deletedTowersAmount of 0 disables the check.
     /// </summary>
     private void OnPowerupEngaged(PowerupDescriptor descriptor)
     {
@@ -87,7 +86,7 @@ public class TutorialWave : Wave
         {
             deletedTowers++;
         }
-        if(deletedTowers >= deletedTowersAmount)
+        if(deletedTowersAmount != 0 && deletedTowers >= deletedTowersAmount)
         {
             deletedTowersSatisfied = true;
         }
@@ -205,12 +204,22 @@ public class TutorialWave : Wave
     {
         bool satisfied = base.ConditionSatisfied();
 
+        // An amount of 0 disables its check, as checkTowerSelection does.
         // Collect coffe
-        satisfied |= CollectedCoffeAmount(coffeAmount);
+        if (coffeAmount != 0)
+        {
+            satisfied |= CollectedCoffeAmount(coffeAmount);
+        }
         // Collect money
-        satisfied |= CollectedMoneyAmount(moneyAmount);
+        if (moneyAmount != 0)
+        {
+            satisfied |= CollectedMoneyAmount(moneyAmount);
+        }
         // Spawn towers
-        satisfied |= SpawnedTowersAmount(towerAmount, requiredTowerType);
+        if (towerAmount != 0)
+        {
+            satisfied |= SpawnedTowersAmount(towerAmount, requiredTowerType);
+        }
         // Delete towers
         satisfied |= deletedTowersSatisfied;
         // Engage special ability
@@ -344,10 +353,12 @@ public class TutorialWave : Wave
                                 satisfied = false;
 
                                 // Clears isActivated and returns early so the previous wave can
-                                // run again. This path calls levelPointerHandActivation without a
-                                // null check.
+                                // run again.
                                 isActivated = false;
-                                levelPointerHandActivation.SetActive(false);
+                                if (levelPointerHandActivation != null)
+                                {
+                                    levelPointerHandActivation.SetActive(false);
+                                }
                                 Singleton<GameLogic>.Instance.waveManager.ActivatePreviousWave(0.1f);
 
                                 return satisfied;

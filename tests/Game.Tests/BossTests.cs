@@ -37,6 +37,54 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        /// <summary>A15 with a worker on the top row, out of the boss's row, up to its boss, whose phase A makes only
+        /// the picks given.</summary>
+        static GameObject BossA(StageEntry phaseA)
+        {
+            Enter(LevelIDs.A15);
+            Logic.coffeManager.IncreaseCoffee(1000);
+            Place(1, 0, 1);
+            while (ActiveWave != "Wave_BossAppears")
+            {
+                Logic.waveManager.forceActivate = true;
+                Engine.Run(0.1f);
+            }
+            Assert.True(RunUntil(() => Find("Enemy_BossA(Clone)") != null, 3f));
+            BossLogic logic = Find("Enemy_BossA(Clone)").GetComponent<BossLogic>();
+            logic.stageLogic = logic.stageLogic.Select((e, i) => i == 0 ? phaseA : e).ToArray();
+            return logic.gameObject;
+        }
+
+        // A throw of two apples aims both at the worker's tile, then ends.
+        [Fact]
+        public void TheBossThrowsEveryAppleOfItsCount()
+        {
+            GameObject boss = BossA(new StageEntry { healthTreshold = 300, throwChance = 1f });
+            BossJukeboxThrow thrower = boss.GetComponentInChildren<BossJukeboxThrow>();
+            thrower.shootCount = 2;
+            bool started = false, stopped = false;
+            thrower.stateStartEvent += caller => started = true;
+            thrower.stateStopEvent += caller => stopped = true;
+            Assert.True(RunUntil(() => started, 15f));
+            boss.GetComponentInChildren<BossJukeboxEvents>().ThrowApple(); // the first apple of a clip that throws two
+            Assert.True(RunUntil(() => stopped, 2f));
+            Assert.Empty(Engine.Errors);
+        }
+
+        // The statue hint shown when the boss sets off to fall goes when it falls; the hint after it stays.
+        [Fact]
+        public void TheFallsStatueHintGoesWhenTheBossFalls()
+        {
+            GameObject boss = BossA(new StageEntry { healthTreshold = 300, fallChance = 1f, walkLeft = 1f });
+            BossJukeboxFall fall = boss.GetComponentInChildren<BossJukeboxFall>();
+            fall.statueHintPrefab = new GameObject("StatueHint");
+            fall.statueHintOffPrefab = new GameObject("StatueHintOff");
+            Assert.True(RunUntil(() => Find("StatueHint(Clone)") != null, 15f));
+            Assert.True(RunUntil(() => Find("StatueHintOff(Clone)") != null, 10f));
+            Assert.Null(Find("StatueHint(Clone)"));
+            Assert.Empty(Engine.Errors);
+        }
+
         // The level skipper leaves only the common waves: B15 is won at once and its last wave loads the outro.
         [Fact]
         public void J30_WinningB15LoadsTheOutro()

@@ -39,6 +39,46 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        static string ActiveWave => Logic.waveManager.ActiveWave == null ? null : Logic.waveManager.ActiveWave.name;
+
+        /// <summary>The level loaded, with its tutorial steps laid out but not yet started.</summary>
+        static TutorialWave Load(LevelIDs level, string step)
+        {
+            NewProfile(0, Unlocked);
+            Logic.LoadLevel(level);
+            Engine.Run(0.1f);
+            return Find(step).GetComponent<TutorialWave>();
+        }
+
+        // A step left with coffee and money amounts of 0 (as the inspector leaves them) waits for its own check.
+        [Fact]
+        public void AStepWithAmountsOfZeroWaitsForItsOwnCheck()
+        {
+            TutorialWave hire = Load(LevelIDs.A01, "Tut_A01_Hire");
+            hire.coffeAmount = hire.moneyAmount = 0;
+            Assert.True(RunUntil(() => Tutorial == Logic.textManager.GetString("tut_a01_1"), 10f));
+            Engine.Run(2f);
+            Assert.Equal("Tut_A01_Hire", ActiveWave);
+            Place(0, 2, 1);
+            Assert.True(RunUntil(() => ActiveWave == "Tut_A01_Coffee", 3f));
+        }
+
+        // A03 with a step that waits for the HR junior's slot: deselecting the slot at the hire step goes back to it.
+        [Fact]
+        public void DeselectingTheSlotGoesBackAStep()
+        {
+            TutorialWave colleague = Load(LevelIDs.A03, "Tut_A03_Colleague");
+            colleague.waveDuration = 0f;
+            colleague.checkTowerSelection = 2;
+            Find("Tut_A03_Hire").GetComponent<TutorialWave>().towerDeselectionReverseWave = 2;
+            Assert.True(RunUntil(() => ActiveWave == "Tut_A03_Colleague" && Tile(2, 0).isTaken, 15f));
+            Do("tap TowerSlot1");
+            Assert.True(RunUntil(() => ActiveWave == "Tut_A03_Hire", 2f));
+            Do("tap Tile_2_0");  // taken: the selection drops
+            Assert.True(RunUntil(() => ActiveWave == "Tut_A03_Colleague", 2f));
+            Assert.Empty(Engine.Errors);
+        }
+
         // A08 opens with the encyclopedia's step: it holds the waves until the player has closed the encyclopedia.
         [Fact]
         public void TheA08StepWaitsForTheEncyclopediaToBeClosed()
