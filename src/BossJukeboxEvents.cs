@@ -208,14 +208,23 @@ public class BossJukeboxEvents : MonoBehaviour
         GetComponentInParent<Flashing>().enabled = true;
     }
 
+    GameObject runRightDestination;
+
     public void RunRight()
     {
         Debug.Log("RunRight");
         // A new GameObject is made on every call to serve as the destination, 100 units to the
-        // right of the parent.
+        // right of the parent; it goes with this model (OnDestroy).
         var newGo = new GameObject();
+        runRightDestination = newGo;
         newGo.transform.position = transform.parent.position;
         newGo.transform.position += Vector3.right * 100.0f;
         transform.parent.GetComponent<BossLogic>().moveComponent.SetDestination(newGo.transform, false);
+    }
+
+    void OnDestroy()
+    {
+        if (runRightDestination != null)
+            Destroy(runRightDestination);
     }
 }

@@ -100,8 +100,7 @@ public class BossLogic : Pausable
 		get { return currentState; }
 		private set 
 		{ 
-			// Records the previous state so SetNextState can zero the fall weight right after a
-			// fall.
+			// Records the previous state.
 			previousState = currentState;
 			currentState = value;
 		}
@@ -292,7 +291,7 @@ public class BossLogic : Pausable
 		float rand = Random.Range(0f, 1f);
 
 		// Fall gets zero weight right after a fall, so it cannot repeat.
-		float fallChance = (previousState == BossState.Fall)? 0f : currentLogic.fallChance;
+		float fallChance = (currentState == BossState.Fall)? 0f : currentLogic.fallChance;
 
 		float scoreSum = currentLogic.moveChance + currentLogic.idleChance + currentLogic.throwChance + currentLogic.shootChance + fallChance;
 		// Example: move 2, idle 1, throw 1, shoot 0, fall 0 gives a sum of 4. A roll of 2.5 lands

@@ -376,9 +376,8 @@ public class EnemyBossMove : Pausable, IBossState {
 			GetComponent<BossLogic>().FallComponent.CreateAlarm();
 		}
 		
-		// The state is reported as falling whenever fall was requested, even if the reroll dropped
-		// the fall.
-		_state = fall ? BossState.Fall : BossState.Move;
+		// The state is reported as falling only while the requested fall stands; a reroll drops it.
+		_state = (fall && forceFall == FallFlags.ForceFall) ? BossState.Fall : BossState.Move;
 		
 		sm.SetTrigger(moveAnimFlag);
 		

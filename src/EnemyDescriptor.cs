@@ -54,9 +54,9 @@ public class EnemyDescriptor
             activatedSpawners.Add(spawners.transform.GetChild(4));
         }
 
-        // Float Range excludes the upper bound, so the cast gives 0..Count-1; with no spawner flag
-        // set Count is 0 and indexing the empty list throws.
-        int idx = (int)UnityEngine.Random.Range(0f, activatedSpawners.Count * 1f);
+        // Int Range excludes the upper bound, so this gives 0..Count-1; with no spawner flag set
+        // Count is 0 and indexing the empty list throws.
+        int idx = UnityEngine.Random.Range(0, activatedSpawners.Count);
         Transform spawner = activatedSpawners[idx];
 
         GameObject enemyPrefab = prefab;

@@ -7,6 +7,7 @@ public class LumpexFreeze : Powerup {
     public float duration;
     float cd;
     GenericShoot[] gss;
+    TowerSpecial ts;
 
     void Start()
     {
@@ -37,12 +38,10 @@ public class LumpexFreeze : Powerup {
 	{
 		gss = go.GetComponentsInChildren<GenericShoot>();
 
-		TowerSpecial ts = go.GetComponent<TowerSpecial>();
+		ts = go.GetComponent<TowerSpecial>();
 		// Starting the tower's special sets the countdown to zero, so the next Update restores the
 		// weapons early.
-		ts.specialBeginEvent += delegate(Object caller) {
-			cd = 0;
-		};
+		ts.specialBeginEvent += OnSpecialBegin;
 		
 		// If the special is already running the freeze is discarded and false tells the caller it
 		// did not engage.
@@ -63,5 +62,16 @@ public class LumpexFreeze : Powerup {
 				gs.enabled = false;
 
 		return engage;
+	}
+
+	void OnSpecialBegin(Object caller)
+	{
+		cd = 0;
+	}
+
+	void OnDestroy()
+	{
+		if (ts != null)
+			ts.specialBeginEvent -= OnSpecialBegin;
 	}
 }

@@ -64,8 +64,7 @@ public class TutorialWave : Wave
     public float maxWinTowerDelay;
     private float winTowerCd;
     /// <summary>
-    /// Subscribes to powerup events for the life of the wave. No matching unsubscribe appears in
-    /// this class.
+    /// Subscribes to powerup events for the life of the wave; OnDestroy unsubscribes.
     /// </summary>
     protected override void Init()
     {
@@ -772,12 +771,13 @@ public class TutorialWave : Wave
             PriorityToken newToken = raycaster.TakePriority(this);
             if (newToken != null)
                 newToken.mask = 1 << 11;
+            // Removed first, so a wave activated again before its tap listens once.
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
             Singleton<UIEventManager>.Instance.pointerDownEvent += OnPointerDown;
         }
     }
     /// <summary>
-    /// Sets the touch flag and hands raycast priority back. The handler stays subscribed after the
-    /// tap.
+    /// Sets the touch flag, hands raycast priority back and stops listening for taps.
     /// </summary>
     public void OnPointerDown(object caller, PointerEventData eventData)
     {
@@ -785,6 +785,20 @@ public class TutorialWave : Wave
         {
             userTouched = true;
             raycaster.ReturnPriority(this);
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
+        }
+    }
+
+    void OnDestroy()
+    {
+        // The managers outlive the wave; they can be gone during teardown.
+        if (Singleton<GameLogic>.Instance != null)
+        {
+            Singleton<GameLogic>.Instance.powerupManager.powerupEngagedEvent -= OnPowerupEngaged;
+        }
+        if (hasTouchInput && Singleton<UIEventManager>.Instance != null)
+        {
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
         }
     }
 }

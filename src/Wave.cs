@@ -392,9 +392,8 @@ public class Wave : Pausable
     {
 
         Health healthScr = goEnemy.GetComponent<Health>();
-        // Uses current rather than initial health, but the progress formula uses the prefab's
-        // initial health, so the two can differ.
-        accHealth += healthScr.CurrentHealth;
+        // Initial health, as the progress formula counts the prefab's initial health.
+        accHealth += healthScr.InitialHealth;
 
         spawned.Add(goEnemy);
 
