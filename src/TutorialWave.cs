@@ -64,8 +64,7 @@ public class TutorialWave : Wave
     public float maxWinTowerDelay;
     private float winTowerCd;
     /// <summary>
-    /// Subscribes to powerup events for the life of the wave. No matching unsubscribe appears in
-    /// this class.
+    /// Subscribes to powerup events for the life of the wave; OnDestroy unsubscribes.
     /// </summary>
     protected override void Init()
     {
@@ -78,8 +77,7 @@ public class TutorialWave : Wave
         Singleton<GameLogic>.Instance.powerupManager.powerupEngagedEvent += OnPowerupEngaged;
     }
     /// <summary>
-    /// Counts only Delete powerups. The flag also turns true on a non-Delete powerup when
-    /// deletedTowersAmount is 0, since 0 &gt;= 0.
+    /// Counts only Delete powerups. A deletedTowersAmount of 0 disables the check.
     /// </summary>
     private void OnPowerupEngaged(PowerupDescriptor descriptor)
     {
@@ -87,7 +85,7 @@ public class TutorialWave : Wave
         {
             deletedTowers++;
         }
-        if(deletedTowers >= deletedTowersAmount)
+        if(deletedTowersAmount != 0 && deletedTowers >= deletedTowersAmount)
         {
             deletedTowersSatisfied = true;
         }
@@ -205,12 +203,22 @@ public class TutorialWave : Wave
     {
         bool satisfied = base.ConditionSatisfied();
 
+        // An amount of 0 disables its check, as checkTowerSelection does.
         // Collect coffe
-        satisfied |= CollectedCoffeAmount(coffeAmount);
+        if (coffeAmount != 0)
+        {
+            satisfied |= CollectedCoffeAmount(coffeAmount);
+        }
         // Collect money
-        satisfied |= CollectedMoneyAmount(moneyAmount);
+        if (moneyAmount != 0)
+        {
+            satisfied |= CollectedMoneyAmount(moneyAmount);
+        }
         // Spawn towers
-        satisfied |= SpawnedTowersAmount(towerAmount, requiredTowerType);
+        if (towerAmount != 0)
+        {
+            satisfied |= SpawnedTowersAmount(towerAmount, requiredTowerType);
+        }
         // Delete towers
         satisfied |= deletedTowersSatisfied;
         // Engage special ability
@@ -344,10 +352,12 @@ public class TutorialWave : Wave
                                 satisfied = false;
 
                                 // Clears isActivated and returns early so the previous wave can
-                                // run again. This path calls levelPointerHandActivation without a
-                                // null check.
+                                // run again.
                                 isActivated = false;
-                                levelPointerHandActivation.SetActive(false);
+                                if (levelPointerHandActivation != null)
+                                {
+                                    levelPointerHandActivation.SetActive(false);
+                                }
                                 Singleton<GameLogic>.Instance.waveManager.ActivatePreviousWave(0.1f);
 
                                 return satisfied;
@@ -761,12 +771,13 @@ public class TutorialWave : Wave
             PriorityToken newToken = raycaster.TakePriority(this);
             if (newToken != null)
                 newToken.mask = 1 << 11;
+            // Removed first, so a wave activated again before its tap listens once.
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
             Singleton<UIEventManager>.Instance.pointerDownEvent += OnPointerDown;
         }
     }
     /// <summary>
-    /// Sets the touch flag and hands raycast priority back. The handler stays subscribed after the
-    /// tap.
+    /// Sets the touch flag, hands raycast priority back and stops listening for taps.
     /// </summary>
     public void OnPointerDown(object caller, PointerEventData eventData)
     {
@@ -774,6 +785,20 @@ public class TutorialWave : Wave
         {
             userTouched = true;
             raycaster.ReturnPriority(this);
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
+        }
+    }
+
+    void OnDestroy()
+    {
+        // The managers outlive the wave; they can be gone during teardown.
+        if (Singleton<GameLogic>.Instance != null)
+        {
+            Singleton<GameLogic>.Instance.powerupManager.powerupEngagedEvent -= OnPowerupEngaged;
+        }
+        if (hasTouchInput && Singleton<UIEventManager>.Instance != null)
+        {
+            Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
         }
     }
 }
