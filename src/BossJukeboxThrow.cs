@@ -133,7 +133,8 @@ public class BossJukeboxThrow : MonoBehaviour, IBossState
 		{
             stateStopEvent(this);
 
-			// The target is kept for every throw of the count and is set again only by ResetShootCount.
+			// The target serves every throw of the count; it is cleared once the count is done and is
+			// set again only by ResetShootCount.
 			_target = null;
 		}
 	}
