@@ -8,15 +8,18 @@ public class CoffeProjectileHandler : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Each projectile is destroyed when the tower's special begins; the subscription is never
-    /// removed.
+    /// Each projectile is destroyed when the tower's special begins; the subscription removes
+    /// itself then.
     /// </summary>
     void OnProjectileCreated(GameObject projectile)
     {
         TowerSpecial special = transform.parent.GetComponent<TowerSpecial>();
-        special.specialBeginEvent += delegate(Object caller)
+        TowerSpecial.EventHandler onBegin = null;
+        onBegin = delegate(Object caller)
         {
+            special.specialBeginEvent -= onBegin;
             Destroy(projectile);
         };
+        special.specialBeginEvent += onBegin;
     }
 }

@@ -9,9 +9,10 @@ public class MusicSlider : MonoBehaviour
     {
         slider = GetComponent<Slider>();
         float volume = 0;
-        // The slider works in the mixer's own units, so it starts from the current exposed value.
+        // The slider works in the mixer's own units, so it starts from the current exposed value,
+        // less the -100 offset that OnValueChanged adds below -24.
         Singleton<GameLogic>.Instance.GlobalDescriptor.masterMixer.GetFloat("MusicVolume", out volume);
-        slider.value = volume;
+        slider.value = volume < -24 ? volume + 100 : volume;
     }
     public void OnValueChanged(float newVal)
     {

@@ -18,6 +18,9 @@ public class PauseButton : MonoBehaviour, IPointerDownHandler
 
     void Toggle()
     {
+        // A press while the menu opens or closes is ignored, so one animation ends before the next.
+        if (toggleInProgress)
+            return;
         toggleInProgress = true;
 
         // Collects the open or close animation so toggleInProgress is cleared when it ends.

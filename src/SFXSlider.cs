@@ -10,7 +10,8 @@ public class SFXSlider : MonoBehaviour
         slider = gameObject.GetComponent<Slider>();
         float val = 0;
         Singleton<GameLogic>.Instance.GlobalDescriptor.masterMixer.GetFloat("SFXVolume", out val);
-        slider.value = val;
+        // A value below -24 holds the -100 offset of OnValueChanged, which the slider leaves out.
+        slider.value = val < -24 ? val + 100 : val;
     }
     public void OnValueChanged(float newVal)
     {

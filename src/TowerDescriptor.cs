@@ -167,15 +167,15 @@ public class TowerDescriptor : Pausable, IDescriptor
 		}
 		if(Available == false)
 		{
-			// When the countdown runs out, cd is reloaded for the next use before the slot turns
-			// available again.
+			// When the countdown runs out, cd is set to 0 and the slot turns available again; the next
+			// use reloads it.
 			if(cd > 0)
 			{
 				cd -= Time.deltaTime;
 			}
 			else
 			{
-				cd = cooldown;
+				cd = 0;
 				Available = true;
 			}
 		}

@@ -174,15 +174,18 @@ namespace Game.Tests
             Enter(LevelIDs.A09);
             Image bar = Find("ProgressBar").GetComponent<Image>();
             float last = bar.fillAmount;
+            bool grewInFirstWave = false;
             Assert.Equal(0f, last);
             Assert.True(RunUntil(() =>
             {
                 Assert.True(bar.fillAmount >= last, bar.fillAmount + " after " + last);
                 last = bar.fillAmount;
+                grewInFirstWave |= ActiveWave == "Wave_1" && last > 0f;
                 foreach (EnemyHealth enemy in Object.FindObjectsOfType<EnemyHealth>())
                     enemy.ConsumeHealth(3);
                 return ActiveWave == "Wave_TapToContinue(Clone)";
             }, 60f));
+            Assert.True(grewInFirstWave); // hits move the bar, not only a new wave
             Assert.Equal(1f, bar.fillAmount, 3);
         }
 

@@ -142,6 +142,14 @@ namespace Game.Tests
             Assert.Null(Find("PauseMenu(Clone)"));
             Engine.Run(0.5f);
             Assert.True(enemy.transform.position.x < x);
+            // Two presses at once on the open menu close it once: the game goes on, no menu.
+            Do("tap PauseButton");
+            Engine.Run(1.5f);
+            Engine.Tap(Find("PauseButton"));
+            Engine.Tap(Find("PauseButton"));
+            Engine.Run(2f);
+            Assert.False(Logic.pauseManager.IsPaused);
+            Assert.Null(Find("PauseMenu(Clone)"));
             Assert.Empty(Engine.Errors);
         }
 

@@ -61,6 +61,11 @@ namespace Game.Tests
             Assert.Equal(3, Logic.starManager.GetNumStars());
             Assert.True(RunUntil(() => !Tile(1, 8).isTaken, 15f));
             Assert.Equal(2, Logic.starManager.GetNumStars());
+            // A death reported by what is no worker (no TowerStats) raises no worker's death.
+            GenericDeath other = new GameObject("Other", typeof(GenericDeath)).GetComponent<GenericDeath>();
+            other.deathEvent += Logic.towerManager.OnTowerDestroyed;
+            other.CallDeathEvent();
+            Assert.Equal(2, Logic.starManager.GetNumStars());
             Assert.Empty(Engine.Errors);
         }
 

@@ -81,6 +81,10 @@ namespace Game.Tests
             Engine.Run(0.5f);
             Assert.Empty(GameObject.FindObjectsOfType<Powerup>());
             Assert.Equal(10, Money);
+            // Engaged all the same, it fails and leaves no power behind.
+            Assert.False(Find(slot).GetComponent<PowerSlot>().powerup.Engage(Enemies[0]));
+            Engine.Run(0.1f);
+            Assert.Empty(GameObject.FindObjectsOfType<Powerup>());
         }
     }
 }
