@@ -33,9 +33,9 @@ public class PowerSelector : MonoBehaviour
     public void OnPointerDown()
     {
         asource.PlayOneShot(Singleton<GameLogic>.Instance.GlobalDescriptor.gUISounds.powerSelect);
-        // temp records whether this tap selects (null) or deselects, so the info panel only opens
+        // previousSlot records whether this tap selects (null) or deselects, so the info panel only opens
         // on select.
-        PowerSlot temp = selected;
+        PowerSlot previousSlot = selected;
         if (selected == null)
         {
             // If no slot is free, nothing moves and nothing is selected, but the info panel still
@@ -76,7 +76,7 @@ public class PowerSelector : MonoBehaviour
         }
 
         // Unity object bool: true when a slot was selected before this tap.
-        if (!temp)
+        if (!previousSlot)
         {           
             string pt=Singleton<GameLogic>.Instance.textManager.GetString(descriptorPrefab.PowerName);
             string pd=Singleton<GameLogic>.Instance.textManager.GetString(descriptorPrefab.PowerDescription);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PowerupDelete : Powerup {
 
-    public GameObject s;
+    public GameObject deleteSoundPrefab;
 
     public override bool Engage(GameObject go, Vector3 targetPos) {
 
@@ -16,7 +16,7 @@ public class PowerupDelete : Powerup {
             target.GetComponent<TowerTile>().currentTile.GetComponent<TileTaken>().isTaken = false;
             Destroy(target);
 
-           Instantiate(s);
+            Instantiate(deleteSoundPrefab);
             
             succeeded = true;
         }

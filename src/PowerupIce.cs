@@ -16,36 +16,36 @@ public class PowerupIce : PowerupWithDuration {
             attachPrefabInstance.transform.SetParent(target.transform, false);
         }
 
-        var statemachine = target.GetComponent<EnemyStats>();
-        if (statemachine != null) {
-            statemachine.moveModifier.AppendModifier(ModifiedState.Cold);
+        var stats = target.GetComponent<EnemyStats>();
+        if (stats != null) {
+            stats.moveModifier.AppendModifier(ModifiedState.Cold);
             if (freezeMove) {
-                statemachine.moveModifier.AppendModifier(ModifiedState.Statue);
+                stats.moveModifier.AppendModifier(ModifiedState.Statue);
             }
         }
 
-        var statemachineb = target.GetComponent<StateMachine>();
+        var stateMachine = target.GetComponent<StateMachine>();
         if (freezeMove) {
-            statemachineb.Speed = 0f; 
+            stateMachine.Speed = 0f; 
         } else {
-            statemachineb.Speed /= 2; 
+            stateMachine.Speed /= 2; 
         }
         target.GetComponent<ShaderOverlayAnim>().OnCool(duration);
     }
 
     protected override void OnStop() {
-        var statemachine = target.GetComponent<EnemyStats>();
-        if (statemachine != null) {
-            statemachine.moveModifier.RemoveModifier(ModifiedState.Cold);
+        var stats = target.GetComponent<EnemyStats>();
+        if (stats != null) {
+            stats.moveModifier.RemoveModifier(ModifiedState.Cold);
             if (freezeMove) {
-                statemachine.moveModifier.RemoveModifier(ModifiedState.Statue);
+                stats.moveModifier.RemoveModifier(ModifiedState.Statue);
             }
         }
-        var statemachineb = target.GetComponent<StateMachine>();
+        var stateMachine = target.GetComponent<StateMachine>();
 
         // Doubling undoes the halving from OnStart. For freezeMove, 0 * 2 stays 0, so speed is
         // then set to 1 separately below.
-        statemachineb.Speed *= 2;
+        stateMachine.Speed *= 2;
         Destroy(gameObject);
         if (attachPrefabInstance != null) {
             Destroy(attachPrefabInstance);
@@ -56,7 +56,7 @@ public class PowerupIce : PowerupWithDuration {
         }
 
         if (freezeMove) {
-            statemachineb.Speed = 1f;
+            stateMachine.Speed = 1f;
         }
     }
 }

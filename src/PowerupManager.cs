@@ -49,7 +49,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
                 tok.mask = value.targetLayer;
             }
 
-            if (mscr.money < value.price) {
+            if (moneyManager.money < value.price) {
                 Selected = null;
                 return;
             }
@@ -89,7 +89,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
     public List<PowerSelector> powerupSelectors = new List<PowerSelector>();
     public List<PowerupTypes> unlockedPowers = new List<PowerupTypes>();
     public SortedList<int, PowerSlot> powerButtons = new SortedList<int, PowerSlot>();
-    private Money mscr;
+    private Money moneyManager;
 
     private Custom2DRaycaster raycaster;
     private PriorityToken priorityToken;
@@ -128,7 +128,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
     public void OnInitLevel(int levelIndex) {
         buttonsInitialized = false;
 
-        mscr = Singleton<GameLogic>.Instance.moneyManager;
+        moneyManager = Singleton<GameLogic>.Instance.moneyManager;
 
         raycaster = Camera.main.GetComponent<Custom2DRaycaster>();
 

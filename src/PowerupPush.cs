@@ -20,14 +20,14 @@ public class PowerupPush : PowerupWithDuration {
 
         // Two rays, one a quarter unit lower, so objects slightly off the target's row are still
         // found.
-        RaycastHit2D[] rch2d1 = Physics2D.RaycastAll(target.transform.position, Vector3.right, rightLimit - target.transform.position.x, layerMask);
-        RaycastHit2D[] rch2d2 = Physics2D.RaycastAll(target.transform.position + Vector3.down * 0.25f, Vector3.right, rightLimit - target.transform.position.x, layerMask);
+        RaycastHit2D[] hits = Physics2D.RaycastAll(target.transform.position, Vector3.right, rightLimit - target.transform.position.x, layerMask);
+        RaycastHit2D[] lowerHits = Physics2D.RaycastAll(target.transform.position + Vector3.down * 0.25f, Vector3.right, rightLimit - target.transform.position.x, layerMask);
         // An object hit by both rays is kept once, so it is moved once a frame.
-        rch2d1 = rch2d1.Concat(rch2d2).GroupBy(h => h.collider).Select(g => g.First()).ToArray();
+        hits = hits.Concat(lowerHits).GroupBy(h => h.collider).Select(g => g.First()).ToArray();
 
-        foreach (RaycastHit2D rch2d in rch2d1) {
-            if (rch2d.collider != null) {
-                rch2d.transform.Translate(pushSpeed * Time.deltaTime, 0, 0);
+        foreach (RaycastHit2D hit in hits) {
+            if (hit.collider != null) {
+                hit.transform.Translate(pushSpeed * Time.deltaTime, 0, 0);
             }
         }
     }

@@ -17,9 +17,9 @@ public class PowerupTeleportAvatar : MonoBehaviour {
         var seq = DOTween.Sequence();
         seq.AppendInterval(1f);
         seq.AppendCallback(() => {
-            var zegInstance = Instantiate(teleportEffectPhase1Prefab);
-            zegInstance.transform.SetParent(transform.parent, false);
-            zegInstance.transform.position = transform.position;
+            var effect = Instantiate(teleportEffectPhase1Prefab);
+            effect.transform.SetParent(transform.parent, false);
+            effect.transform.position = transform.position;
         });
         seq.Append(transform.DOScale(0f, 0.8f));
         seq.AppendCallback(() => {
@@ -27,27 +27,27 @@ public class PowerupTeleportAvatar : MonoBehaviour {
             transform.position += Vector3.right * distance;
         });
         seq.AppendCallback(() => {
-            var zegInstance = Instantiate(teleportEffectPhase2Prefab);
-            zegInstance.transform.SetParent(transform.parent, false);
+            var effect = Instantiate(teleportEffectPhase2Prefab);
+            effect.transform.SetParent(transform.parent, false);
             // The arrival effect shows where the avatar now stands.
-            zegInstance.transform.position = transform.position;
+            effect.transform.position = transform.position;
         });
         seq.Append(transform.DOScale(1f, 0.8f));
         seq.AppendInterval(timeBetween);
 
         seq.AppendCallback(() => {
-            var zegInstance = Instantiate(teleportEffectPhase1Prefab);
-            zegInstance.transform.SetParent(transform.parent, false);
-            zegInstance.transform.position = transform.position;
+            var effect = Instantiate(teleportEffectPhase1Prefab);
+            effect.transform.SetParent(transform.parent, false);
+            effect.transform.position = transform.position;
         });
         seq.Append(transform.DOScale(0f, 0.8f));
         seq.AppendCallback(() => {
             transform.position -= Vector3.right * distance;
         });
         seq.AppendCallback(() => {
-            var zegInstance = Instantiate(teleportEffectPhase2Prefab);
-            zegInstance.transform.SetParent(transform.parent, false);
-            zegInstance.transform.position = transform.position;
+            var effect = Instantiate(teleportEffectPhase2Prefab);
+            effect.transform.SetParent(transform.parent, false);
+            effect.transform.position = transform.position;
         });
         seq.Append(transform.DOScale(1f, 0.8f));
         seq.AppendInterval(timeBetween);
