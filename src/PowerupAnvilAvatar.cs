@@ -13,7 +13,6 @@ public class PowerupAnvilAvatar : PowerupWithDuration
 
     protected override void OnStart()
     {
-        EnemyStats stats = target.GetComponent<EnemyStats>();
         StateMachine sm = target.GetComponent<StateMachine>();
         sm.ResetTrigger(bumpEndHash);
         sm.SetTrigger(bumpStartHash);
@@ -23,7 +22,6 @@ public class PowerupAnvilAvatar : PowerupWithDuration
     {
 
         StateMachine sm = target.GetComponent<StateMachine>();
-        EnemyStats stats = target.GetComponent<EnemyStats>();
 
         sm.SetTrigger(bumpEndHash);
         sm.ResetTrigger(phoneStopHash);

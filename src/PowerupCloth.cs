@@ -18,7 +18,6 @@ public class PowerupCloth : PowerupWithDuration {
     private Dictionary<Renderer, Shader> materials;
 
     protected override void OnStart() {
-        var tgs = target.GetComponentsInChildren<TowerShoot>();
         // Only guns that were enabled are recorded, so OnStop re-enables just those and leaves
         // guns that were already off as they were.
         foreach (var tg in target.GetComponentsInChildren<TowerShoot>()) {

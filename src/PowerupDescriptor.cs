@@ -28,8 +28,7 @@ public class PowerupDescriptor : Pausable {
         // Lazily falls back to a PowerSlot among the parents when none has been assigned.
         get {
             if (_button == null) {
-                PowerSlot s = this.GetComponentInParent<PowerSlot>();
-                _button = s;
+                _button = this.GetComponentInParent<PowerSlot>();
             }
             return _button;
         }

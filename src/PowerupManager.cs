@@ -217,8 +217,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
                     break;
                 }
 
-                var t = this.powerButtons[i].GetComponent<PowerSlot>();
-                this.selectedPowerups[i].button = t;
+                this.selectedPowerups[i].button = this.powerButtons[i].GetComponent<PowerSlot>();
                 this.powerButtons[i].GetComponent<PowerSlot>().LockPanel.gameObject.SetActive(true);
             }
         } else {
@@ -245,8 +244,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
                     break;
                 }
 
-                var t = this.powerButtons[i].GetComponent<PowerSlot>();
-                this.powerupDescriptorPrefabs[i].button = t;
+                this.powerupDescriptorPrefabs[i].button = this.powerButtons[i].GetComponent<PowerSlot>();
                 this.powerButtons[i].GetComponent<PowerSlot>().LockPanel.gameObject.SetActive(true);
             }
         }
@@ -354,8 +352,7 @@ public class PowerupManager : MonoBehaviour, IPausable, ILevelManager {
         if(powerButtons.Count > 0) {
             // Slots fill in order, so the next free slot is the one whose index equals the number
             // of placed selectors.
-            var button = powerButtons[powerupSelectors.Count];
-            return button;
+            return powerButtons[powerupSelectors.Count];
         }
         return null;
     }

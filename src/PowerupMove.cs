@@ -63,7 +63,7 @@ public class PowerupMove : Powerup {
 		// Each cleanup step here mirrors one in Engage and OnTargetDeath; all three must stay in
 		// step.
 		Destroy (onTowerProjectile);
-		Singleton<UIEventManager>.Instance.pointerDownEvent -= new UIEventManager.UIEventHandler (OnPointerDown);
+		Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
 
 		var raycaster = Camera.main.GetComponent<Custom2DRaycaster> ();
 		raycaster.ReturnPriority (this);
@@ -89,7 +89,7 @@ public class PowerupMove : Powerup {
 			var gd = target.GetComponent<GenericDeath> ();
 			// If the tower dies while a tile is being picked, the selection is torn down through
 			// OnTargetDeath.
-			gd.deathEvent += new GenericDeath.DeathHandler (OnTargetDeath);
+			gd.deathEvent += OnTargetDeath;
 
 			onTowerProjectile = Instantiate (onTowerProjectilePrefab, go.transform.position, Quaternion.identity);
 
@@ -101,7 +101,7 @@ public class PowerupMove : Powerup {
 
 			DisplayInfo (true);
 
-			Singleton<UIEventManager>.Instance.pointerDownEvent += new UIEventManager.UIEventHandler (OnPointerDown);
+			Singleton<UIEventManager>.Instance.pointerDownEvent += OnPointerDown;
 
 			validEngage = true;
 
@@ -146,7 +146,7 @@ public class PowerupMove : Powerup {
 	private void OnTargetDeath (object caller) {
 		DisplayInfo (false);
 		Destroy (onTowerProjectile);
-		Singleton<UIEventManager>.Instance.pointerDownEvent -= new UIEventManager.UIEventHandler (OnPointerDown);
+		Singleton<UIEventManager>.Instance.pointerDownEvent -= OnPointerDown;
 
 		var raycaster = Camera.main.GetComponent<Custom2DRaycaster> ();
 		raycaster.ReturnPriority (this);
@@ -182,7 +182,7 @@ public class PowerupMove : Powerup {
 		if (target != null) {
 			var gd = target.GetComponent<GenericDeath> ();
 			if (gd != null) {
-				gd.deathEvent -= new GenericDeath.DeathHandler (OnTargetDeath);
+				gd.deathEvent -= OnTargetDeath;
 			}
 		}
 	}

@@ -9,7 +9,7 @@ public class PowerupSpecial : Powerup {
         // Only layer 8 objects can receive a special attack.
         if (go.layer == 8) {
             TokenTypes et = TokenHandler.GetSpecialAttackToken(go.GetComponent<TowerStats>().towerType);
-            ObscuredBool b = (ObscuredBool)Singleton<GameLogic>.Instance.profileManager.GetBool(et);
+            ObscuredBool b = Singleton<GameLogic>.Instance.profileManager.GetBool(et);
             // A level that overrides preferences decides alone whether the special attack is
             // unlocked.
             if (Singleton<GameLogic>.Instance.CurrentLevelDescriptor.overridePrefs) {

@@ -13,7 +13,6 @@ public class PowerupTelephone : PowerupWithDuration, IInterruptable {
 
     public void Interrupt() {
         m_isInterrupted = true;
-        var enemyStats = target.GetComponent<EnemyStats>();
 		var stateMachine = target.GetComponent<StateMachine> ();
 		stateMachine.SetBool (boolIsPhoning, false);
 		stateMachine.SetTrigger (phoneEndHash);
@@ -24,7 +23,7 @@ public class PowerupTelephone : PowerupWithDuration, IInterruptable {
         var enemyStats = target.GetComponent<EnemyStats>();
 
 		var stateMachine = target.GetComponent<StateMachine> ();
-		target.GetComponent<EnemyDeath>().deathEvent += new GenericDeath.DeathHandler(OnTargetDeath);
+		target.GetComponent<EnemyDeath>().deathEvent += OnTargetDeath;
 
         var enemyDamage = target.GetComponent<EnemyDamage>();
         if (enemyDamage != null) {
@@ -66,7 +65,7 @@ public class PowerupTelephone : PowerupWithDuration, IInterruptable {
 			enemyDamage.enabled = true;
 		}
 		// The call is over, so later deaths and modifiers no longer reach this power-up.
-		target.GetComponent<EnemyDeath>().deathEvent -= new GenericDeath.DeathHandler(OnTargetDeath);
+		target.GetComponent<EnemyDeath>().deathEvent -= OnTargetDeath;
 		target.GetComponent<EnemyStats>().modifierAppended -= OnModifierAppended;
         Singleton<GameLogic>.Instance.powerupManager.DestroyPowerup (this);
 	}

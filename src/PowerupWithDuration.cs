@@ -29,7 +29,7 @@ public abstract class PowerupWithDuration : Powerup {
 		} else {
 			// OnStop runs every frame until the subclass removes the power-up, so OnStop must end
 			// this power-up; the won-round handler is released first.
-			Singleton<GameLogic>.Instance.winGameEvent -= new GameLogic.EventHandler(OnWinGame);
+			Singleton<GameLogic>.Instance.winGameEvent -= OnWinGame;
 			OnStop ();
 		}
 
@@ -45,7 +45,7 @@ public abstract class PowerupWithDuration : Powerup {
 		cd = duration;
 
 		RaiseEngagedEvent (true);
-		Singleton<GameLogic>.Instance.winGameEvent += new GameLogic.EventHandler(OnWinGame);
+		Singleton<GameLogic>.Instance.winGameEvent += OnWinGame;
 		return true;
 	}
 

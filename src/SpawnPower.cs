@@ -20,7 +20,7 @@ public class SpawnPower : MonoBehaviour
         foreach (var spawn in spawnPowers)
         {
             // The enum value indexes the database, so database order must match PowerupTypes.
-            GameObject go = Instantiate(Singleton<GameLogic>.Instance.CurrentPowerupDatabase[(int)spawn.powerupType]) as GameObject;
+            GameObject go = Instantiate(Singleton<GameLogic>.Instance.CurrentPowerupDatabase[(int)spawn.powerupType]);
             var p = go.GetComponent<Powerup>();
 
             // Row and column must be valid for tileManager.GetTile.
