@@ -62,14 +62,14 @@ public class CleaningLadyClick : TowerClick {
     public override void OnPointerDown(PointerEventData eventData)
     {
 		// Read before the base handler runs, since the base may change the powerup selection.
-		var poweerup = Singleton<GameLogic>.Instance.powerupManager.Selected;
+		var selectedPowerup = Singleton<GameLogic>.Instance.powerupManager.Selected;
 		base.OnPointerDown(eventData);
         if (ready == false)
         {
             return;
         }
 		// A selected powerup takes priority, so the tap does not spend the special.
-		if (poweerup != null)
+		if (selectedPowerup != null)
 		{
 			return;
 		}

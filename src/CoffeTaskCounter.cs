@@ -13,27 +13,27 @@ public class CoffeTaskCounter : MonoBehaviour {
 	void Start () {
 		Singleton<GameLogic>.Instance.coffeManager.coffeeAddedEvent += new CoffeeManager.EventHandler(OnCoffeAddedEvent);
 		text = GetComponentInChildren<Text>();
-		int am = Singleton<GameLogic>.Instance.CurrentLevelDescriptor.taskCoffeAmount;
-		int am2 = Singleton<GameLogic>.Instance.coffeManager.GetAddedCoffeAmount();
-		text.text = am2.ToString() + "/" + am.ToString();
+		int taskAmount = Singleton<GameLogic>.Instance.CurrentLevelDescriptor.taskCoffeAmount;
+		int addedAmount = Singleton<GameLogic>.Instance.coffeManager.GetAddedCoffeAmount();
+		text.text = addedAmount.ToString() + "/" + taskAmount.ToString();
 	}
 
     void OnCoffeAddedEvent(object caller)
     {
-        int am = Singleton<GameLogic>.Instance.CurrentLevelDescriptor.taskCoffeAmount;
+        int taskAmount = Singleton<GameLogic>.Instance.CurrentLevelDescriptor.taskCoffeAmount;
         // Once complete, the text stays pinned at target/target even if more coffee arrives.
         if (taskCompleted == true)
         {
-            text.text = am.ToString() + "/" + am.ToString();
+            text.text = taskAmount.ToString() + "/" + taskAmount.ToString();
             return;
         }
-        int am2 = Singleton<GameLogic>.Instance.coffeManager.GetAddedCoffeAmount();
+        int addedAmount = Singleton<GameLogic>.Instance.coffeManager.GetAddedCoffeAmount();
         // Uses collected coffee only, so spending does not undo progress.
-        if (am2 >= am)
+        if (addedAmount >= taskAmount)
         {
             TaskCompleted();
         }
-        text.text = am2.ToString() + "/" + am.ToString();
+        text.text = addedAmount.ToString() + "/" + taskAmount.ToString();
     }
 
 	void OnDestroy()

@@ -141,9 +141,9 @@ void Start()
 	{
         if (flyingCollectablePrefab != null)
         {
-            GameObject fla = Instantiate(flyingCollectablePrefab);
-            fla.transform.position = transform.position;
-            Collectable coll = fla.GetComponent<Collectable>();
+            GameObject flyingCopy = Instantiate(flyingCollectablePrefab);
+            flyingCopy.transform.position = transform.position;
+            Collectable coll = flyingCopy.GetComponent<Collectable>();
             coll.speed = speedFly;
             coll.Destination = new Vector2(TargetCounter.transform.position.x, TargetCounter.transform.position.y);
             // Marking the copy clicked makes it award the resource on arrival and skip timers.

@@ -40,16 +40,16 @@ public class TofuProjectile : Projectile
 
         // Takes a random height inside the collider's vertical bounds and snaps there half a unit
         // right of the collider, then bursts.
-        float xMin = col.bounds.min.y;
-        float xMax = col.bounds.max.y;
-        float xRange = Random.Range(xMin, xMax);
+        float yMin = col.bounds.min.y;
+        float yMax = col.bounds.max.y;
+        float randomY = Random.Range(yMin, yMax);
 
         float curPos = col.transform.position.x + 0.5f;
 
         DOTweenPath dp = GetComponent < DOTweenPath >();
         // The path tween is killed first, so it does not fight the snap move.
         dp.DOKill();
-        Tweener t = transform.DOMove(new Vector3(curPos, xRange, transform.position.z), ySnapDuration);
+        Tweener t = transform.DOMove(new Vector3(curPos, randomY, transform.position.z), ySnapDuration);
         t.OnComplete(Destroy2);
         // The collider is disabled, so no second hit fires during the snap.
         GetComponent < Collider2D >().enabled = false;

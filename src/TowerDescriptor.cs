@@ -111,7 +111,7 @@ public class TowerDescriptor : Pausable, IDescriptor
 			_button.towerDescriptor = this;
 		}
 	}
-	private CoffeeManager cscr;
+	private CoffeeManager coffeeManager;
 	private bool available;
 	public bool Available
 	{
@@ -144,7 +144,7 @@ public class TowerDescriptor : Pausable, IDescriptor
 	}
 	void Start()
 	{
-		cscr = Singleton<GameLogic>.Instance.coffeManager;
+		coffeeManager = Singleton<GameLogic>.Instance.coffeManager;
 		// Towers not available on start must wait one full cooldown before the first placement.
 		if(availableOnStart == true)
 		{
@@ -207,7 +207,7 @@ public class TowerDescriptor : Pausable, IDescriptor
 		{
 			cd = cooldown;
 			Available = false;
-			cscr.TakeCoffe(price);
+			coffeeManager.TakeCoffe(price);
 			return towerType;
 		}
 		return TowerTypes.None;

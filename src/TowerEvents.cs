@@ -71,21 +71,21 @@ public class TowerEvents : Basic_Events
 	}
 
 	/// <summary>
-	/// With neither weapon active, escObj stays null and the call throws.
+	/// With neither weapon active, towerShoot stays null and the call throws.
 	/// </summary>
 	public void AttackLoopEnd()
 	{
-		TowerShoot escObj = null;
+		TowerShoot towerShoot = null;
 		if(tt.WeaponNormal.activeSelf)
 		{
-			escObj = tt.WeaponNormal.GetComponent<TowerShoot>();
+			towerShoot = tt.WeaponNormal.GetComponent<TowerShoot>();
 		}
 		else if(tt.WeaponSpecial.activeSelf)
 		{
-			escObj = tt.WeaponSpecial.GetComponent<TowerShoot>();
+			towerShoot = tt.WeaponSpecial.GetComponent<TowerShoot>();
 		}
 
-		escObj.OnLoopStepEnded();
+		towerShoot.OnLoopStepEnded();
 	}
 
 	public void PlaySound(AudioClip sound)

@@ -7,12 +7,12 @@ using UnityEngine.UI;
 /// </summary>
 public class TowerSelectorIcon : MonoBehaviour {
   void Start () {
-    TowerSelector componentInChildren = transform.parent.GetComponentInChildren<TowerSelector>();
-    GetComponent<Image>().sprite = componentInChildren.descriptorPrefab.UIIcon;
-    towerDescriptorPrefab = componentInChildren.descriptorPrefab;
+    TowerSelector towerSelector = transform.parent.GetComponentInChildren<TowerSelector>();
+    GetComponent<Image>().sprite = towerSelector.descriptorPrefab.UIIcon;
+    towerDescriptorPrefab = towerSelector.descriptorPrefab;
     // Needs a child tagged PriceText, and a TowerSelector somewhere under the same parent.
     Transform t = Helpers.FindChildWithTag(transform, Tags.PriceText);
-    t.GetComponent<Text>().text = componentInChildren.descriptorPrefab.price.ToString();
+    t.GetComponent<Text>().text = towerSelector.descriptorPrefab.price.ToString();
     asource = transform.parent.parent.gameObject.GetComponent<AudioSource>();
   }
 

@@ -109,9 +109,9 @@ public class TowerShootHRManagerSpecial : TowerShoot {
         Transform nearest = base.DetectTarget();
         if (nearest == null)
         {
-            float yMax = Singleton<GameLogic>.Instance.tileManager.GetHorizontalLimits().y;
+            float xMax = Singleton<GameLogic>.Instance.tileManager.GetHorizontalLimits().y;
             // For example a tower at x 2 with a limit of 10 probes x 6.
-            Vector2 offsetOrigin = new Vector2((transform.position.x + yMax)/2, transform.position.y);
+            Vector2 offsetOrigin = new Vector2((transform.position.x + xMax)/2, transform.position.y);
             RaycastHit2D hit = Physics2D.Raycast(offsetOrigin, Vector2.zero, 0, 2048);
             if (hit.collider != null)
             {
