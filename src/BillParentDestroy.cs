@@ -14,7 +14,7 @@ public class BillParentDestroy : MonoBehaviour {
         // The search starts at the parent, since GetComponentInParent also searches this object.
         var parentBillParentDestroy = transform.parent != null ? transform.parent.GetComponentInParent<BillParentDestroy>() : null;
         if (parentBillParentDestroy != null) {
-            destroyEvent += new DestroyHandler(parentBillParentDestroy.OnChildDestroyed);
+            destroyEvent += parentBillParentDestroy.OnChildDestroyed;
         }
     }
 

@@ -13,7 +13,7 @@ public class CashCounter : MonoBehaviour {
 	void Start () {
 		// The text is only fetched on level start, so the counter updates nothing visible before
 		// that event.
-		Singleton<GameLogic>.Instance.onLevelStartedEvent += new GameLogic.EventHandler(OnStartLevel);
+		Singleton<GameLogic>.Instance.onLevelStartedEvent += OnStartLevel;
 	}
 
 	void OnStartLevel()
@@ -50,7 +50,7 @@ public class CashCounter : MonoBehaviour {
 		// The singleton may already be gone during scene teardown, so unsubscribing is guarded.
 		if (Singleton<GameLogic>.Instance != null)
 		{
-			Singleton<GameLogic>.Instance.onLevelStartedEvent -= new GameLogic.EventHandler(OnStartLevel);
+			Singleton<GameLogic>.Instance.onLevelStartedEvent -= OnStartLevel;
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class CleaningLadyClick : TowerClick {
             cd = cooldown;
         }
         ts = transform.GetComponentInParent<TowerSpecial>();
-        ts.specialFinishedEvent += new TowerSpecial.EventHandler(OnSpecialFinished);
+        ts.specialFinishedEvent += OnSpecialFinished;
     }
 
     void Update()

@@ -22,8 +22,8 @@ public class CleaningLadyDescriptor : TowerDescriptor {
     {
         base.Init();
         instanceNumber = 0;
-        Singleton<GameLogic>.Instance.towerManager.towerSpawnEvent += new TowerManager.TowerSpawnEventHandler(OnTowerSpawned);
-        Singleton<GameLogic>.Instance.towerManager.towerDeathEvent += new TowerManager.TowerEventHandler(OnTowerDeath);
+        Singleton<GameLogic>.Instance.towerManager.towerSpawnEvent += OnTowerSpawned;
+        Singleton<GameLogic>.Instance.towerManager.towerDeathEvent += OnTowerDeath;
         asCd = 0.0f;
         shootAvailable = false;
     }

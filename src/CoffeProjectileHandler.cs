@@ -3,8 +3,7 @@ using UnityEngine;
 public class CoffeProjectileHandler : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
-	    TowerShoot ttbr = GetComponent<TowerShoot>();
-	    ttbr.projectileCreatedEvent += new GenericShoot.ProjectileCreatedHandler(OnProjectileCreated);
+	    GetComponent<TowerShoot>().projectileCreatedEvent += OnProjectileCreated;
 	}
 
     /// <summary>

@@ -11,7 +11,7 @@ public class CoffeTaskCounter : MonoBehaviour {
 	private UnityEngine.UI.Text text;
 
 	void Start () {
-		Singleton<GameLogic>.Instance.coffeManager.coffeeAddedEvent += new CoffeeManager.EventHandler(OnCoffeAddedEvent);
+		Singleton<GameLogic>.Instance.coffeManager.coffeeAddedEvent += OnCoffeAddedEvent;
 		text = GetComponentInChildren<Text>();
 		int taskAmount = Singleton<GameLogic>.Instance.CurrentLevelDescriptor.taskCoffeAmount;
 		int addedAmount = Singleton<GameLogic>.Instance.coffeManager.GetAddedCoffeAmount();
@@ -41,7 +41,7 @@ public class CoffeTaskCounter : MonoBehaviour {
 		// Guarded because the singleton may be destroyed first during teardown.
 		if (Singleton<GameLogic>.Instance != null)
 		{
-			Singleton<GameLogic>.Instance.coffeManager.coffeeAddedEvent -= new CoffeeManager.EventHandler(OnCoffeAddedEvent);
+			Singleton<GameLogic>.Instance.coffeManager.coffeeAddedEvent -= OnCoffeAddedEvent;
 		}
 	}
 

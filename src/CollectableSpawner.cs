@@ -79,7 +79,7 @@ public class CollectableSpawner : MonoBehaviour, IPausable, ILevelManager
         var pos2 = pos;
         pos2.z = Singleton<GameLogic>.Instance.zOffsetManager.GetLayerOffset(LayerMask.LayerToName(Singleton<GameLogic>.Instance.CurrentLevelDescriptor.coffePrefab.layer));
         pos2.y = CollectableSpawnBar.transform.position.y;
-        var collectable = (GameObject) Instantiate(collectablePrefab,
+        var collectable = Instantiate(collectablePrefab,
                                                    pos2,
                                                    Quaternion.identity);
         var collectableComponent = collectable.GetComponent<Collectable>();

@@ -30,7 +30,7 @@ public class MoneyLabel : MonoBehaviour
             return;
         }
 
-        displayedValue = Mathf.SmoothDamp(displayedValue, (float)Singleton<GameLogic>.Instance.coffeManager.CoffeAmount, ref velocity, smoothTime);
+        displayedValue = Mathf.SmoothDamp(displayedValue, Singleton<GameLogic>.Instance.coffeManager.CoffeAmount, ref velocity, smoothTime);
         //RoundToIntメソッドは最も近い四捨五入された整数を返す
         text.text = Mathf.RoundToInt(displayedValue).ToString();
     }

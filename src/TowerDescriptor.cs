@@ -53,7 +53,7 @@ public class TowerDescriptor : Pausable, IDescriptor
 			
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredBool b;
 			
-			b = (CodeStage.AntiCheat.ObscuredTypes.ObscuredBool) Singleton<GameLogic>.Instance.profileManager.GetBool(tkn);
+			b = Singleton<GameLogic>.Instance.profileManager.GetBool(tkn);
 
 			if (Singleton<GameLogic>.Instance.CurrentLevelDescriptor.overridePrefs)
 			{

@@ -206,8 +206,8 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 			{
 				// Level-fixed towers are already instances, so they go to selectedTowers and to
 				// towerDescriptorInstances, where SelectedDescriptor deselects them.
-				TowerDescriptor tdescriptor = (TowerDescriptor)transform.GetChild(i).GetComponent<TowerDescriptor>();
-				selectedTowers.Add((TowerDescriptor)tdescriptor);
+				TowerDescriptor tdescriptor = transform.GetChild(i).GetComponent<TowerDescriptor>();
+				selectedTowers.Add(tdescriptor);
 				towerDescriptorInstances.Add(tdescriptor);
 			}
 
@@ -233,7 +233,7 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 			{
 				foreach(TowerTypes tt in unlockedTowers)
 				{
-					selectedTowers.Add((TowerDescriptor)Singleton<GameLogic>.Instance.CurrentTowerDescriptorDatabase[(int)tt].GetComponent<TowerDescriptor>());
+					selectedTowers.Add(Singleton<GameLogic>.Instance.CurrentTowerDescriptorDatabase[(int)tt].GetComponent<TowerDescriptor>());
 				}
 			}
 			else
@@ -291,7 +291,7 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 		Array values = Enum.GetValues(typeof(TowerTypes));
 		foreach(TowerTypes tt in values)
 		{
-			if((int)(tt) == 0) {
+			if(tt == TowerTypes.None) {
 				continue;
 			}
 			if(profile.GetBool(TokenHandler.GetToken(tt)))
@@ -492,8 +492,7 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 		}
 		else if(towerButtons.Count > 0)
 		{
-			TowerButton tb = towerButtons[towerSelectors.Count];
-			return tb;	
+			return towerButtons[towerSelectors.Count];
 		}
 		return null;
 	}
