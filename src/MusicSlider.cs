@@ -16,12 +16,12 @@ public class MusicSlider : MonoBehaviour
     }
     public void OnValueChanged(float newVal)
     {
-        float dummy = 0;
+        float offset = 0;
         // Below -24 the value is pushed 100 lower so the low end of the slider is effectively
         // silent.
         if (slider.value < -24)
-            dummy = -100;
-        Singleton<GameLogic>.Instance.GlobalDescriptor.masterMixer.SetFloat("MusicVolume", slider.value + dummy);
+            offset = -100;
+        Singleton<GameLogic>.Instance.GlobalDescriptor.masterMixer.SetFloat("MusicVolume", slider.value + offset);
     }
     void OnDestroy()
     {

@@ -44,8 +44,8 @@ public class NewProfileWindow : MonoBehaviour, IBackKeyListener
         // the GetComponentInParent lookup below still works.
         SaveProfile();
 
-        ProfileWindow profileManager = GetComponentInParent<ProfileWindow>();
-        int profileIndex = profileManager.FindProfile(profilePositionIndex);
+        ProfileWindow profileWindow = GetComponentInParent<ProfileWindow>();
+        int profileIndex = profileWindow.FindProfile(profilePositionIndex);
         // A negative index means the slot was not found after saving.
         if (profileIndex < 0)
         {
@@ -53,8 +53,8 @@ public class NewProfileWindow : MonoBehaviour, IBackKeyListener
             return;
         }
 
-        profileManager.SwitchProfile(profileIndex);
-        profileManager.InitializeNewProfile();
+        profileWindow.SwitchProfile(profileIndex);
+        profileWindow.InitializeNewProfile();
     }
 
     public void SaveProfile()

@@ -36,9 +36,9 @@ public class OptionWindow : MonoBehaviour, IBackKeyListener
         UpdateCursor();
     }
 
-    public void SetCursorSize(int isBig)
+    public void SetCursorSize(int size)
     {
-        PlayerPrefs.SetInt("CursorSize", isBig);
+        PlayerPrefs.SetInt("CursorSize", size);
         UpdateCursor();
     }
 

@@ -15,14 +15,14 @@ public class SFXSlider : MonoBehaviour
     }
     public void OnValueChanged(float newVal)
     {
-        float what = 0;
+        float offset = 0;
         // Below -24 dB another 100 dB is subtracted to effectively mute. For example, -30 becomes
         // -130.
         if (slider.value < -24)
         {
-            what = -100;
+            offset = -100;
         }
-        Singleton<GameLogic>.Instance.GlobalDescriptor.masterMixer.SetFloat("SFXVolume", slider.value+ what);
+        Singleton<GameLogic>.Instance.GlobalDescriptor.masterMixer.SetFloat("SFXVolume", slider.value+ offset);
     }
     private void OnDestroy()
     {
