@@ -29,7 +29,6 @@ public class AchievementsWindow : OptionWindow
     /// </summary>
     void PopulateAchievementWindow()
     {
-        var am = Singleton<GameLogic>.Instance.achievementManager;
         var ad = Singleton<GameLogic>.Instance.CurrentAchievementDatabase;
 
         ProfileManager pm = Singleton<GameLogic>.Instance.profileManager;

@@ -34,8 +34,7 @@ public class BackKeyManager : MonoBehaviour
             else
             {
                 // The last entry in the list is the topmost window, and only it receives the key.
-                IBackKeyListener l = windows[windows.Count - 1];
-                l.OnBackKeyPressed();
+                windows[windows.Count - 1].OnBackKeyPressed();
             }
         };
 

@@ -17,7 +17,7 @@ public class LoadingScreen: MonoBehaviour
 
     void Start()
     {
-        GameObject go = (GameObject)GameObject.Instantiate(loadingScreenPrefab);
+        GameObject go = GameObject.Instantiate(loadingScreenPrefab);
         GameObject canvas = Helpers.FindGameObjectWithTag(Tags.Canvas);
         go.transform.SetParent(canvas.transform, false);
 

@@ -19,8 +19,7 @@ public class TitleProfileButton : MonoBehaviour
     {
         ObscuredInt id = Singleton < GameLogic >.Instance.profileManager.GetCurrentProfileIndex();
         ObscuredString text = Singleton < GameLogic >.Instance.profileManager.GetProfileName(id);
-        Text t = GetComponentInChildren < Text >();
-        t.text = text;
+        GetComponentInChildren < Text >().text = text;
     }
 
     private void OnDestroy()

@@ -10,7 +10,7 @@ public class TitleScreenMapButton : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        GameObject fadePrefab = (GameObject)Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.fadeInPrefab);
+        GameObject fadePrefab = Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.fadeInPrefab);
         LoadingScreen ls = fadePrefab.GetComponent<LoadingScreen>();
         ls.fadeCompletedEvent += delegate()
         {

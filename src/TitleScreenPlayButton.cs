@@ -11,13 +11,11 @@ public class TitleScreenPlayButton : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        GameObject fadePrefab = (GameObject)Instantiate(Singleton < GameLogic >.Instance.GlobalDescriptor.fadeInPrefab);
+        GameObject fadePrefab = Instantiate(Singleton < GameLogic >.Instance.GlobalDescriptor.fadeInPrefab);
         LoadingScreen ls = fadePrefab.GetComponent<LoadingScreen>();
 
-        ObscuredBool b = Singleton < GameLogic >.Instance.profileManager.GetLevelBool(LevelIDs.A02, LevelInfoTokens.Available);
-
         // Which handler to attach is decided at click time, not when the fade completes.
-        if ((bool)b)
+        if ((bool)Singleton < GameLogic >.Instance.profileManager.GetLevelBool(LevelIDs.A02, LevelInfoTokens.Available))
         {
             ls.fadeCompletedEvent += delegate()
             {
