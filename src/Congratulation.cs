@@ -44,10 +44,10 @@ public class Congratulation : MonoBehaviour
 			TowerStats ts = t.GetComponent<TowerStats>();
 			if (ts != null)
 			{
-				TowerStats towerGridItemManager = t.GetComponent<TowerStats>();
+				TowerStats towerStats = t.GetComponent<TowerStats>();
 
-				if (towerGridItemManager.clickCollider != null) {
-					towerGridItemManager.clickCollider.SetActive(false);
+				if (towerStats.clickCollider != null) {
+					towerStats.clickCollider.SetActive(false);
 				}
 
 				Collider2D towerCollider2D = t.GetComponentInParent<Collider2D> ();

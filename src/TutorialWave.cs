@@ -55,7 +55,7 @@ public class TutorialWave : Wave
     #region Preloaded tutorial level info
     private string loadedLevel;
     private string levelToLoad;
-    private string chpaterLetter;
+    private string chapterLetter;
     private string levelNumber;
     private string zeroOrOne;
     #endregion
@@ -414,8 +414,8 @@ public class TutorialWave : Wave
                     if (childButton != tweenAnim.transform)
                     {
                         RectTransform rtTweenAnim = tweenAnim.GetComponent<RectTransform>();
-                        RectTransform rtParent = childButton.GetComponent<RectTransform>();
-                        rtTweenAnim.DOAnchorPos(rtParent.anchoredPosition, 1f);
+                        RectTransform rtChildButton = childButton.GetComponent<RectTransform>();
+                        rtTweenAnim.DOAnchorPos(rtChildButton.anchoredPosition, 1f);
                     }
                 }
             }
@@ -706,9 +706,9 @@ public class TutorialWave : Wave
             // second activation flips it back.
             if (dialogueFlip)
             {
-                Vector3 newChTr = character.transform.localScale;
-                newChTr.x *= -1;
-                character.transform.localScale = newChTr;
+                Vector3 characterScale = character.transform.localScale;
+                characterScale.x *= -1;
+                character.transform.localScale = characterScale;
             }
 
             if (dialogueTrigger != string.Empty)
