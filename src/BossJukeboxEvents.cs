@@ -145,8 +145,8 @@ public class BossJukeboxEvents : MonoBehaviour
         Transform closestTile = ebm.GetClosestTile();
         // The tile lookup is row first, then column, with the grid coordinates rounded from the
         // tile's local position; the spawn goes one column to the left.
-        var closestTileX = (int)Mathf.RoundToInt(closestTile.localPosition.x);
-        var closestTileY = (int)Mathf.RoundToInt(closestTile.localPosition.y);
+        var closestTileX = Mathf.RoundToInt(closestTile.localPosition.x);
+        var closestTileY = Mathf.RoundToInt(closestTile.localPosition.y);
         var tile = Singleton<GameLogic>.Instance.tileManager.GetTile(closestTileY, closestTileX - 1);
         GameObject prefab = Singleton<GameLogic>.Instance.CurrentEnemyDatabase.database.database[(int)enemyType];
         GameObject go = Instantiate(prefab, tile.position, Quaternion.identity);
@@ -180,8 +180,8 @@ public class BossJukeboxEvents : MonoBehaviour
 
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
         Transform closestTile = ebm.GetClosestTile();
-        var closestTileX = (int)Mathf.RoundToInt(closestTile.localPosition.x);
-        var closestTileY = (int)Mathf.RoundToInt(closestTile.localPosition.y);
+        var closestTileX = Mathf.RoundToInt(closestTile.localPosition.x);
+        var closestTileY = Mathf.RoundToInt(closestTile.localPosition.y);
         // Spawns one tile-width to the right of the closest tile, by world offset and not by grid
         // lookup.
         var tile = closestTile.position + Vector3.right * Singleton<GameLogic>.Instance.tileManager.GetTileSize().x;

@@ -29,7 +29,7 @@ public class LooseGame : MonoBehaviour, ILevelManager {
         if (gameLost) return;
         gameLost = true;
 
-        GameObject endGame = (GameObject)GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.looseLabel);
+        GameObject endGame = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.looseLabel);
         endGame.transform.SetParent(GameObject.Find("Canvas").transform, false);
         this.enabled = true;
 

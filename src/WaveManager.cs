@@ -119,13 +119,13 @@ public class WaveManager : MonoBehaviour, IPausable, ILevelManager
             
             if (!Singleton<GameLogic>.Instance.CurrentLevelDescriptor.dontUseStartWave)
             {
-                GameObject startLevel = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.startLevel, this.transform.position, Quaternion.identity) as GameObject;
+                GameObject startLevel = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.startLevel, this.transform.position, Quaternion.identity);
                 startLevel.transform.parent = waves;
                 // Start and progress waves are put at sibling indexes 0 and 1 so they run before
                 // the level's own waves.
                 startLevel.transform.SetSiblingIndex(0);
 
-                GameObject levelProgress = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.levelProgress, this.transform.position, Quaternion.identity) as GameObject;
+                GameObject levelProgress = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.levelProgress, this.transform.position, Quaternion.identity);
                 levelProgress.transform.parent = waves;
                 levelProgress.transform.SetSiblingIndex(1);
             }
@@ -135,7 +135,7 @@ public class WaveManager : MonoBehaviour, IPausable, ILevelManager
             string lvlNum = Application.loadedLevelName.Substring(1, 2);
             if (lvlNum != "15")
             {
-                GameObject bossAppears = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.hipsterInvasion, this.transform.position, Quaternion.identity) as GameObject;
+                GameObject bossAppears = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.hipsterInvasion, this.transform.position, Quaternion.identity);
                 bossAppears.transform.parent = waves;
                 // Moves the boss wave one place up, before the last wave present at that moment.
                 bossAppears.transform.SetSiblingIndex(bossAppears.transform.GetSiblingIndex() - 1);
@@ -143,17 +143,17 @@ public class WaveManager : MonoBehaviour, IPausable, ILevelManager
 
 
 
-            GameObject killAll = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.killAll) as GameObject;
+            GameObject killAll = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.killAll);
             killAll.transform.SetParent(waves, false);
 
-           GameObject congratulations = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.congratulations, this.transform.position, Quaternion.identity) as GameObject;
+           GameObject congratulations = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.congratulations, this.transform.position, Quaternion.identity);
             congratulations.transform.parent = waves;
 
-            GameObject tapToContinue = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.tapToContinue, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject tapToContinue = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.tapToContinue, this.transform.position, Quaternion.identity);
             tapToContinue.transform.parent = waves;
 
 
-            GameObject showPrize = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.showPrize, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject showPrize = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.showPrize, this.transform.position, Quaternion.identity);
             showPrize.transform.parent = waves;
 
             // The reward step is added only for a level not yet completed that is not the last
@@ -161,27 +161,27 @@ public class WaveManager : MonoBehaviour, IPausable, ILevelManager
             if (!(bool)Singleton<GameLogic>.Instance.profileManager.GetLevelBool(Singleton<GameLogic>.Instance.CurrentLevelDescriptor.levelID, LevelInfoTokens.Completed) 
                 && !Singleton<GameLogic>.Instance.CurrentLevelDescriptor.isLastLevel)
             {
-                GameObject reward = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.reward, this.transform.position, Quaternion.identity) as GameObject;
+                GameObject reward = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.reward, this.transform.position, Quaternion.identity);
                 reward.transform.parent = waves;
             }
 
-            GameObject final = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.final, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject final = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.final, this.transform.position, Quaternion.identity);
             final.transform.parent = waves;
 
-            GameObject setTriggers = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.setTriggers, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject setTriggers = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.setTriggers, this.transform.position, Quaternion.identity);
             setTriggers.transform.parent = waves;
 
-            GameObject showLoading = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.showLoading, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject showLoading = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.showLoading, this.transform.position, Quaternion.identity);
             showLoading.transform.parent = waves;
             if (Application.loadedLevelName == "B15")
             {
-             GameObject loadOutro = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.loadOutro, this.transform.position, Quaternion.identity) as GameObject;
+             GameObject loadOutro = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.loadOutro, this.transform.position, Quaternion.identity);
                 loadOutro.transform.parent = waves;
 
             }
             else
             {
-                GameObject loadLevel = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.loadLevel, this.transform.position, Quaternion.identity) as GameObject;
+                GameObject loadLevel = GameObject.Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.commonWaves.loadLevel, this.transform.position, Quaternion.identity);
                 loadLevel.transform.parent = waves;
             }
         }
