@@ -138,7 +138,7 @@ public class BossJukeboxEvents : MonoBehaviour
         if (isOutro) {
             // In the outro the tanker1 slot spawns tanker2Prefab and the tanker2 slot spawns
             // tanker1Prefab; the enemy is not added to any wave.
-            var outroTanker = Instantiate(outro.tanker2Prefab, outro.tanker1.position, Quaternion.identity);
+            Instantiate(outro.tanker2Prefab, outro.tanker1.position, Quaternion.identity);
             return;
         }
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
@@ -158,7 +158,7 @@ public class BossJukeboxEvents : MonoBehaviour
     }
     public void Tanker2() {
         if (isOutro) {
-            var outroTanker = Instantiate(outro.tanker1Prefab, outro.tanker2.position, Quaternion.identity);
+            Instantiate(outro.tanker1Prefab, outro.tanker2.position, Quaternion.identity);
             return;
         }
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
@@ -174,14 +174,12 @@ public class BossJukeboxEvents : MonoBehaviour
 
     public void Tanker3() {
         if (isOutro) {
-            var outroTanker = Instantiate(outro.tanker3Prefab, outro.tanker3.position, Quaternion.identity);
+            Instantiate(outro.tanker3Prefab, outro.tanker3.position, Quaternion.identity);
             return;
         }
 
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
         Transform closestTile = ebm.GetClosestTile();
-        var closestTileX = Mathf.RoundToInt(closestTile.localPosition.x);
-        var closestTileY = Mathf.RoundToInt(closestTile.localPosition.y);
         // Spawns one tile-width to the right of the closest tile, by world offset and not by grid
         // lookup.
         var tile = closestTile.position + Vector3.right * Singleton<GameLogic>.Instance.tileManager.GetTileSize().x;

@@ -15,7 +15,6 @@ public class EnemyAvatarSpawn : MonoBehaviour {
         GameObject avatar = Instantiate(prefab);
         // false keeps the prefab's local transform rather than its world position.
         avatar.transform.SetParent(transform,false);
-        EnemyAvatar ea = avatar.GetComponent<EnemyAvatar>();
 
         StateMachine sm = avatar.GetComponent<StateMachine>();
         if(isSitting)

@@ -71,9 +71,7 @@ public class EnemyDescriptor
         }
 
         EnemySpawnerField enemySpawnerField = spawner.GetComponent<EnemySpawnerField>();
-        GameObject instantiatedGameobject = GameObject.Instantiate(enemyPrefab, enemySpawnerField.SpawnPosition, spawner.rotation);
-
-        return instantiatedGameobject;
+        return GameObject.Instantiate(enemyPrefab, enemySpawnerField.SpawnPosition, spawner.rotation);
     }
 
     /// <summary>
