@@ -138,15 +138,15 @@ public class BossJukeboxEvents : MonoBehaviour
         if (isOutro) {
             // In the outro the tanker1 slot spawns tanker2Prefab and the tanker2 slot spawns
             // tanker1Prefab; the enemy is not added to any wave.
-            var outroTanker = Instantiate(outro.tanker2Prefab, outro.tanker1.position, Quaternion.identity);
+            Instantiate(outro.tanker2Prefab, outro.tanker1.position, Quaternion.identity);
             return;
         }
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
         Transform closestTile = ebm.GetClosestTile();
         // The tile lookup is row first, then column, with the grid coordinates rounded from the
         // tile's local position; the spawn goes one column to the left.
-        var closestTileX = (int)Mathf.RoundToInt(closestTile.localPosition.x);
-        var closestTileY = (int)Mathf.RoundToInt(closestTile.localPosition.y);
+        var closestTileX = Mathf.RoundToInt(closestTile.localPosition.x);
+        var closestTileY = Mathf.RoundToInt(closestTile.localPosition.y);
         var tile = Singleton<GameLogic>.Instance.tileManager.GetTile(closestTileY, closestTileX - 1);
         GameObject prefab = Singleton<GameLogic>.Instance.CurrentEnemyDatabase.database.database[(int)enemyType];
         GameObject go = Instantiate(prefab, tile.position, Quaternion.identity);
@@ -158,7 +158,7 @@ public class BossJukeboxEvents : MonoBehaviour
     }
     public void Tanker2() {
         if (isOutro) {
-            var outroTanker = Instantiate(outro.tanker1Prefab, outro.tanker2.position, Quaternion.identity);
+            Instantiate(outro.tanker1Prefab, outro.tanker2.position, Quaternion.identity);
             return;
         }
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
@@ -174,14 +174,12 @@ public class BossJukeboxEvents : MonoBehaviour
 
     public void Tanker3() {
         if (isOutro) {
-            var outroTanker = Instantiate(outro.tanker3Prefab, outro.tanker3.position, Quaternion.identity);
+            Instantiate(outro.tanker3Prefab, outro.tanker3.position, Quaternion.identity);
             return;
         }
 
         EnemyBossMove ebm = GetComponentInParent<EnemyBossMove>();
         Transform closestTile = ebm.GetClosestTile();
-        var closestTileX = (int)Mathf.RoundToInt(closestTile.localPosition.x);
-        var closestTileY = (int)Mathf.RoundToInt(closestTile.localPosition.y);
         // Spawns one tile-width to the right of the closest tile, by world offset and not by grid
         // lookup.
         var tile = closestTile.position + Vector3.right * Singleton<GameLogic>.Instance.tileManager.GetTileSize().x;
