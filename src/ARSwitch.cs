@@ -131,10 +131,10 @@ public class ARSwitch : MonoBehaviour
 
             // Leaving binoculars removes Canvas_Tutorial; entering them removes
             // Canvas_Tutorial_Binoculars instead.
-            GameObject binocularsCanvas = GameObject.Find("Canvas_Tutorial");
-            if (binocularsCanvas != null)
+            GameObject tutorialCanvas = GameObject.Find("Canvas_Tutorial");
+            if (tutorialCanvas != null)
             {
-                Destroy(binocularsCanvas);
+                Destroy(tutorialCanvas);
             }
         }
         else

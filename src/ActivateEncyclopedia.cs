@@ -26,17 +26,17 @@ public class ActivateEncyclopedia : MonoBehaviour
             // and this helper removes itself.
             if (pm.GetBool(key))
             {
-                GameObject hint2 = Helpers.FindGameObjectWithTag(Tags.UI_Tween_Button_Enc);
+                GameObject encButton = Helpers.FindGameObjectWithTag(Tags.UI_Tween_Button_Enc);
 
-                if (hint2 != null)
+                if (encButton != null)
                 {
-                    int myIdx = hint2.transform.GetSiblingIndex();
+                    int myIdx = encButton.transform.GetSiblingIndex();
                     // The button needs two siblings after it; GetChild throws if either index is
                     // out of range.
-                    Transform first = hint2.transform.parent.GetChild(myIdx + 1);
-                    Transform second = hint2.transform.parent.GetChild(myIdx + 2);
+                    Transform first = encButton.transform.parent.GetChild(myIdx + 1);
+                    Transform second = encButton.transform.parent.GetChild(myIdx + 2);
 
-                    hint2.GetComponent<RectTransform>().anchoredPosition = first.GetComponent<RectTransform>().anchoredPosition;
+                    encButton.GetComponent<RectTransform>().anchoredPosition = first.GetComponent<RectTransform>().anchoredPosition;
 
                 }
 

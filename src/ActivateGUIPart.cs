@@ -45,11 +45,11 @@ public class ActivateGUIPart : MonoBehaviour
             case GUIPartsActivation.TowerSlots:
                 // The returned tween goes into a sequence, so the star flash starts only after the
                 // reveal has finished.
-                Tweener deafultTween = Singleton<GameLogic>.Instance.cameraManager.ActivateGUIPart(true, Tags.UI_Tween_Towers.ToString(), childIdx);
-                Sequence deafultSequence1 = DOTween.Sequence();
+                Tweener revealTween = Singleton<GameLogic>.Instance.cameraManager.ActivateGUIPart(true, Tags.UI_Tween_Towers.ToString(), childIdx);
+                Sequence revealSequence = DOTween.Sequence();
 
-                deafultSequence1.Append(deafultTween);
-                deafultSequence1.AppendCallback(() =>
+                revealSequence.Append(revealTween);
+                revealSequence.AppendCallback(() =>
                 {
                     Transform slot = Helpers.FindGameObjectWithTag(Tags.UI_Tween_Towers).transform.GetChild(childIdx);
 
@@ -58,10 +58,10 @@ public class ActivateGUIPart : MonoBehaviour
                     {
                         Transform star = slot.GetChild(3);
 
-                        Tweener coloriFnio = star.GetComponent<UnityEngine.UI.MaskableGraphic>().DOColor(Color.white, 0.5f);
+                        Tweener starFlash = star.GetComponent<UnityEngine.UI.MaskableGraphic>().DOColor(Color.white, 0.5f);
                         // Six yoyo loops of 0.5 s give three fades to white and three back, 3 s in
                         // all, ending at the starting colour.
-                        coloriFnio.SetLoops(6, LoopType.Yoyo);
+                        starFlash.SetLoops(6, LoopType.Yoyo);
                     }
 
                 });

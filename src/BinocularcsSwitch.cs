@@ -46,14 +46,14 @@ public class BinocularcsSwitch : MonoBehaviour {
     /// switch; if several canvases match, the last one wins.
     /// </summary>
     static void ParentCanvasToRequestedCamera(GameObject camera) {
-        var settingsCanvas = GameObject.Find("Canvas_Tutorial");
-        if (settingsCanvas != null) {
+        var tutorialCanvas = GameObject.Find("Canvas_Tutorial");
+        if (tutorialCanvas != null) {
             var cameraCanvassesGo = Helpers.FindGameObjectsWithTag(Tags.Canvas);
 
             foreach (var item in cameraCanvassesGo) {
                 var c = item.GetComponent<Canvas>();
                 if (c.worldCamera.gameObject == camera) {                        
-                    settingsCanvas.transform.SetParent(c.transform, false);
+                    tutorialCanvas.transform.SetParent(c.transform, false);
                 }
             }
 
@@ -142,8 +142,8 @@ public class BinocularcsSwitch : MonoBehaviour {
     /// "_shown" profile flag stops repeats.
     /// </summary>
     static void OnSwitchOnBinoculars() {
-        var misSeen = Singleton<GameLogic>.Instance.profileManager.GetBool((TokenTypes.Upgrade_Binoculars + "_shown"));
-        if (!misSeen) {
+        var wasShown = Singleton<GameLogic>.Instance.profileManager.GetBool((TokenTypes.Upgrade_Binoculars + "_shown"));
+        if (!wasShown) {
             Singleton<GameLogic>.Instance.profileManager.SetBool(TokenTypes.Upgrade_Binoculars + "_shown", true);
             Singleton<GameLogic>.Instance.waveManager.tutorialText.text = Singleton<GameLogic>.Instance.textManager.GetString("tut_a12_2");
             Singleton<GameLogic>.Instance.cameraManager.ActivateButtonHintGlow(false, Tags.UI_Tween_Binoculars.ToString(), 0);

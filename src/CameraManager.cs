@@ -346,11 +346,11 @@ public class CameraManager : MonoBehaviour,ILevelManager
             if ((!Singleton<GameLogic>.Instance.CurrentLevelDescriptor.overrideTowers ||
                  !Singleton<GameLogic>.Instance.CurrentLevelDescriptor.overridePowerups))
             {
-                var findWithTag = GameObject.FindWithTag(Tags.UI_Tween_SS.ToString());
+                var selectionScreen = GameObject.FindWithTag(Tags.UI_Tween_SS.ToString());
                 // Child 2 of the parent marks the off-screen spot for the selection screen.
-                Transform target = findWithTag.transform.parent.GetChild(2);
+                Transform target = selectionScreen.transform.parent.GetChild(2);
 
-                Tweener tw = findWithTag.GetComponent<RectTransform>().DOAnchorPos(target.GetComponent<RectTransform>().anchoredPosition, 1f);
+                Tweener tw = selectionScreen.GetComponent<RectTransform>().DOAnchorPos(target.GetComponent<RectTransform>().anchoredPosition, 1f);
             }
             ActivateGUIPart(false, Tags.UI_Tween_SS_Continue.ToString());
 
@@ -719,12 +719,12 @@ public class CameraManager : MonoBehaviour,ILevelManager
     public void ShakeCamera()
     {
         float shakeSec = 0.1f;
-        float shakeSpeed = 0.2f;
+        float shakeStrength = 0.2f;
         int shakeVibrato = 50;
-        float shakeSigma = 90f;
+        float shakeRandomness = 90f;
 
         // 0.1 s shake, strength 0.2, vibrato 50, randomness 90.
-        Camera.main.DOShakePosition(shakeSec, shakeSpeed, shakeVibrato, shakeSigma);
+        Camera.main.DOShakePosition(shakeSec, shakeStrength, shakeVibrato, shakeRandomness);
     }
 
 }

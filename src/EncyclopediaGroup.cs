@@ -263,11 +263,11 @@ public class EncyclopediaGroup : MonoBehaviour {
 		// Slides the paper back over 0.625 s and removes every avatar under AvatarCamera.
 		// AvatarCamera must exist, or the loop throws.
 		Tweener t = paper.GetComponent<RectTransform>().DOAnchorPos(paperStart.GetComponent<RectTransform>().anchoredPosition, 0.625f);
-		GameObject timt = GameObject.Find ("AvatarCamera");
+		GameObject avatarCamera = GameObject.Find ("AvatarCamera");
 		List<Transform> childs = new List<Transform>();
-		for (int i = 0; i < timt.transform.childCount; i++)
+		for (int i = 0; i < avatarCamera.transform.childCount; i++)
 		{
-			childs.Add(timt.transform.GetChild(i));
+			childs.Add(avatarCamera.transform.GetChild(i));
 		}
 		foreach(Transform child in childs)
 		{
@@ -322,10 +322,10 @@ public class EncyclopediaGroup : MonoBehaviour {
 	/// Hiding remembers the tutorial canvas so showing can reactivate it. Showing before any hide
 	/// does nothing.
 	/// </summary>
-	public void ToggleCanvasTutorial(bool setVisable)
+	public void ToggleCanvasTutorial(bool setVisible)
 	{
 		
-		if (setVisable)
+		if (setVisible)
 		{
 			if(canvas_tut != null)
 			{

@@ -82,13 +82,13 @@ public class EncyclopediaResumeButton : MonoBehaviour, IPointerDownHandler
 			});
 		}
 
-		GameObject rp = GameObject.Find ("AvatarCamera");
-		if(rp != null)
+		GameObject avatarCamera = GameObject.Find ("AvatarCamera");
+		if(avatarCamera != null)
 		{
 			Singleton<GameLogic>.Instance.cameraManager.EnableAvatarCamera(false);
-			if(rp.transform.childCount > 0)
+			if(avatarCamera.transform.childCount > 0)
 			{
-				Destroy(rp.transform.GetChild(0).transform.gameObject);
+				Destroy(avatarCamera.transform.GetChild(0).transform.gameObject);
 			}
 		}
         if (Singleton<GameLogic>.Instance.cameraManager.selectionScreenActivated)

@@ -45,18 +45,18 @@ public class MapLevelButton : MonoBehaviour {
 					handleDistrict.unlockEvent += OnDistrictUnlocked;
 				}
 
-				List<GameObject> toDelete = new List<GameObject>();
+				List<GameObject> hiddenStars = new List<GameObject>();
 				
 				// Stars not yet animated start at zero scale so UnlockStars can grow them from
 				// nothing.
 				if (!pm.GetLevelBool(levelID, LevelInfoTokens.Star1Animated))
-					toDelete.Add(Star1);		
+					hiddenStars.Add(Star1);		
 				if (!pm.GetLevelBool(levelID, LevelInfoTokens.Star2Animated))
-					toDelete.Add(Star2);
+					hiddenStars.Add(Star2);
 				if (!pm.GetLevelBool(levelID, LevelInfoTokens.Star3Animated))
-					toDelete.Add(Star3);
+					hiddenStars.Add(Star3);
 
-				foreach (GameObject go in toDelete){
+				foreach (GameObject go in hiddenStars){
 					go.GetComponent<RectTransform>().localScale = Vector3.zero;
 				}
 
