@@ -66,7 +66,7 @@ public class ActivateEncyclopedia : MonoBehaviour
             if (!pm.GetBool(key))
             {
                 showHints = true;
-                GameObject tut = Instantiate(canvasTutorialMapPrefab) as GameObject;
+                GameObject tut = Instantiate(canvasTutorialMapPrefab);
 
                 GameObject canvas = Helpers.FindGameObjectWithTag(Tags.Canvas);
 

@@ -350,7 +350,7 @@ public class CameraManager : MonoBehaviour,ILevelManager
                 // Child 2 of the parent marks the off-screen spot for the selection screen.
                 Transform target = selectionScreen.transform.parent.GetChild(2);
 
-                Tweener tw = selectionScreen.GetComponent<RectTransform>().DOAnchorPos(target.GetComponent<RectTransform>().anchoredPosition, 1f);
+                selectionScreen.GetComponent<RectTransform>().DOAnchorPos(target.GetComponent<RectTransform>().anchoredPosition, 1f);
             }
             ActivateGUIPart(false, Tags.UI_Tween_SS_Continue.ToString());
 

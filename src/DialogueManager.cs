@@ -91,12 +91,12 @@ public class DialogueManager: MonoBehaviour
 		switch(stage.stageType)
 		{
 		case StageType.Create:
-			var spawnedCharacter = Instantiate(stage.characterPrefab,stage.position.position,Quaternion.identity) as GameObject;
+			var spawnedCharacter = Instantiate(stage.characterPrefab,stage.position.position,Quaternion.identity);
 			spawnedCharacters.Add(spawnedCharacter);
 			break;
 		case StageType.CreateTower:			
 			Singleton<GameLogic>.Instance.towerManager.towerSpawnEvent += OnTowerSpawned;
-			var spawnedTower = Instantiate(stage.characterPrefab, stage.position.position, Quaternion.identity) as GameObject;
+			Instantiate(stage.characterPrefab, stage.position.position, Quaternion.identity);
 			break;
 		case StageType.Move:
 			currentCharacter = spawnedCharacters[stage.characterIndex];

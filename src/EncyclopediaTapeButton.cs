@@ -136,7 +136,7 @@ public class EncyclopediaTapeButton : MonoBehaviour, IPointerDownHandler {
     public void OnPaperHidden() {
         Transform contentParent = eg.paper.transform.parent;
         GameObject.Destroy(eg.paper);
-        eg.paper = GameObject.Instantiate(paperPrefab) as GameObject;
+        eg.paper = GameObject.Instantiate(paperPrefab);
         eg.paper.transform.SetParent(contentParent, false);
         ScrollRect sr = contentParent.GetComponent<ScrollRect>();
         // The ScrollRect must point at the new sheet, since its old content has just been

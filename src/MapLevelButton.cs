@@ -193,7 +193,7 @@ public class MapLevelButton : MonoBehaviour {
 
     public void OnButtonClicked()
     {
-		GameObject go = (GameObject)Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.fadeInPrefab);
+		GameObject go = Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.fadeInPrefab);
         transform.parent.GetComponent<AudioSource>().PlayOneShot(Singleton<GameLogic>.Instance.GlobalDescriptor.gUISounds.globalButton);
         // The level is loaded only after the fade-in covers the screen.
         go.GetComponent<LoadingScreen>().fadeCompletedEvent +=

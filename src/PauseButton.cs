@@ -34,7 +34,7 @@ public class PauseButton : MonoBehaviour, IPointerDownHandler
 
         if (!Singleton<GameLogic>.Instance.pauseManager.IsPaused)
         {
-            pauseMenuInstance = Instantiate(pauseMenuPrefab) as GameObject;
+            pauseMenuInstance = Instantiate(pauseMenuPrefab);
             Singleton<GameLogic>.Instance.pauseManager.SetPause(true);
             pauseMenuInstance.GetComponentInChildren<CanvasBlackScreen>().FadeIn();
 

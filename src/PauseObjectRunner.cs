@@ -26,7 +26,7 @@ public class PauseObjectRunner : Pausable, IPointerDownHandler
         hintActivated = false;
         // Unsubscribed only in OnPointerDown, so the handler stays attached if this object is
         // destroyed some other way.
-        Singleton<GameLogic>.Instance.powerupManager.powerupsSelectedEvent += new PowerupManager.PowerupSelectionHandler(OnPowerupSelected);
+        Singleton<GameLogic>.Instance.powerupManager.powerupsSelectedEvent += OnPowerupSelected;
         // The hand pointer stays hidden until a power has been selected.
         transform.parent.Find("hand").GetComponent<SpriteRenderer>().enabled = false;
     }
@@ -148,7 +148,7 @@ public class PauseObjectRunner : Pausable, IPointerDownHandler
         // Restore UI raycasts disabled in OnPointerDown's setup, then self-destruct, since this
         // step runs only once.
         GameObject.Find("Canvas").GetComponent<UnityEngine.UI.GraphicRaycaster>().enabled = true;
-        Singleton<GameLogic>.Instance.powerupManager.powerupsSelectedEvent -= new PowerupManager.PowerupSelectionHandler(OnPowerupSelected);
+        Singleton<GameLogic>.Instance.powerupManager.powerupsSelectedEvent -= OnPowerupSelected;
         Destroy(gameObject);
     }
 }

@@ -203,7 +203,7 @@ public class PrizeCeoEvents : MonoBehaviour
 
     public void CreateCards()
     {
-        prizeCardsInstance = (GameObject) Instantiate(prizeCardsPrefab);
+        prizeCardsInstance = Instantiate(prizeCardsPrefab);
     }
 
     public void PlaySound(AudioClip sound)

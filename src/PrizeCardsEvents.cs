@@ -27,7 +27,7 @@ public class PrizeCardsEvents : MonoBehaviour
     public void FillBoxBalloons()
     {
         // The balloon box shows "no" when the balloon goal was missed, otherwise "yes".
-        GameObject instance = (GameObject) Instantiate(Singleton<GameLogic>.Instance.starManager.BalloonUntouched ? noPrefab : yesPrefab);
+        GameObject instance = Instantiate(Singleton<GameLogic>.Instance.starManager.BalloonUntouched ? noPrefab : yesPrefab);
         // Passing false keeps the prefab's local layout, so it is placed relative to the box and
         // not to the world.
         instance.transform.SetParent(boxBalloonPosition.transform, false);
@@ -39,7 +39,7 @@ public class PrizeCardsEvents : MonoBehaviour
     /// </summary>
     public void FillBoxWorkers()
     {
-        GameObject instance = (GameObject)Instantiate(Singleton<GameLogic>.Instance.starManager.TowerDestroyed ? noPrefab : yesPrefab);
+        GameObject instance = Instantiate(Singleton<GameLogic>.Instance.starManager.TowerDestroyed ? noPrefab : yesPrefab);
         instance.transform.SetParent(boxWorkersPosition.transform, false);
         instance.transform.localPosition = Vector3.zero;
     }
@@ -49,7 +49,7 @@ public class PrizeCardsEvents : MonoBehaviour
     /// </summary>
     public void FillBoxTables()
     {
-        GameObject instance = (GameObject)Instantiate(Singleton<GameLogic>.Instance.starManager.TableTaken ? noPrefab : yesPrefab);
+        GameObject instance = Instantiate(Singleton<GameLogic>.Instance.starManager.TableTaken ? noPrefab : yesPrefab);
         instance.transform.SetParent(boxTablesPosition.transform, false);
         instance.transform.localPosition = Vector3.zero;
     }

@@ -49,7 +49,7 @@ public class PrizePackEvents : MonoBehaviour
     /// </summary>
     public void CreateCEO ()
 	{
-        GameObject instance = (GameObject) Instantiate(ceoPrefab);
+        GameObject instance = Instantiate(ceoPrefab);
         ceo = instance.GetComponentInChildren<PrizeCeoEvents> ();
 
         // Hides the end-level UI part; which tag is used depends on the localMoney flag.

@@ -94,7 +94,7 @@ public class SelectScreenContinue : MonoBehaviour
         // The null check keeps a second warning from stacking on one still open.
         if (unselectedTowers.Length > 0 && CanvasLackCoffeeExpressInstance == null && !Singleton<GameLogic>.Instance.towerManager.IsCoffeExpressSelected())
         {
-            GameObject listWarning = (GameObject)Instantiate(CanvasLackCoffeeExpressPrefab);
+            GameObject listWarning = Instantiate(CanvasLackCoffeeExpressPrefab);
             GameObject canvasParent = GameObject.Find("Canvas");
             listWarning.transform.SetParent(canvasParent.transform, false);
 
