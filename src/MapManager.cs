@@ -15,7 +15,7 @@ public class MapManager : MonoBehaviour {
 	{
 		LevelIDs lastLevel = (LevelIDs)Singleton<GameLogic>.Instance.profileManager.GetInteger("LastLoadedLevel");
 		// Levels above 15 open with the map scrolled to x = -212.
-		if ((int)lastLevel > 15)
+		if (lastLevel > LevelIDs.A15)
 		{
 			RectTransform rt = GameObject.Find("Map").GetComponent<RectTransform>();
 			Vector2 pos = rt.anchoredPosition;
