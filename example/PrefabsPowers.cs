@@ -34,7 +34,7 @@ namespace Example
             Power(powers, descriptors, PowerupTypes.Heal, heal, 30, 8f, 1 << TowerClickLayer);
 
             GameObject delete = Part("Powerup_Delete", null, typeof(PowerupDelete));
-            delete.GetComponent<PowerupDelete>().deleteSoundPrefab = Scenes.SoundPrefab("DeleteSound");
+            delete.GetComponent<PowerupDelete>().s = Scenes.SoundPrefab("DeleteSound");
             Power(powers, descriptors, PowerupTypes.Delete, delete, 0, 1f, 1 << TowerClickLayer);
 
             GameObject special = Part("Powerup_Special", null, typeof(PowerupSpecial));

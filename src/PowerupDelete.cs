@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PowerupDelete : Powerup {
 
-    public GameObject deleteSoundPrefab;
+    public GameObject s;
 
     public override bool Engage(GameObject go, Vector3 targetPos) {
 
@@ -16,7 +16,7 @@ public class PowerupDelete : Powerup {
             target.GetComponent<TowerTile>().currentTile.GetComponent<TileTaken>().isTaken = false;
             Destroy(target);
 
-            Instantiate(deleteSoundPrefab);
+           Instantiate(s);
             
             succeeded = true;
         }
