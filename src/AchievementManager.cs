@@ -96,7 +96,7 @@ public class AchievementManager : MonoBehaviour, IGameManager
 
                         // Only LevelIDs 1 to 30 are summed. For example, 20 levels with 3 stars
                         // each give 60.
-                        for (int i = 1; i <= 30; i++)
+                        for (int i = (int)LevelIDs.A01; i <= (int)LevelIDs.B15; i++)
                         {
                             starCount+= (int)pm.GetLevelInteger((LevelIDs)i, LevelInfoTokens.Stars);
                         }

@@ -15,7 +15,7 @@ public class CheatButton : MonoBehaviour
         var pm = Singleton<GameLogic>.Instance.profileManager;
 
         // Starts at 1, so LevelIDs value 0 is left untouched.
-        for (int i = 1; i <= 30; i++)
+        for (int i = (int)LevelIDs.A01; i <= (int)LevelIDs.B15; i++)
         {
             pm.SetLevelBool((LevelIDs)i, LevelInfoTokens.Available, true);
             pm.SetLevelBool((LevelIDs)i, LevelInfoTokens.AvailableAnimated, true);
