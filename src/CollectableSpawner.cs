@@ -70,12 +70,12 @@ public class CollectableSpawner : MonoBehaviour, IPausable, ILevelManager
     {
         // Every spawn area needs a Renderer, because its bounds set the random x and y range.
         var index = UnityEngine.Random.Range(0, CollectableSpawnAreas.Length);
-        var temp = CollectableSpawnAreas[index];
-        var pos = temp.GetComponent<Renderer>().bounds.center;
-        pos.x += UnityEngine.Random.Range(-temp.GetComponent<Renderer>().bounds.extents.x,
-                                          temp.GetComponent<Renderer>().bounds.extents.x);
-        pos.y += UnityEngine.Random.Range(-temp.GetComponent<Renderer>().bounds.extents.y,
-                                          temp.GetComponent<Renderer>().bounds.extents.y);
+        var spawnArea = CollectableSpawnAreas[index];
+        var pos = spawnArea.GetComponent<Renderer>().bounds.center;
+        pos.x += UnityEngine.Random.Range(-spawnArea.GetComponent<Renderer>().bounds.extents.x,
+                                          spawnArea.GetComponent<Renderer>().bounds.extents.x);
+        pos.y += UnityEngine.Random.Range(-spawnArea.GetComponent<Renderer>().bounds.extents.y,
+                                          spawnArea.GetComponent<Renderer>().bounds.extents.y);
         var pos2 = pos;
         pos2.z = Singleton<GameLogic>.Instance.zOffsetManager.GetLayerOffset(LayerMask.LayerToName(Singleton<GameLogic>.Instance.CurrentLevelDescriptor.coffePrefab.layer));
         pos2.y = CollectableSpawnBar.transform.position.y;

@@ -182,8 +182,6 @@ public class TowerManager : MonoBehaviour, IPausable, ILevelManager
 	{
 		destroyedTowers = new List<TowerTypes>();
 
-		ProfileManager profile = Singleton<GameLogic>.Instance.profileManager;
-		
 		//SPAWNO TUTTI I NUOVI PULSANTI 
 		while(transform.childCount > 0)
 		{

@@ -37,9 +37,9 @@ public class TowerSelection : MonoBehaviour
         //INIZIALIZZO L'AVATAR PER LA TORRE SELEZIONATA
         if(avatarParent != null && avatarPrefab != null)
         {
-            GameObject temp;
-            temp = Instantiate(avatarPrefab);
-            temp.transform.SetParent(avatarParent.transform, false);
+            GameObject avatar;
+            avatar = Instantiate(avatarPrefab);
+            avatar.transform.SetParent(avatarParent.transform, false);
             
             GameObject avatarHolder = GameObject.Find("PhotoAnchor");
             
@@ -58,12 +58,12 @@ public class TowerSelection : MonoBehaviour
 
             averageCorners = cam.ScreenToWorldPoint(averageCorners);
 
-            Vector3 newPosition = temp.transform.position;
+            Vector3 newPosition = avatar.transform.position;
             newPosition.x = averageCorners.x;
             newPosition.y = averageCorners.y;
 
             
-            temp.transform.position = newPosition;
+            avatar.transform.position = newPosition;
         }
     }
 }

@@ -13,9 +13,9 @@ public class TowerShootSExpSpec : TowerShoot
 
         Transform currentTile = GetComponentInParent<TowerTile>().currentTile.transform;
         // Tile local positions are used as grid indices: x for column, y for row.
-        int tempX = (int)currentTile.localPosition.x;
-        int tempY = (int)currentTile.localPosition.y;
-        Transform oriTile= Singleton<GameLogic>.Instance.tileManager.GetTile(tempY, tempX);
+        int tileColumn = (int)currentTile.localPosition.x;
+        int tileRow = (int)currentTile.localPosition.y;
+        Transform oriTile= Singleton<GameLogic>.Instance.tileManager.GetTile(tileRow, tileColumn);
 
 
         Transform endTile = null;
@@ -27,7 +27,7 @@ public class TowerShootSExpSpec : TowerShoot
         float upperLimit = oriTile.position.x + tileSize.x;
         for (int i =4; i > 0; i-- )
         {
-            endTile = Singleton<GameLogic>.Instance.tileManager.GetTile(tempY, tempX + i);
+            endTile = Singleton<GameLogic>.Instance.tileManager.GetTile(tileRow, tileColumn + i);
             if (endTile!=null)
             {
                 upperLimit = endTile.position.x + tileSize.x/2;

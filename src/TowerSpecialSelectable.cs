@@ -58,7 +58,6 @@ public class TowerSpecialSelectable : TowerSpecialDuration
         
         if (target!=null)
         {
-            TowerShootSelectableTarget tst = towerShoot as TowerShootSelectableTarget;
             // The tagged target starts the timed special, which is already counting from Engage.
             if (target.SelectionTarget.tag == selectableTag.ToString())
             {
