@@ -22,10 +22,10 @@ public class ARAvatarRotate : MonoBehaviour
             foreach (EnemyAvatar ea in enemyAvatars)
             {
                 ea.transform.localScale *= scaleMultiplier;
-                ARTurnToCamera ss = ea.gameObject.AddComponent(typeof(ARTurnToCamera)) as ARTurnToCamera;
-                ss.target = lookAt;
+                ARTurnToCamera turner = ea.gameObject.AddComponent(typeof(ARTurnToCamera)) as ARTurnToCamera;
+                turner.target = lookAt;
 
-                ss.startLooking = true;
+                turner.startLooking = true;
             }
 
         });

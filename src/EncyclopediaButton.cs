@@ -132,14 +132,14 @@ public class EncyclopediaButton : MonoBehaviour, IPointerDownHandler
         }
         
         // Removes every child of this button; the children are listed first, then destroyed.
-        List<Transform> idList = new List<Transform>();
+        List<Transform> children = new List<Transform>();
         for (int i = 0; i < transform.childCount; i++)
         {
-            idList.Add(transform.GetChild(i));
+            children.Add(transform.GetChild(i));
         }
-        foreach (Transform id in idList)
+        foreach (Transform child in children)
         {
-            GameObject.Destroy(id.gameObject);
+            GameObject.Destroy(child.gameObject);
         }
     }
 

@@ -291,9 +291,9 @@ public class EncyclopediaGroup : MonoBehaviour {
 
 		if(toInstantiate != null)
 		{
-			GameObject goo = GameObject.Find("AvatarCamera");
+			GameObject avatarCamera = GameObject.Find("AvatarCamera");
 			GameObject avatar = Instantiate(toInstantiate);
-			avatar.transform.SetParent(goo.transform, false);
+			avatar.transform.SetParent(avatarCamera.transform, false);
 
 			GameObject tele = GameObject.Find ("TV Avatar");
 
@@ -301,7 +301,7 @@ public class EncyclopediaGroup : MonoBehaviour {
 
 			Transform checkTransform = tele.GetComponent<Transform>();
 			Vector3 screenPoint = checkTransform.position;
-			Camera cam = goo.GetComponent<Camera>();
+			Camera cam = avatarCamera.GetComponent<Camera>();
 			// Projects the TV position from the main camera to the screen, then into
 			// AvatarCamera's world. The Vector2 result gives z = 0, so local z is set to 1
 			// afterwards to put the avatar in front of that camera.

@@ -85,8 +85,7 @@ public class PauseObjectRunner : Pausable, IPointerDownHandler
             else if (paused)
             {
                 // Keeps the zoom animation playing while the game is paused.
-                Animator a = transform.parent.GetComponent<Animator>();
-                a.speed = 1f;
+                transform.parent.GetComponent<Animator>().speed = 1f;
             }
         }
     }
@@ -119,16 +118,15 @@ public class PauseObjectRunner : Pausable, IPointerDownHandler
         }
         // Layer 16 holds enemy click targets; every hit gets the tap and the selection is unlocked
         // before each is handled.
-        RaycastHit2D[] hit2 = Physics2D.RaycastAll(transform.position, Vector2.zero, 0f, 1 << 16);
-        foreach (RaycastHit2D r in hit2)
+        RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, Vector2.zero, 0f, 1 << 16);
+        foreach (RaycastHit2D r in hits)
         {
             if (r.collider != null && r.collider.gameObject.transform.parent != null)
             {
                 EnemyClick et = r.collider.GetComponent<EnemyClick>();
                 if (et != null)
                 {
-                    Animator a = transform.parent.GetComponent<Animator>();
-                    a.SetTrigger("ZoomOut");
+                    transform.parent.GetComponent<Animator>().SetTrigger("ZoomOut");
                     transform.parent.transform.parent = null;
 
                     Singleton<GameLogic>.Instance.powerupManager.LockSelected(false);

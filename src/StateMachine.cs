@@ -106,14 +106,14 @@ public class StateMachine : MonoBehaviour {
         }
     }
 
-    public void SetBool(int intHash, bool value)
+    public void SetBool(int boolHash, bool value)
     {
-        animator.SetBool(intHash, value);
+        animator.SetBool(boolHash, value);
 
         foreach (Animator anim in allAnimators)
         {
             if (anim != null)
-                anim.SetBool(intHash, value);
+                anim.SetBool(boolHash, value);
         }
     }
 
