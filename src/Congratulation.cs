@@ -44,10 +44,8 @@ public class Congratulation : MonoBehaviour
 			TowerStats ts = t.GetComponent<TowerStats>();
 			if (ts != null)
 			{
-				TowerStats towerStats = t.GetComponent<TowerStats>();
-
-				if (towerStats.clickCollider != null) {
-					towerStats.clickCollider.SetActive(false);
+				if (ts.clickCollider != null) {
+					ts.clickCollider.SetActive(false);
 				}
 
 				Collider2D towerCollider2D = t.GetComponentInParent<Collider2D> ();

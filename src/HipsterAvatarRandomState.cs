@@ -4,9 +4,8 @@ public class HipsterAvatarRandomState : StateMachineBehaviour
 {
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        string n = animator.transform.name;
         // Only the object named Character randomizes, so renaming it disables this.
-        if(n == "Character")
+        if(animator.transform.name == "Character")
             animator.GetComponentInParent<EnemyAvatar>().RandomizeIndex();
     }
 }

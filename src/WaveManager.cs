@@ -282,9 +282,7 @@ public class WaveManager : MonoBehaviour, IPausable, ILevelManager
     /// </summary>
     void ActivateWave(float delay)
     {
-        Wave wv = waves.GetChild(activatedWaveIndex + 1).GetComponent<Wave>();
-
-        activeWave = wv;
+        activeWave = waves.GetChild(activatedWaveIndex + 1).GetComponent<Wave>();
         activatedWaveIndex++;
         activateWaveTimer = activeWave.delayOut;
 
@@ -295,9 +293,7 @@ public class WaveManager : MonoBehaviour, IPausable, ILevelManager
     /// </summary>
     public void ActivatePreviousWave(float delay)
     {
-        Wave wv = waves.GetChild(activatedWaveIndex - 1).GetComponent<Wave>();
-
-        activeWave = wv;
+        activeWave = waves.GetChild(activatedWaveIndex - 1).GetComponent<Wave>();
         activatedWaveIndex--;
         activateWaveTimer = activeWave.delayOut;
     }
