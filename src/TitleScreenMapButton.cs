@@ -10,8 +10,8 @@ public class TitleScreenMapButton : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        GameObject fadePrefab = Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.fadeInPrefab);
-        LoadingScreen ls = fadePrefab.GetComponent<LoadingScreen>();
+        GameObject fadeIn = Instantiate(Singleton<GameLogic>.Instance.GlobalDescriptor.fadeInPrefab);
+        LoadingScreen ls = fadeIn.GetComponent<LoadingScreen>();
         ls.fadeCompletedEvent += delegate()
         {
             Application.LoadLevel(mapSceneName);

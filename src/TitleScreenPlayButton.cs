@@ -11,8 +11,8 @@ public class TitleScreenPlayButton : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        GameObject fadePrefab = Instantiate(Singleton < GameLogic >.Instance.GlobalDescriptor.fadeInPrefab);
-        LoadingScreen ls = fadePrefab.GetComponent<LoadingScreen>();
+        GameObject fadeIn = Instantiate(Singleton < GameLogic >.Instance.GlobalDescriptor.fadeInPrefab);
+        LoadingScreen ls = fadeIn.GetComponent<LoadingScreen>();
 
         // Which handler to attach is decided at click time, not when the fade completes.
         if ((bool)Singleton < GameLogic >.Instance.profileManager.GetLevelBool(LevelIDs.A02, LevelInfoTokens.Available))
